@@ -56,7 +56,7 @@ public class UIRankingPage : TinyTeam.UI.TTUIPage
 
 
 
-        if (GameManager.Instance.iPhone == GameData.iPhone.yes)
+        if (GameManager.Instance.iPhone == GameData.IPhone.Default)
         {
             transform.GetChild(1).GetComponent<RectTransform>().anchoredPosition = new Vector2(0,-200);
             transform.GetChild(2).GetComponent<RectTransform>().anchoredPosition = new Vector2(375,-240);

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// 防守一座城市的单位
+/// </summary>
+public class DefenseCityAI
+{
+    public List<UnitInfo> Unit = new List<UnitInfo>();
+}

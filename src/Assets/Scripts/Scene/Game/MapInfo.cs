@@ -1,0 +1,9 @@
+/// <summary>
+/// 地块信息
+/// </summary>
+public class MapInfo
+{
+    public int Cmap;
+    public bool City;
+    public ResourcePoint ResourcePoint;
+}

@@ -1,0 +1,24 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// 单位数据
+/// </summary>
+public class UnitDate
+{
+    public int inteID;
+    public int Camp;
+    public int Grade;
+    public int HP;
+    public int life;
+    public int Population;
+    public int Mobile;
+    public int MovingForc;
+    public bool IsMobile;
+    public bool ISAttack;
+    public bool Counterattack;
+    public bool rest;
+    public AttackMode AttackMode;
+    public Outline Outline;
+    public List<int> SKill = new List<int>();
+    public List<Status> Status = new List<Status>();
+}

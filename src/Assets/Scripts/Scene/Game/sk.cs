@@ -1,0 +1,14 @@
+/// <summary>
+/// 政策：tybe 为政策树（1-3），id 为树中的政策（0-6）
+/// </summary>
+public class sk
+{
+    public int tybe;
+    public int id;
+
+    public sk(int tybe, int id)
+    {
+        this.tybe = tybe;
+        this.id = id;
+    }
+}

@@ -1,0 +1,10 @@
+using TinyTeam.UI;
+using UnityEngine;
+
+public class UIGameMenuPage : TTUIPage
+{
+    public UIGameMenuPage() : base(UIType.Normal, UIMode.DoNothing, UICollider.None)
+    {
+        uiPath = "Game/UIGameMenu";
+    }
+}

@@ -1,0 +1,46 @@
+using System;
+using System.IO;
+using TinyTeam.UI;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// 测试与 example 一样启动游戏：注册场景、加载 MuenUI，再用玩家的命令操作。
+public abstract class Player : IDisposable
+{
+    protected readonly string SaveFolder = Path.Combine(Path.GetTempPath(), "save-" + Guid.NewGuid().ToString("N"));
+
+    protected Player()
+    {
+        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", SaveFolder);
+        Directory.CreateDirectory(SaveFolder);
+    }
+
+    // 与 example 相同的启动；重启时保留存档目录
+    protected void Start()
+    {
+        ConsolePlayer.Reset();
+        TTUIPage.allPages.Clear();
+        Scenes.Register();
+        ConsolePlayer.Start("MuenUI");
+    }
+
+    protected string Do(string command)
+    {
+        var output = new StringWriter();
+        ConsolePlayer.Execute(command, output);
+        return output.ToString();
+    }
+
+    protected string Show(string path = "UIRoot")
+    {
+        return Do("show " + path);
+    }
+
+    public void Dispose()
+    {
+        ConsolePlayer.Reset();
+        Directory.Delete(SaveFolder, true);
+    }
+}
