@@ -100,9 +100,11 @@ namespace TinyTeam.UI
             }
         }
 
+        // 返回上一页；离开的页面上弹出的 PopUp 页面一并关闭
         public static void ClosePage()
         {
             if (currentPageNodes.Count == 0) return;
+            foreach (TTUIPage popup in allPages.Values.Where(p => p.type == UIType.PopUp && p.isActive).ToList()) popup.Hide();
             TTUIPage top = currentPageNodes[currentPageNodes.Count - 1];
             top.Hide();
             currentPageNodes.Remove(top);

@@ -34,7 +34,7 @@ public class UIQuitPage : TTUIPage
 
     public override void Refresh()
     {
-        transform.Find("Image/Text").GetComponent<Text>().text = LocalizationManager.Get("exit&save") + "?";
+        transform.Find("Image/Text").GetComponent<Text>().text = LocalizationManager.Get("exit&save");
         Determine.transform.GetChild(0).GetComponent<Text>().text = LocalizationManager.Get("sure");
         Cancel.transform.GetChild(0).GetComponent<Text>().text = LocalizationManager.Get("cancel");
     }
