@@ -26,6 +26,12 @@ public abstract class Player : IDisposable
         ConsolePlayer.Start("MuenUI");
     }
 
+    // 写入存档目录，如同上一次运行留下的文件
+    protected void Save(string file, object value)
+    {
+        File.WriteAllText(Path.Combine(SaveFolder, file), Newtonsoft.Json.JsonConvert.SerializeObject(value));
+    }
+
     protected string Do(string command)
     {
         var output = new StringWriter();

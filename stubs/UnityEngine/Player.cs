@@ -214,7 +214,7 @@ namespace UnityEngine
             string line = new string(' ', depth * 2) + go.name;
             foreach (Component c in go.components)
             {
-                if (c is Text text) line += " \"" + text.text.Replace("\n", "\\n") + "\"";
+                if (c is Text text) line += " \"" + (text.text ?? "").Replace("\n", "\\n") + "\"";
                 else if (c is InputField input) line += " [" + input.text + "]";
                 else if (c is Image image && image.sprite != null) line += " <" + image.sprite.name + ">";
                 else if (c is Slider slider) line += " =" + slider.value;
