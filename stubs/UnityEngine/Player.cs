@@ -144,7 +144,7 @@ namespace UnityEngine
                     return true;
                 case "click":
                     Button button = Find(path)?.GetComponent<Button>();
-                    if (button == null || !button.gameObject.activeInHierarchy || !button.enabled || !button.interactable)
+                    if (button == null || !button.gameObject.activeInHierarchy || !button.enabled)
                     {
                         output.WriteLine("no button at: " + path);
                         return true;

@@ -63,7 +63,6 @@ namespace UnityEngine.UI
 
     public class Selectable : Behaviour
     {
-        public bool interactable = true;
         public Image image { get { return GetComponent<Image>(); } }
     }
 

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class ScrollRectCenter : MonoBehaviour
 {
-    //居中结束后通知设置页的编号
+    //设置页中列表的编号：3 人数，4 模式，5 难度
     public int S;
     public int _curCenterChildIndex;
 
