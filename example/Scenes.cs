@@ -27,6 +27,16 @@ public static class Scenes
         new GameObject("EventSystem").AddComponent<EventSystem>();
     }
 
+    static Sprite[] Sprites(string name, int count)
+    {
+        var sprites = new Sprite[count];
+        for (int i = 0; i < count; i++)
+        {
+            sprites[i] = new Sprite { name = name + i };
+        }
+        return sprites;
+    }
+
     static void LoadingScene()
     {
         new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
@@ -45,12 +55,26 @@ public static class Scenes
     {
         var camera = new GameObject("Main Camera") { tag = "MainCamera" };
         camera.AddComponent<Camera>();
-        camera.AddComponent<CameraController>();
+        var controller = camera.AddComponent<CameraController>();
+        controller.minx = -12;
+        controller.maxx = 12;
+        controller.maxy = 12;
         var game = new GameObject("Game");
         game.AddComponent<GameAI>();
         game.AddComponent<Game>();
-        new GameObject("MapGenerator").AddComponent<MapGenerator>();
-        new GameObject("GameHelper").AddComponent<GameHelper>();
+        var map = new GameObject("Map");
+        map.AddComponent<GridMap>();
+        map.AddComponent<MapGenerator>();
+        var helper = new GameObject("GameHelper").AddComponent<GameHelper>();
+        helper.GameSprites = new GameSprites();
+        helper.GameSprites.Map.CityRound = Sprites("CityRound", 2);
+        helper.GameSprites.Map.UnitAINM = new GameObject[20];
+        for (int i = 0; i < 20; i++)
+        {
+            helper.GameSprites.Map.UnitAINM[i] = Resources.Load<GameObject>("Game/UnitAnim");
+        }
+        helper.GameSprites.UI.City = Sprites("City", 5);
+        helper.GameSprites.UI.END = Sprites("END", 4);
         new GameObject("GameUI").AddComponent<GameUI>();
         new GameObject("EventSystem").AddComponent<EventSystem>();
     }

@@ -32,6 +32,19 @@ public abstract class Player : IDisposable
         File.WriteAllText(Path.Combine(SaveFolder, file), Newtonsoft.Json.JsonConvert.SerializeObject(value));
     }
 
+    // 从主菜单开一局新游戏：options 为设置页要点的选项（如 Player/Two、GameMode/Dominate），camps 为各玩家依次选的阵营；运行到游戏场景
+    protected void StartNewGame(bool hotSeat, string[] options, params int[] camps)
+    {
+        Start();
+        Do("click UIRoot/NormalRoot/UIMain(Clone)/" + (hotSeat ? "MultiplayerGames" : "NewGame"));
+        Do("click UIRoot/NormalRoot/UINewGame(Clone)/NewGame");
+        foreach (string option in options) Do("click UIRoot/NormalRoot/UIGameSettings(Clone)/ArchiveList/Viewport/Content/" + option.Replace("/", "/ArchiveList/Viewport/Content/"));
+        Do("click UIRoot/NormalRoot/UIGameSettings(Clone)/StartGame");
+        foreach (int camp in camps) Do("click UIRoot/NormalRoot/UIGameCamp(Clone)/Camps/Camp" + camp);
+        Do("click UIRoot/NormalRoot/UIGameCamp(Clone)/StartGame");
+        Do("wait 1");
+    }
+
     protected string Do(string command)
     {
         var output = new StringWriter();

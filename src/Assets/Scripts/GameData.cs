@@ -115,6 +115,7 @@ namespace GameData
         public int[,] MapMountainsAndWoodlands;
         public int[,] MapParcelColor;
         public int[,] MapResourcePoint;
+        public UnityEngine.Vector3 CameraPos;
     }
 
     /// <summary>
@@ -179,5 +180,6 @@ namespace GameData
         public int Gold;
         public int Crystal;
         public int Population;
+        public CityInfo CityInfo;
     }
 }

@@ -15,6 +15,7 @@ public class GameManager : MonoBehaviour
     public GameData.SettingsDate SettingsDate;
     public GameData.GameDate GameData;
     public GameData.Completefile Completefile;
+    public Sound Music;
 
     void Awake()
     {
@@ -103,7 +104,10 @@ public class GameManager : MonoBehaviour
         return System.Array.IndexOf(Completefile.GameSettings.Camps, camp);
     }
 
+    //播放当前界面的音乐
     public void UpMusic()
     {
+        AudioManager.Instance.Sounds.Remove(Music);
+        Music = AudioManager.Instance.PlayNewSound(UItybe.ToString(), true, false, null, global::GameData.AudioTybe.Sound);
     }
 }

@@ -16,12 +16,21 @@ public class GridMap : MonoBehaviour
 
     public int Get(Vector3 position)
     {
-        return 0;
+        return (int)position.x * MapGenerator.Instance.width + (int)position.y;
     }
 
+    //该位置是否有 camp 阵营的单位
     public bool GetUnitZ(int camp, Vector3 position)
     {
-        return false;
+        Tile unit = UnitZ[Get(position)];
+        return unit != null && unit.UnitInfo.Unit.Camp == camp;
+    }
+
+    //单位站上或离开时，关闭或打开它脚下城市或地块的点击
+    public void Collider(Vector3 position, bool enabled)
+    {
+        Tile under = CityZ[Get(position)] != null ? CityZ[Get(position)] : Map[Get(position)];
+        under.GetComponent<PolygonCollider2D>().enabled = enabled;
     }
 
     public void initBubble(Vector3 position, Bubble bubble, Tile unit, bool show)

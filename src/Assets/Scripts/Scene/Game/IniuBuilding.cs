@@ -3,5 +3,7 @@
 /// </summary>
 public class IniuBuilding
 {
+    public int ID;
     public int Gold;
+    public CityInfo CityInfo;
 }

@@ -13,14 +13,119 @@ public class MapGenerator : MonoBehaviour
     public GridMap GridMap;
     //等待行动的 AI 玩家
     public List<int> AI = new List<int>();
+    int inteID;
 
     void Awake()
     {
         Instance = this;
+        GridMap = GetComponent<GridMap>();
     }
 
+    //按 GameSettings 的地图数组生成地块、城市、资源点与每个首都上的一个单位，然后开始当前玩家的回合
     public void Generate()
     {
+        GameData.GameSettings settings = GameManager.Instance.Completefile.GameSettings;
+        GridMap.Map = new Tile[width * height];
+        GridMap.UnitZ = new Tile[width * height];
+        GridMap.CityZ = new Tile[width * height];
+        for (int x = 0; x < width; x++)
+        {
+            for (int y = 0; y < height; y++)
+            {
+                Tile tile = Spawn("Game/Tile", "Tile", new Vector3(x, y, 0));
+                int point = settings.MapResourcePoint[x, y];
+                tile.MapInfo = new MapInfo
+                {
+                    Water = settings.MapWaterAndland[x, y] == 1,
+                    Terrain = settings.MapMountainsAndWoodlands[x, y],
+                    City = settings.MapCity[x, y] != 0 || point == 6,
+                    ResourcePoint = point >= 1 && point <= 5 ? (ResourcePoint)point : ResourcePoint.DoesNotExist
+                };
+                GridMap.Map[x * width + y] = tile;
+                if (point >= 1 && point <= 3)
+                {
+                    Tile banner = Spawn("Game/Banner", "Banner", tile.Position);
+                    banner.BannerInfo = banner.GetComponent<BannerInfo>();
+                    banner.BannerInfo.inte(-1);
+                    GridMap.Banner.Add(banner);
+                }
+            }
+        }
+        int id = 0;
+        for (int x = 0; x < width; x++)
+        {
+            for (int y = 0; y < height; y++)
+            {
+                if (settings.MapCity[x, y] != 0)
+                {
+                    int camp = settings.MapCity[x, y] - 1;
+                    InitCity(new Vector3(x, y, 0), camp, id++);
+                    InitUnit(camp, 0, new Vector3(x, y, 0)).Unit.MovingForc = GameHelper.Instance.Units[camp * 4].Mobile;
+                }
+                else if (settings.MapResourcePoint[x, y] == 6)
+                {
+                    InitCity(new Vector3(x, y, 0), -1, id++);
+                }
+            }
+        }
+        Game.Instance.Open(GameManager.Instance.Completefile.Player);
+    }
+
+    //从对象池取出一个地图对象，放在 (x, y)
+    Tile Spawn(string path, string name, Vector3 position)
+    {
+        Tile tile = Util_PoolLoading.Spawn(path, transform).GetComponent<Tile>();
+        tile.name = name + "_" + position.x + "_" + position.y;
+        tile.Position = position;
+        tile.transform.position = new Vector3(position.x - position.y, (position.x + position.y) * 0.5f, 0);
+        tile.Activation = true;
+        return tile;
+    }
+
+    //城市：camp 为 -1 时是中立城堡
+    public CityInfo InitCity(Vector3 position, int camp, int id)
+    {
+        Tile tile = Spawn("Game/City", "City", position);
+        CityInfo city = tile.GetComponent<CityInfo>();
+        tile.CityInfo = city;
+        city.Tile = tile;
+        city.info = new GameData.CityDate { id = id, Camp = camp, PreviousCamp = -1, Havecity = -1, Grade = 1 };
+        if (camp >= 0)
+        {
+            city.info.Buildings = new List<int>(GameHelper.Instance.CityTybe.CityList[camp].Buildings);
+            city.info.Unlocklevel = new List<int>(GameHelper.Instance.CityTybe.CityList[camp].Unlocklevel);
+            city.info.Buildinglist = new List<Buildinglist>(GameHelper.Instance.CityTybe.CityList[camp].Buildinglist);
+        }
+        GridMap.City.Add(tile);
+        GridMap.CityZ[GridMap.Get(position)] = tile;
+        GridMap.Map[GridMap.Get(position)].GetComponent<PolygonCollider2D>().enabled = false;
+        city.Init(true);
+        if (camp >= 0)
+        {
+            Game.Instance.GetCampAt(city);
+        }
+        return city;
+    }
+
+    //单位：放在 position，计入所属玩家
+    public UnitInfo InitUnit(int camp, int id, Vector3 position)
+    {
+        Tile tile = Spawn("Game/Unit", "Unit", position);
+        UnitInfo unit = tile.GetComponent<UnitInfo>();
+        tile.UnitInfo = unit;
+        unit.Tile = tile;
+        unit.Unit = GameHelper.Instance.Price(false, camp, id, inteID++, 0, new List<int>());
+        if (tile.transform.childCount > 4)
+        {
+            DestroyImmediate(tile.transform.GetChild(4).gameObject);
+        }
+        Instantiate(GameHelper.Instance.GameSprites.Map.UnitAINM[camp * 4 + id], tile.transform).name = "Anim";
+        GridMap.Unit.Add(tile);
+        GridMap.UnitZ[GridMap.Get(position)] = tile;
+        GridMap.Collider(position, false);
+        unit.Init(true);
+        Game.Instance.GetCampAt(unit);
+        return unit;
     }
 
     public void NoviceTeaching()

@@ -5,7 +5,18 @@ using UnityEngine;
 /// </summary>
 public class PoolDestroyObject : MonoBehaviour
 {
+    public string Path;
+
+    //放回对象池；immediately 时立即销毁
     public void DestroyObject(bool immediately)
     {
+        if (immediately)
+        {
+            DestroyImmediate(gameObject);
+        }
+        else
+        {
+            Util_PoolLoading.Recycle(gameObject, Path);
+        }
     }
 }

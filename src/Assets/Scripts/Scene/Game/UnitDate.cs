@@ -5,11 +5,15 @@ using System.Collections.Generic;
 /// </summary>
 public class UnitDate
 {
+    //单位编号（阵营内 0-3）、实例编号
+    public int ID;
     public int inteID;
     public int Camp;
     public int Grade;
+    public int Exp;
     public int HP;
     public int life;
+    public int Attack;
     public int Population;
     public int Mobile;
     public int MovingForc;
