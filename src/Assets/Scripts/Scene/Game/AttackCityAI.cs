@@ -5,5 +5,6 @@ using System.Collections.Generic;
 /// </summary>
 public class AttackCityAI
 {
+    public Tile City;
     public List<UnitInfo> Attack_Units = new List<UnitInfo>();
 }

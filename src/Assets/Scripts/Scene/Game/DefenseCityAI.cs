@@ -5,5 +5,6 @@ using System.Collections.Generic;
 /// </summary>
 public class DefenseCityAI
 {
+    public Tile City;
     public List<UnitInfo> Unit = new List<UnitInfo>();
 }

@@ -527,6 +527,7 @@ public class Game : MonoBehaviour
         MapGenerator.Instance.AI.Clear();
         if (GameManager.Instance.Completefile.GameSettings.GameTybe == GameTybe.HotSeat)
         {
+            StartCoroutine(MapGenerator.Instance.AIgo());
         }
         else
         {

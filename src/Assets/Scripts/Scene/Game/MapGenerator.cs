@@ -132,12 +132,42 @@ public class MapGenerator : MonoBehaviour
     {
     }
 
+    //排入一个等待行动的 AI 玩家
     public void PlaerMap(int player)
     {
+        AI.Add(player);
     }
 
+    //依次进行排队的 AI 玩家的回合，然后把回合交给下一个人类玩家
     public IEnumerator AIgo()
     {
-        yield break;
+        GameData.Completefile completefile = GameManager.Instance.Completefile;
+        Game.Instance.PerformAi = true;
+        foreach (int camp in AI.ConvertAll(player => completefile.Playeinfo[player].Camp))
+        {
+            yield return GameAI.Instance.Wait();
+            int player = GameManager.Instance.SetCmapGetPlayr(camp);
+            if (player < 0)
+            {
+                continue;
+            }
+            completefile.Player = player;
+            yield return Game.Instance.AddNext(player);
+            yield return GameAI.Instance.Play(player);
+            yield return Game.Instance.DealBeforeTurn(player);
+        }
+        yield return GameAI.Instance.Wait();
+        int next = completefile.Player;
+        for (int i = 0; i < completefile.Playeinfo.Count; i++)
+        {
+            next = (next + 1) % completefile.Playeinfo.Count;
+            if (!completefile.Playeinfo[next].AI)
+            {
+                break;
+            }
+        }
+        completefile.Player = next;
+        yield return Game.Instance.AddNext(next);
+        Game.Instance.Open(next);
     }
 }
