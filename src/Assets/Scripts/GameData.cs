@@ -116,6 +116,9 @@ namespace GameData
         public int[,] MapParcelColor;
         public int[,] MapResourcePoint;
         public UnityEngine.Vector3 CameraPos;
+        //进行中的对局：单位与地块占有者
+        public List<UnitDate> Units;
+        public int[,] MapOwner;
     }
 
     /// <summary>

@@ -63,6 +63,10 @@ public class GameManager : MonoBehaviour
 
     public void SaveCompletefile()
     {
+        if (MapGenerator.Instance != null)
+        {
+            MapGenerator.Instance.Save();
+        }
         Write(ArchiveFile(Completefile.GameSettings.GameTybe, Completefile.GameSettings.Player), Completefile);
     }
 

@@ -103,7 +103,7 @@ public class Game : MonoBehaviour
         }
         CameraController.Instance.Generate();
         MapGenerator.Instance.Generate();
-        DifficultySetting();
+        if (!GameManager.Instance.Completefile.GameSettings.Archive) DifficultySetting();
         TTUIPage.ShowPage<UIGameMenuInfoPage>();
         TTUIPage.ShowPage<UIGameoverPage>();
         GameManager.Instance.UItybe = UItybe.Game;

@@ -21,10 +21,13 @@ public class MapGenerator : MonoBehaviour
         GridMap = GetComponent<GridMap>();
     }
 
-    //按 GameSettings 的地图数组生成地块、城市、资源点与每个首都上的一个单位，然后开始当前玩家的回合
+    //按 GameSettings 的地图数组生成地块、城市、资源点与每个首都上的一个单位，读档时按存档恢复城市、单位和占有者，然后开始当前玩家的回合
     public void Generate()
     {
-        GameData.GameSettings settings = GameManager.Instance.Completefile.GameSettings;
+        GameData.Completefile completefile = GameManager.Instance.Completefile;
+        GameData.GameSettings settings = completefile.GameSettings;
+        int[] population = completefile.Playeinfo.ConvertAll(item => item.Population).ToArray();
+        int[] actualPopulation = completefile.Playeinfo.ConvertAll(item => item.ActualPopulation).ToArray();
         GridMap.Map = new Tile[width * height];
         GridMap.UnitZ = new Tile[width * height];
         GridMap.CityZ = new Tile[width * height];
@@ -46,8 +49,14 @@ public class MapGenerator : MonoBehaviour
                 {
                     Tile banner = Spawn("Game/Banner", "Banner", tile.Position);
                     banner.BannerInfo = banner.GetComponent<BannerInfo>();
-                    banner.BannerInfo.inte(-1);
+                    tile.MapInfo.Cmap = settings.Archive ? settings.MapOwner[x, y] : -1;
+                    banner.BannerInfo.inte(tile.MapInfo.Cmap);
                     GridMap.Banner.Add(banner);
+                    if (tile.MapInfo.Cmap >= 0)
+                    {
+                        PlayerUnit owner = Game.Instance.List[GameManager.Instance.SetCmapGetPlayr(tile.MapInfo.Cmap)];
+                        (point == 1 ? owner.GoldMine : point == 2 ? owner.CrystalMine : owner.Farmland).Add(tile);
+                    }
                 }
             }
         }
@@ -56,19 +65,53 @@ public class MapGenerator : MonoBehaviour
         {
             for (int y = 0; y < height; y++)
             {
-                if (settings.MapCity[x, y] != 0)
+                if (settings.MapCity[x, y] != 0 || settings.MapResourcePoint[x, y] == 6)
                 {
                     int camp = settings.MapCity[x, y] - 1;
-                    InitCity(new Vector3(x, y, 0), camp, id++);
-                    InitUnit(camp, 0, new Vector3(x, y, 0)).Unit.MovingForc = GameHelper.Instance.Units[camp * 4].Mobile;
-                }
-                else if (settings.MapResourcePoint[x, y] == 6)
-                {
-                    InitCity(new Vector3(x, y, 0), -1, id++);
+                    InitCity(new Vector3(x, y, 0), settings.Archive ? settings.City[id] : NewCity(camp, id));
+                    if (!settings.Archive && camp >= 0)
+                    {
+                        InitUnit(camp, 0, new Vector3(x, y, 0)).Unit.MovingForc = GameHelper.Instance.Units[camp * 4].Mobile;
+                    }
+                    id++;
                 }
             }
         }
-        Game.Instance.Open(GameManager.Instance.Completefile.Player);
+        if (settings.Archive)
+        {
+            foreach (UnitDate date in settings.Units)
+            {
+                UnitInfo unit = InitUnit(date.Camp, date.ID, date.Position);
+                unit.Unit = date;
+                unit.Init(true);
+            }
+            for (int i = 0; i < completefile.Playeinfo.Count; i++)
+            {
+                completefile.Playeinfo[i].Population = population[i];
+                completefile.Playeinfo[i].ActualPopulation = actualPopulation[i];
+            }
+        }
+        Game.Instance.Open(completefile.Player);
+    }
+
+    //存档：城市、单位与地块占有者写进 GameSettings
+    public void Save()
+    {
+        GameData.GameSettings settings = GameManager.Instance.Completefile.GameSettings;
+        settings.City = GridMap.City.ConvertAll(item => item.CityInfo.info).ToArray();
+        settings.Units = GridMap.Unit.ConvertAll(item =>
+        {
+            item.UnitInfo.Unit.Position = item.Position;
+            return item.UnitInfo.Unit;
+        });
+        settings.MapOwner = new int[width, height];
+        for (int x = 0; x < width; x++)
+        {
+            for (int y = 0; y < height; y++)
+            {
+                settings.MapOwner[x, y] = GridMap.Map[x * width + y].MapInfo.Cmap;
+            }
+        }
     }
 
     //从对象池取出一个地图对象，放在 (x, y)
@@ -82,25 +125,31 @@ public class MapGenerator : MonoBehaviour
         return tile;
     }
 
-    //城市：camp 为 -1 时是中立城堡
-    public CityInfo InitCity(Vector3 position, int camp, int id)
+    //新城市的数据：camp 为 -1 时是中立城堡
+    GameData.CityDate NewCity(int camp, int id)
+    {
+        GameData.CityDate info = new GameData.CityDate { id = id, Camp = camp, PreviousCamp = -1, Havecity = -1, Grade = 1 };
+        if (camp >= 0)
+        {
+            info.Buildings = new List<int>(GameHelper.Instance.CityTybe.CityList[camp].Buildings);
+            info.Unlocklevel = new List<int>(GameHelper.Instance.CityTybe.CityList[camp].Unlocklevel);
+            info.Buildinglist = new List<Buildinglist>(GameHelper.Instance.CityTybe.CityList[camp].Buildinglist);
+        }
+        return info;
+    }
+
+    public CityInfo InitCity(Vector3 position, GameData.CityDate info)
     {
         Tile tile = Spawn("Game/City", "City", position);
         CityInfo city = tile.GetComponent<CityInfo>();
         tile.CityInfo = city;
         city.Tile = tile;
-        city.info = new GameData.CityDate { id = id, Camp = camp, PreviousCamp = -1, Havecity = -1, Grade = 1 };
-        if (camp >= 0)
-        {
-            city.info.Buildings = new List<int>(GameHelper.Instance.CityTybe.CityList[camp].Buildings);
-            city.info.Unlocklevel = new List<int>(GameHelper.Instance.CityTybe.CityList[camp].Unlocklevel);
-            city.info.Buildinglist = new List<Buildinglist>(GameHelper.Instance.CityTybe.CityList[camp].Buildinglist);
-        }
+        city.info = info;
         GridMap.City.Add(tile);
         GridMap.CityZ[GridMap.Get(position)] = tile;
         GridMap.Map[GridMap.Get(position)].GetComponent<PolygonCollider2D>().enabled = false;
         city.Init(true);
-        if (camp >= 0)
+        if (info.Camp >= 0)
         {
             Game.Instance.GetCampAt(city);
         }

@@ -9,6 +9,8 @@ public class UnitDate
     public int ID;
     public int inteID;
     public int Camp;
+    //存档时的位置
+    public UnityEngine.Vector3 Position;
     public int Grade;
     public int Exp;
     public int HP;
