@@ -74,7 +74,7 @@ public class UIGameEndPage : TTUIPage
             {
                 Multi_UserArrivalTimeArrives();
             }
-            if (GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCmapGetPlayr(Game.Instance.Camp)].AI == false)
+            else if (GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCmapGetPlayr(Game.Instance.Camp)].AI == false)
             {
                 int a = 0;
                 for (int b = 0; b < GameManager.Instance.Completefile.Playeinfo.Count; b++)
@@ -84,10 +84,18 @@ public class UIGameEndPage : TTUIPage
                         a++;
                     }
                 }
-                if (a >0)
+                if (a >1)
                 {
                     AudioManager.Instance.PlayNewSound("cmapdeose", false, false, null, GameData.AudioTybe.Sound);
                     SingAIFailuer();
+                }
+                else if (GameManager.Instance.Completefile.GameSettings.GameMode == GameData.GameMode.Dominate)
+                {
+                    MultiMOde1Win();
+                }
+                else
+                {
+                    MultiMOde0Win();
                 }
             }
             else
@@ -125,7 +133,7 @@ public class UIGameEndPage : TTUIPage
         Game.Instance.Ending = true;
         List<int> list = new List<int>();
         int maxPoints = 0;
-        bool win = false;
+        win = false;
         int AIname = -1;
         for (int i = 0; i <6; i++)
         {
@@ -578,7 +586,7 @@ public class UIGameEndPage : TTUIPage
         int AIname = 0;
         for (int i = 0; i < GameManager.Instance.Completefile.Playeinfo.Count; i++)
         {
-            if (GameManager.Instance.Completefile.Playeinfo[i].AI == false)
+            if (GameManager.Instance.Completefile.Playeinfo[i].AI == false && Game.Instance.List[i].City.Count > 0)
             {
                 AIname = i;
             }
@@ -689,7 +697,7 @@ public class UIGameEndPage : TTUIPage
         int AIname = 0;
         for (int i = 0; i < GameManager.Instance.Completefile.Playeinfo.Count; i++)
         {
-            if (GameManager.Instance.Completefile.Playeinfo[i].AI == false)
+            if (GameManager.Instance.Completefile.Playeinfo[i].AI == false && Game.Instance.List[i].City.Count > 0)
             {
                 AIname = i;
             }
@@ -816,6 +824,8 @@ public class UIGameEndPage : TTUIPage
                 }
             }
         }
+        GameManager.Instance.SaveSettings();
+        GameManager.Instance.SaveGameData();
         GameManager.Instance.Completefile = null;
         Destroy(GameObject.Find("<Pooling>").gameObject);
         SceneManager.LoadScene("MuenUI");

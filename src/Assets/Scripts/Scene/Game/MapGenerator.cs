@@ -177,8 +177,43 @@ public class MapGenerator : MonoBehaviour
         return unit;
     }
 
+    //新手教程：固定的 10 x 10 地图，玩家（王国，首都在 (5, 6)）对一个电脑玩家（精灵）
     public void NoviceTeaching()
     {
+        GameData.GameSettings settings = new GameData.GameSettings
+        {
+            ArchiveName = LocalizationManager.Get("guidance_name"),
+            Player = -1,
+            Camps = new[] { 0, 1 },
+            Order = new[] { 1, 2 },
+            MapWaterAndland = new int[10, 10],
+            MapCity = new int[10, 10],
+            MapMountainsAndWoodlands = new int[10, 10],
+            MapParcelColor = new int[10, 10],
+            MapResourcePoint = new int[10, 10]
+        };
+        for (int x = 0; x < 10; x++)
+        {
+            for (int y = 0; y < 10; y++)
+            {
+                settings.MapWaterAndland[x, y] = x == 0 || y == 9 ? 1 : 0;
+                settings.MapMountainsAndWoodlands[x, y] = x == 0 || y == 9 ? 999 : (x + y) % 7 == 3 ? 1 : 0;
+                settings.MapParcelColor[x, y] = x >= 4 && y >= 5 ? 1 : x <= 3 && y <= 3 ? 2 : 0;
+            }
+        }
+        settings.MapCity[5, 6] = 1;
+        settings.MapCity[2, 2] = 2;
+        settings.MapMountainsAndWoodlands[5, 6] = settings.MapMountainsAndWoodlands[2, 2] = settings.MapMountainsAndWoodlands[8, 8] = 999;
+        settings.MapMountainsAndWoodlands[7, 7] = 2;
+        settings.MapResourcePoint[7, 7] = 1;
+        settings.MapResourcePoint[4, 6] = 2;
+        settings.MapResourcePoint[6, 7] = 3;
+        settings.MapResourcePoint[8, 2] = 4;
+        settings.MapResourcePoint[3, 7] = 5;
+        settings.MapResourcePoint[8, 8] = 6;
+        GameManager.Instance.Completefile = new GameData.Completefile { GameSettings = settings };
+        GameManager.Instance.Completefile.Playeinfo.Add(new GameData.Playeinfo { Name = LocalizationManager.Get("player") + " 1", Camp = 0, Gold = 10, VictoryPoints = 1 });
+        GameManager.Instance.Completefile.Playeinfo.Add(new GameData.Playeinfo { Name = LocalizationManager.Get("player") + " 2", Camp = 1, AI = true, Gold = 10, VictoryPoints = 1 });
     }
 
     //排入一个等待行动的 AI 玩家
