@@ -40,6 +40,38 @@ public class TurnTests : Player
     }
 
     [Fact]
+    public void ComputerTrainsBuildsAndTakesCities()
+    {
+        Completefile game = Begin(false, "Player/Two");
+        Tile start = Game.Instance.List[1].Unit[0];
+        Vector3 position = start.Position;
+        game.Playeinfo[1].Gold = 40;
+        game.Playeinfo[1].Crystal = 5;
+        for (int i = 0; i < 6; i++)
+        {
+            EndTurn();
+        }
+        Assert.True(Game.Instance.List[1].Unit.Count > 1);
+        Assert.True(Game.Instance.List[1].City.Count > 1);
+        Assert.True(Game.Instance.List[1].City[0].CityInfo.info.Buildings.Count > 1);
+        Assert.NotEqual(position, start.Position);
+        Assert.Equal(Game.Instance.List[1].City.Count, MapGenerator.Instance.GridMap.City.FindAll(city => city.CityInfo.info.Camp == 1).Count);
+    }
+
+    [Fact]
+    public void ComputerWaitsWhileAPopupHoldsIt()
+    {
+        Completefile game = Begin(false, "Player/Two");
+        GameAI.Instance.up = false;
+        EndTurn();
+        Assert.Equal(1, game.GameSettings.Round);
+        Assert.True(Game.Instance.PerformAi);
+        GameAI.Instance.up = true;
+        Do("wait 3");
+        Assert.Equal((0, 2), (game.Player, game.GameSettings.Round));
+    }
+
+    [Fact]
     public void UnpaidUpkeepScrapsTheLargestUnit()
     {
         Completefile game = Begin(false, "Player/Two");

@@ -163,7 +163,9 @@ namespace UnityEngine
                     return !Engine.quit;
                 case "tap":
                     GameObject tapped = Find(path);
-                    if (tapped == null || !tapped.activeInHierarchy)
+                    // 与 Unity 一样，碰撞体被关闭的对象点不到
+                    PolygonCollider2D collider = tapped?.GetComponent<PolygonCollider2D>();
+                    if (tapped == null || !tapped.activeInHierarchy || (collider != null && !collider.enabled))
                     {
                         output.WriteLine("nothing at: " + path);
                         return true;

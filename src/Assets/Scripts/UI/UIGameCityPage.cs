@@ -27,8 +27,7 @@ public class UIGameCityPage : TTUIPage
         transform.Find("Back").GetComponent<Button>().onClick.AddListener(() =>
         {
             AudioManager.Instance.PlayNewSound("cancel", false, false, null, GameData.AudioTybe.Sound);
-            Hide();
-            ShowPage<UIGameMenuPage>();
+            CameraController.Instance.Deselect();
         });
     }
 

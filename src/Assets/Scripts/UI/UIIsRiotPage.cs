@@ -1,10 +1,78 @@
+using System.Collections.Generic;
+using System.Linq;
 using TinyTeam.UI;
 using UnityEngine;
+using UnityEngine.UI;
 
+/// <summary>
+/// 人类玩家夺取别的阵营的城市：确认后如同 Game.Occupie 中电脑玩家的分支完成占领；数据为 CityInfo
+/// </summary>
 public class UIIsRiotPage : TTUIPage
 {
     public UIIsRiotPage() : base(UIType.PopUp, UIMode.DoNothing, UICollider.Normal)
     {
         uiPath = "Game/UIIsRiot";
+    }
+
+    public override void Awake(GameObject go)
+    {
+        transform.Find("Text").GetComponent<Text>().text = LocalizationManager.Get("riot_text");
+        transform.Find("Sure/Text").GetComponent<Text>().text = LocalizationManager.Get("sure");
+        transform.Find("Sure").GetComponent<Button>().onClick.AddListener(() =>
+        {
+            AudioManager.Instance.PlayNewSound("checked", false, false, null, GameData.AudioTybe.Sound);
+            Hide();
+            Riot((CityInfo)data);
+        });
+    }
+
+    //城市反抗 1 回合（政策 Skil_2[4] 时不反抗、失去建筑并降级）；原阵营失去城市的人口，没有城市时对局结束
+    void Riot(CityInfo cityInfo)
+    {
+        GameData.Completefile file = GameManager.Instance.Completefile;
+        GameData.SkillTree skill = file.Playeinfo[file.Player].SkillTree;
+        int cmap = cityInfo.info.Camp;
+        int oll = GameManager.Instance.SetCmapGetPlayr(cityInfo.info.PreviousCamp);
+        bool isriot = cityInfo.info.Riot;
+        cityInfo.info.Camp = cityInfo.info.PreviousCamp;
+        if (skill.Skil_2[0])
+        {
+            Game.Instance.SetaddGold(1, cmap);
+        }
+        if (skill.Skil_2[4] && cmap == 4)
+        {
+            MapGenerator.Instance.GridMap.Cmpa_4_Riot(cityInfo.Tile.Position);
+        }
+        cityInfo.info.RtotTime = skill.Skil_2[4] ? 0 : 1;
+        cityInfo.info.Riot = cityInfo.info.RtotTime > 0;
+        //不反抗时只保留本阵营能建的建筑
+        List<int> kept = cityInfo.info.Riot ? cityInfo.info.Buildings : GameHelper.Instance.CityTybe.CityList.Find(item => item.Camp == cmap).Buildinglist.SelectMany(item => item.Building).ToList();
+        if (!isriot)
+        {
+            foreach (int building in cityInfo.info.Buildings.Where(kept.Contains))
+            {
+                file.Playeinfo[oll].Population -= building == 14 ? 1 : building == 0 || building == 6 || building == 15 ? 2 : 0;
+            }
+            file.Playeinfo[oll].Population -= Game.Instance.CityGetPopulation(cityInfo);
+        }
+        if (!cityInfo.info.Riot)
+        {
+            cityInfo.info.Unlocklevel = new List<int>(GameHelper.Instance.CityTybe.CityList[cmap].Unlocklevel);
+            cityInfo.info.Buildinglist = new List<Buildinglist>(GameHelper.Instance.CityTybe.CityList[cmap].Buildinglist);
+            if (!isriot)
+            {
+                cityInfo.info.Buildings.RemoveAll(building => building != 2 || !kept.Contains(building));
+            }
+            cityInfo.DownGrade();
+        }
+        cityInfo.info.Camp = cmap;
+        cityInfo.Activation(cityInfo.Tile.Activation);
+        if (Game.Instance.List[oll].City.Count == 0)
+        {
+            Game.Instance.Camp = file.Playeinfo[oll].Camp;
+            ShowPage<UIGameEndPage>();
+        }
+        cityInfo.Init(true);
+        Game.Instance.GetCampAt(cityInfo);
     }
 }

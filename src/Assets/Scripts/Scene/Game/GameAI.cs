@@ -154,7 +154,6 @@ public class GameAI : MonoBehaviour
         return attack != null ? attack.City : null;
     }
 
-#if UNITS_READY
     //先打相邻的敌方单位，否则向目标走一步能到的最近处，再打或占领脚下的城市、资源点
     void Act(UnitInfo unit, Tile target)
     {
@@ -192,9 +191,6 @@ public class GameAI : MonoBehaviour
         return false;
     }
 
-#else
-    void Act(UnitInfo unit, Tile target) { }
-#endif
     //8 邻接的步数
     public static int Distance(Vector3 a, Vector3 b)
     {

@@ -69,7 +69,8 @@ public class MapGenerator : MonoBehaviour
                 {
                     int camp = settings.MapCity[x, y] - 1;
                     InitCity(new Vector3(x, y, 0), settings.Archive ? settings.City[id] : NewCity(camp, id));
-                    if (!settings.Archive && camp >= 0)
+                    //新手教程里玩家的首都空着，留给教程中训练的单位
+                    if (!settings.Archive && camp >= 0 && !(GameManager.Instance.SettingsDate.NoviceTeaching && camp == 0))
                     {
                         InitUnit(camp, 0, new Vector3(x, y, 0)).Unit.MovingForc = GameHelper.Instance.Units[camp * 4].Mobile;
                     }

@@ -12,4 +12,10 @@ public class Tile : MonoBehaviour
     public UnitInfo UnitInfo;
     public BannerInfo BannerInfo;
     public BubbleInfo BubbleInfo;
+
+    //点击地图对象，由 CameraController 按点到的东西处理
+    void OnMouseUpAsButton()
+    {
+        CameraController.Instance.OnTap(this);
+    }
 }
