@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using GameData;
 using TinyTeam.UI;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// 相机与选中对象；相机位置限制在 minx..maxx、miny..maxy 内
@@ -17,6 +18,8 @@ public class CameraController : MonoBehaviour
     public GameData.Stratification stratification;
     public bool UseMode;
     public bool Wait1;
+    //新手教程进行到的步骤
+    public int Novice;
 
     void Awake()
     {
@@ -28,6 +31,19 @@ public class CameraController : MonoBehaviour
     {
         GameData.GameSettings settings = GameManager.Instance.Completefile.GameSettings;
         setPOS(settings.Archive ? settings.CameraPos : new Vector3((minx + maxx) / 2, (miny + maxy) / 2, 0));
+        //新手教程：欢迎页面，关闭后进入下一步
+        if (GameManager.Instance.SettingsDate.NoviceTeaching)
+        {
+            TTUIPage.ShowPage<UINovicePage>();
+            Transform page = TTUIPage.allPages["UINovicePage"].transform;
+            page.Find("Text").GetComponent<Text>().text = LocalizationManager.Get("guidance_1");
+            page.Find("Button/Text").GetComponent<Text>().text = LocalizationManager.Get("Ok_Recover");
+            page.Find("Button").GetComponent<Button>().onClick.AddListener(() =>
+            {
+                TTUIPage.ClosePage<UINovicePage>();
+                initNextui();
+            });
+        }
     }
 
     public void setPOS(Vector3 position)
@@ -40,11 +56,11 @@ public class CameraController : MonoBehaviour
         GameManager.Instance.Completefile.GameSettings.CameraPos = transform.position;
     }
 
-    //点击地图：回合交接中（UseMode）不响应。点自己的单位选中它；选中单位后点地块移动、点相邻敌方单位攻击；
-    //点自己单位头上的气泡占领；点自己的城市打开城市页面；其他城市和地块显示地块信息
+    //点击地图：回合交接中（UseMode）或新手引导等待中（Wait1）不响应。点自己的单位选中它；选中单位后点地块移动、点相邻敌方单位攻击；
+    //点自己单位头上的气泡占领；点城市打开城市页面；其他地块显示地块信息
     public void OnTap(Tile tile)
     {
-        if (UseMode)
+        if (UseMode || Wait1)
         {
             return;
         }
@@ -62,7 +78,18 @@ public class CameraController : MonoBehaviour
         }
         else if (tile.UnitInfo != null && tile.UnitInfo.Unit.Camp == camp)
         {
-            Select(tile.UnitInfo);
+            Tile city = MapGenerator.Instance.GridMap.CityZ[MapGenerator.Instance.GridMap.Get(tile.Position)];
+            //再点一次选中的单位：改选它脚下的城市
+            if (unit == tile.UnitInfo && city != null)
+            {
+                Show<UIGameCityPage>(city.CityInfo);
+                Selected = city.gameObject;
+                stratification = Stratification.IsUnit;
+            }
+            else
+            {
+                Select(tile.UnitInfo);
+            }
         }
         else if (unit != null)
         {
@@ -78,7 +105,7 @@ public class CameraController : MonoBehaviour
                 }
             }
         }
-        else if (tile.CityInfo != null && tile.CityInfo.info.Camp == camp)
+        else if (tile.CityInfo != null)
         {
             Show<UIGameCityPage>(tile.CityInfo);
             Selected = tile.gameObject;
@@ -117,19 +144,50 @@ public class CameraController : MonoBehaviour
         TTUIPage.ShowPage<T>(data);
     }
 
+    //新手教程：相机移到玩家的城市
     public void Camermobile(int step)
     {
+        setPOS(Game.Instance.List[0].City[0].transform.position);
     }
 
+    //新手教程的下一步：1 介绍城市、训练和结束回合，2 政策，3 建筑
     public void initNextui()
     {
+        Novice++;
+        switch (Novice)
+        {
+            case 1:
+                TTUIPage.ShowPage<UINoviceIntroducePage>();
+                break;
+            case 2:
+                TTUIPage.ShowPage<UINovicePolicyPage>();
+                break;
+            case 3:
+                TTUIPage.ShowPage<UINoviceputupPage>();
+                break;
+        }
     }
 
+    //回合回到玩家手上时进入政策这一步
+    void Update()
+    {
+        if (Novice == 1 && GameManager.Instance.Completefile.GameSettings.Round == 2 && !Game.Instance.PerformAi)
+        {
+            initNextui();
+        }
+    }
+
+    //政策这一步结束：恢复游戏信息
     public void PolicyEnd()
     {
+        TTUIPage.ShowPage<UIGameMenuInfoPage>();
     }
 
+    //新手引导结束：回到游戏菜单，之后按普通对局进行
     public void NoviceEnd()
     {
+        Deselect();
+        TTUIPage.ShowPage<UIGameMenuInfoPage>();
+        TTUIPage.ShowPage<UIGameoverPage>();
     }
 }
