@@ -10,6 +10,11 @@ public class PoolDestroyObject : MonoBehaviour
     //放回对象池；immediately 时立即销毁
     public void DestroyObject(bool immediately)
     {
+        //离开地图的对象不再是选中的对象
+        if (CameraController.Instance != null && CameraController.Instance.Selected == gameObject)
+        {
+            CameraController.Instance.Selected = null;
+        }
         if (immediately)
         {
             DestroyImmediate(gameObject);
