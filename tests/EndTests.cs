@@ -11,8 +11,20 @@ public class EndTests : Player
     {
         Save("Settings.json", new SettingsDate { NoviceTeaching = false });
         Random.InitState(3);
-        StartNewGame(hotSeat, options, 0, 1);
+        StartNewGame(hotSeat, options, 0, 1, 2);
         return GameManager.Instance.Completefile;
+    }
+
+    // 玩家 player 的全部单位离开地图，由 taker 阵营的一个单位站上 player 的最后一座城市并占领它
+    void TakeLastCity(int player, int taker)
+    {
+        foreach (Tile unit in Game.Instance.List[player].Unit.ToArray())
+        {
+            Game.Instance.Recycling(unit.UnitInfo);
+        }
+        Tile city = Game.Instance.List[player].City[0];
+        Assert.True(MapGenerator.Instance.InitUnit(GameManager.Instance.Completefile.Playeinfo[taker].Camp, 0, city.Position).Occupy());
+        Do("click UIRoot/PopupRoot/UIIsRiot(Clone)/Sure");
     }
 
     void EndTurn()
@@ -24,7 +36,7 @@ public class EndTests : Player
     [Fact]
     public void RoundLimitWinScoresAndTheMenuButtonKeepsTheScore()
     {
-        Completefile game = Begin(false, "Player/Two", "GameMode/Dominate");
+        Completefile game = Begin(false, "GameMode/Dominate");
         game.Playeinfo[0].VictoryPoints = 9;
         game.GameSettings.Round = Game.Instance.Roundlimit;
         EndTurn();
@@ -46,11 +58,64 @@ public class EndTests : Player
     [Fact]
     public void RoundLimitWithMorePointsForTheComputerIsADefeat()
     {
-        Completefile game = Begin(false, "Player/Two", "GameMode/Dominate");
+        Completefile game = Begin(false, "GameMode/Dominate");
         game.Playeinfo[1].VictoryPoints = 9;
         game.GameSettings.Round = Game.Instance.Roundlimit;
         EndTurn();
         Assert.Contains("Title \"Defeat\"", Show(End + "/Result"));
         Assert.Empty(GameManager.Instance.GameData.DominateAndSingle);
+    }
+
+    [Fact]
+    public void LosingTheLastCityIsADefeatWithTheWayBackToTheMenu()
+    {
+        Completefile game = Begin(false);
+        foreach (Tile unit in Game.Instance.List[0].Unit.ToArray())
+        {
+            Game.Instance.Recycling(unit.UnitInfo);
+        }
+        Tile capital = Game.Instance.List[0].City[0];
+        MapGenerator.Instance.InitUnit(1, 0, capital.Position);
+        EndTurn();
+        Assert.Equal(1, capital.CityInfo.info.Camp);
+        Assert.Contains("Your last city has fallen.", Show(End + "/Failure"));
+        Do("click " + End + "/Failure/Button");
+        Assert.NotNull(ConsolePlayer.Find("UIRoot/NormalRoot/UIMain(Clone)"));
+    }
+
+    [Fact]
+    public void AFallenComputerIsRemovedAndTheLastOneGivesTheConquestWin()
+    {
+        Completefile game = Begin(false);
+        TakeLastCity(1, 0);
+        Assert.Contains("Text \"Elves has been destroyed.\"", Show(End + "/Fallen"));
+        Do("click " + End + "/Fallen/Button");
+        Assert.Equal(new[] { 0, 2 }, game.GameSettings.Camps);
+        Assert.DoesNotContain(MapGenerator.Instance.GridMap.Unit, unit => unit.UnitInfo.Unit.Camp == 1);
+        Assert.Equal("", Show(End));
+
+        TakeLastCity(1, 0);
+        Do("click " + End + "/Fallen/Button");
+        Assert.Contains("Title \"Victory!\"", Show(End + "/Result"));
+        Assert.Single(GameManager.Instance.GameData.ConquerAndSingle);
+    }
+
+    [Fact]
+    public void PassAndPlayEndsAtTheRoundLimitAndByConquest()
+    {
+        Completefile game = Begin(true, "GameMode/Dominate");
+        game.GameSettings.Round = Game.Instance.Roundlimit;
+        EndTurn();
+        EndTurn();
+        EndTurn();
+        Assert.Contains("Title \"Victory!\"", Show(End + "/Result"));
+        Assert.Single(GameManager.Instance.GameData.DominateAndHotSeat);
+
+        game = Begin(true);
+        TakeLastCity(1, 0);
+        Do("click " + End + "/Fallen/Button");
+        TakeLastCity(1, 0);
+        Assert.Contains("Text \"Player 1 wins the game.\"", Show(End + "/Result"));
+        Assert.Single(GameManager.Instance.GameData.ConquerAndHotSeat);
     }
 }

@@ -577,6 +577,11 @@ public class UIGameEndPage : TTUIPage
             rd.Score = Score;
             GameManager.Instance.GameData.DominateAndHotSeat.Add(rd);
         }
+        gam[0].transform.GetChild(4).GetChild(0).GetComponent<Text>().text = LocalizationManager.Get("main_menu");
+        gam[0].transform.GetChild(4).GetComponent<Button>().onClick.AddListener(() => {
+            Quit();
+        });
+        gam[0].gameObject.SetActive(true);
     }
     /// <summary>
     /// 支配胜利
