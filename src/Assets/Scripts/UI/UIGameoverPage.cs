@@ -18,6 +18,11 @@ public class UIGameoverPage : TTUIPage
         transform.Find("Exit/Text").GetComponent<Text>().text = LocalizationManager.Get("exit&save");
         transform.Find("Exit").GetComponent<Button>().onClick.AddListener(() =>
         {
+            //电脑玩家行动时不能离开，存档总停在人类玩家的回合
+            if (Game.Instance.PerformAi)
+            {
+                return;
+            }
             AudioManager.Instance.PlayNewSound("checked", false, false, null, GameData.AudioTybe.Sound);
             CameraController.Instance.SaveCameraPos();
             GameManager.Instance.SaveCompletefile();
