@@ -57,7 +57,7 @@ public class UIPolicyPage : TTUIPage
     }
 
     //与 Game.AddPolicy 相同的前提：0、1 随时；2、3 要 0；4 要 0 或 1；5、6 要 1
-    public static bool Open(bool[] tree, int id)
+    static bool Open(bool[] tree, int id)
     {
         switch (id)
         {

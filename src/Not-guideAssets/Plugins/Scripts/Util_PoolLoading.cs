@@ -49,10 +49,7 @@ public class Util_PoolLoading : MonoBehaviour
     public static GameObject Spawn(string path, Transform parent)
     {
         List<GameObject> list;
-        if (Pool.TryGetValue(path, out list))
-        {
-            list.RemoveAll(item => item == null);
-        }
+        Pool.TryGetValue(path, out list);
         GameObject go;
         if (list != null && list.Count > 0)
         {
@@ -69,14 +66,9 @@ public class Util_PoolLoading : MonoBehaviour
         return go;
     }
 
-    //放回池中；池已销毁时直接销毁
+    //放回池中
     public static void Recycle(GameObject go, string path)
     {
-        if (Pooling == null)
-        {
-            Destroy(go);
-            return;
-        }
         go.SetActive(false);
         go.transform.SetParent(Pooling.transform);
         go.transform.GetOrAddComponent<PoolDestroyObject>().Path = path;

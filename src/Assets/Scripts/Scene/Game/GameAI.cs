@@ -192,7 +192,7 @@ public class GameAI : MonoBehaviour
     }
 
     //8 邻接的步数
-    public static int Distance(Vector3 a, Vector3 b)
+    static int Distance(Vector3 a, Vector3 b)
     {
         return (int)System.Math.Max(Mathf.Abs(a.x - b.x), Mathf.Abs(a.y - b.y));
     }

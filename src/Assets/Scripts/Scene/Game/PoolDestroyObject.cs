@@ -7,7 +7,7 @@ public class PoolDestroyObject : MonoBehaviour
 {
     public string Path;
 
-    //放回对象池；immediately 时立即销毁
+    //放回对象池（调用处都传 false）
     public void DestroyObject(bool immediately)
     {
         //离开地图的对象不再是选中的对象
@@ -15,13 +15,6 @@ public class PoolDestroyObject : MonoBehaviour
         {
             CameraController.Instance.Selected = null;
         }
-        if (immediately)
-        {
-            DestroyImmediate(gameObject);
-        }
-        else
-        {
-            Util_PoolLoading.Recycle(gameObject, Path);
-        }
+        Util_PoolLoading.Recycle(gameObject, Path);
     }
 }
