@@ -126,8 +126,9 @@ public class UnitTests : Player
     public void TapOnAFreeCityInReachMovesTheUnitThereAndShowsItsBubble()
     {
         Begin(0, 1);
-        Tile city = Map.City.First(c => c.CityInfo.info.Camp == -1 && Cells().Any(n => Empty(n) && Steps(n, c.Position) == 2));
-        Vector3 from = Cells().First(n => Empty(n) && Steps(n, city.Position) == 2);
+        // 离一座中立城市两步、中间有空陆地可走的格子
+        (Tile city, Vector3 from) = Map.City.Where(c => c.CityInfo.info.Camp == -1)
+            .SelectMany(c => Cells().Where(n => Empty(n) && Steps(n, c.Position) == 2 && Cells().Any(m => Empty(m) && Steps(m, n) == 1 && Steps(m, c.Position) == 1)).Select(n => (c, n))).First();
         UnitInfo archer = Put(0, 1, from, 2);
         Tap(archer.Tile);
         Tap(city);
@@ -167,7 +168,7 @@ public class UnitTests : Player
     public void AttackingAnAdjacentEnemyHurtsItAndTheSurvivorStrikesBackOnce()
     {
         Begin(0, 1);
-        Vector3 p = EmptyRow(2);
+        Vector3 p = EmptyRow(4);
         UnitInfo warrior = Put(0, 0, p);
         UnitInfo enemy = Put(1, 0, p + new Vector3(1, 0, 0));
         Tap(warrior.Tile);
@@ -183,9 +184,9 @@ public class UnitTests : Player
         UnitInfo second = Put(0, 0, p + new Vector3(2, 0, 0));
         Assert.True(second.Attack(enemy));
         Assert.Equal(10, second.Unit.HP);
-        UnitInfo archer = Put(1, 1, Cells().First(c => Empty(c) && Steps(c, second.Tile.Position) == 1));
+        UnitInfo archer = Put(1, 1, p + new Vector3(3, 0, 0));
         Assert.False(warrior.Attack(archer));
-        UnitInfo third = Put(0, 0, Cells().First(c => Empty(c) && Steps(c, archer.Tile.Position) == 1));
+        UnitInfo third = Put(0, 0, p + new Vector3(4, 0, 0));
         Assert.True(third.Attack(archer));
         Assert.Equal(10 - 3, archer.Unit.HP);
         Assert.Equal(10, third.Unit.HP);

@@ -39,6 +39,7 @@ public class MapGenerator : MonoBehaviour
                 int point = settings.MapResourcePoint[x, y];
                 tile.MapInfo = new MapInfo
                 {
+                    Cmap = settings.Archive ? settings.MapOwner[x, y] : -1,
                     Water = settings.MapWaterAndland[x, y] == 1,
                     Terrain = settings.MapMountainsAndWoodlands[x, y],
                     City = settings.MapCity[x, y] != 0 || point == 6,
@@ -49,7 +50,6 @@ public class MapGenerator : MonoBehaviour
                 {
                     Tile banner = Spawn("Game/Banner", "Banner", tile.Position);
                     banner.BannerInfo = banner.GetComponent<BannerInfo>();
-                    tile.MapInfo.Cmap = settings.Archive ? settings.MapOwner[x, y] : -1;
                     banner.BannerInfo.inte(tile.MapInfo.Cmap);
                     GridMap.Banner.Add(banner);
                     if (tile.MapInfo.Cmap >= 0)
