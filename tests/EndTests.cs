@@ -105,17 +105,26 @@ public class EndTests : Player
     {
         Completefile game = Begin(true, "GameMode/Dominate");
         game.GameSettings.Round = Game.Instance.Roundlimit;
+        game.Playeinfo[1].VictoryPoints = 7;
         EndTurn();
         EndTurn();
         EndTurn();
-        Assert.Contains("Title \"Victory!\"", Show(End + "/Result"));
+        string panel = Show(End + "/Result");
+        Assert.Contains("Title \"Victory!\"", panel);
+        Assert.Contains("Text \"Player 2 wins the game.\"", panel);
+        Assert.Contains("Player1 \"Player 1--------" + game.Playeinfo[0].VictoryPoints + "\"", panel);
+        Assert.Contains("Player2 \"Player 2--------7\"", panel);
+        Assert.Contains("Player3 \"Player 3--------" + game.Playeinfo[2].VictoryPoints + "\"", panel);
+        Assert.DoesNotContain("Player4", panel);
         Assert.Single(GameManager.Instance.GameData.DominateAndHotSeat);
 
         game = Begin(true);
         TakeLastCity(1, 0);
         Do("click " + End + "/Fallen/Button");
         TakeLastCity(1, 0);
-        Assert.Contains("Text \"Player 1 wins the game.\"", Show(End + "/Result"));
+        panel = Show(End + "/Result");
+        Assert.Contains("Text \"Player 1 wins the game.\"", panel);
+        Assert.Contains("Text \"Main Menu\"", panel);
         Assert.Single(GameManager.Instance.GameData.ConquerAndHotSeat);
     }
 }

@@ -22,6 +22,7 @@ public class SaveTests : Player
             Units = Game.Instance.List.ConvertAll(player => player.Unit.ConvertAll(unit => new { unit.Position, unit.UnitInfo.Unit.ID, unit.UnitInfo.Unit.HP, unit.UnitInfo.Unit.MovingForc, unit.UnitInfo.Unit.SKill, unit.UnitInfo.Unit.Status, unit.UnitInfo.Unit.Outline })),
             Mines = Game.Instance.List.ConvertAll(player => player.GoldMine.Concat(player.CrystalMine).Concat(player.Farmland).Select(tile => tile.Position).ToList()),
             Owners = map.Map.Select(tile => tile.MapInfo.Cmap).ToArray(),
+            Bubbles = map.Bubble.ConvertAll(bubble => bubble.name + " " + bubble.BubbleInfo.Unit.name),
             Camera = CameraController.Instance.transform.position
         });
     }
@@ -47,6 +48,15 @@ public class SaveTests : Player
         Tile mine = MapGenerator.Instance.GridMap.Map.First(tile => tile.MapInfo.ResourcePoint == ResourcePoint.GoldMine && MapGenerator.Instance.GridMap.UnitZ[MapGenerator.Instance.GridMap.Get(tile.Position)] == null);
         Assert.True(MapGenerator.Instance.InitUnit(0, 1, mine.Position).Occupy());
         GameManager.Instance.Completefile.Playeinfo[0].Gold = 20;
+        // 从中立城市旁的空陆地走上城市，头上出现占领气泡
+        GridMap map = MapGenerator.Instance.GridMap;
+        (Tile castle, Tile beside) = map.City.Where(city => city.CityInfo.info.Camp == -1).SelectMany(city => map.Map.Where(tile => !tile.MapInfo.Water
+            && map.UnitZ[map.Get(tile.Position)] == null && map.CityZ[map.Get(tile.Position)] == null && Mathf.Abs(tile.Position.x - city.Position.x) <= 1 && Mathf.Abs(tile.Position.y - city.Position.y) <= 1).Select(tile => (city, tile))).First();
+        UnitInfo scout = MapGenerator.Instance.InitUnit(0, 0, beside.Position);
+        scout.Unit.MovingForc = 1;
+        Do("tap Map/" + scout.name);
+        Do("tap Map/" + castle.name);
+        Assert.Contains(map.Bubble, bubble => bubble.BubbleInfo.Unit == scout.Tile);
         Do("tap Map/" + Game.Instance.List[0].Unit[1].name);
         Do("tap Map/" + Game.Instance.List[0].Unit[1].name);
         Do("click " + Normal + "UIGameCity(Clone)/PutUp/Building_0");

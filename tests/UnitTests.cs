@@ -312,6 +312,7 @@ public class UnitTests : Player
         Assert.Equal(population, File.Playeinfo[1].Population);
         Assert.Equal(2, File.Playeinfo[0].Population);
         Assert.Equal(0, Ground(city.Position).MapInfo.Cmap);
+        Assert.Contains("VictoryPoints \"Victory Points " + File.Playeinfo[0].VictoryPoints + "\"", Show("UIRoot/NormalRoot/UIGameMenuInfo(Clone)"));
 
         Do("click " + UnitPage + "/Back");
         Do("click " + Menu + "/Next");

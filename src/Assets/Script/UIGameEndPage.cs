@@ -473,7 +473,7 @@ public class UIGameEndPage : TTUIPage
         int AIname = -1;
         for (int i = 0; i <4; i++)
         {
-            if (i < GameManager.Instance.Completefile.Playeinfo.Count - 1)
+            if (i <= GameManager.Instance.Completefile.Playeinfo.Count - 1)
             {
                 list.Add(GameManager.Instance.Completefile.Playeinfo[i].VictoryPoints);
                 if (GameManager.Instance.Completefile.Playeinfo[i].VictoryPoints > maxPoints)
@@ -605,7 +605,7 @@ public class UIGameEndPage : TTUIPage
         gam[0].transform.GetChild(3).GetChild(0).GetComponent<Text>().text = LocalizationManager.Get("victory_points");//胜利积分
         for (int i = 0; i < 4; i++)
         {
-            if (i < GameManager.Instance.Completefile.Playeinfo.Count - 1)
+            if (i <= GameManager.Instance.Completefile.Playeinfo.Count - 1)
             {
                 gam[0].transform.GetChild(3).GetChild(i + 1).GetComponent<Text>().text = GameManager.Instance.Completefile.Playeinfo[i].Name + GameManager.Instance.Completefile.Playeinfo[i].VictoryPoints;
                 gam[0].transform.GetChild(3).GetChild(i + 1).gameObject.SetActive(true);
@@ -680,6 +680,7 @@ public class UIGameEndPage : TTUIPage
         {
             gam[0].transform.GetChild(3).GetChild(i).gameObject.SetActive(true);
         }
+        gam[0].transform.GetChild(4).GetChild(0).GetComponent<Text>().text = LocalizationManager.Get("main_menu");
         gam[0].transform.GetChild(4).GetComponent<Button>().onClick.AddListener(() => {
             AudioManager.Instance.PlayNewSound("Button", false, false, null, GameData.AudioTybe.Sound);
             Quit();
@@ -779,6 +780,7 @@ public class UIGameEndPage : TTUIPage
         {
             gam[0].transform.GetChild(3).GetChild(i).gameObject.SetActive(true);
         }
+        gam[0].transform.GetChild(4).GetChild(0).GetComponent<Text>().text = LocalizationManager.Get("main_menu");
         gam[0].transform.GetChild(4).GetComponent<Button>().onClick.AddListener(() => {
             AudioManager.Instance.PlayNewSound("Button", false, false, null, GameData.AudioTybe.Sound);
             Quit();

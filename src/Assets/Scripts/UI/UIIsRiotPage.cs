@@ -74,5 +74,6 @@ public class UIIsRiotPage : TTUIPage
         }
         cityInfo.Init(true);
         Game.Instance.GetCampAt(cityInfo);
+        ShowPage<UIGameMenuInfoPage>();
     }
 }

@@ -85,6 +85,7 @@ public class MapGenerator : MonoBehaviour
                 UnitInfo unit = InitUnit(date.Camp, date.ID, date.Position);
                 unit.Unit = date;
                 unit.Init(true);
+                unit.ShowBubble();
             }
             for (int i = 0; i < completefile.Playeinfo.Count; i++)
             {

@@ -96,6 +96,14 @@ public class UnitInfo : MonoBehaviour
         map.Collider(Tile.Position, false);
         Unit.MovingForc = 0;
         Acted();
+        ShowBubble();
+        return true;
+    }
+
+    //站在能占领的地方时头上出现气泡（移动后、读档恢复单位时）
+    public void ShowBubble()
+    {
+        GridMap map = MapGenerator.Instance.GridMap;
         if (CanOccupy())
         {
             switch (map.Map[map.Get(Tile.Position)].MapInfo.ResourcePoint)
@@ -111,7 +119,6 @@ public class UnitInfo : MonoBehaviour
                     break;
             }
         }
-        return true;
     }
 
     //攻击相邻的敌方单位，每回合一次（攻击后不能再移动）；活下来且能反击的一方反击一次
