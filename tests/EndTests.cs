@@ -112,6 +112,7 @@ public class EndTests : Player
         string panel = Show(End + "/Result");
         Assert.Contains("Title \"Victory!\"", panel);
         Assert.Contains("Text \"Player 2 wins the game.\"", panel);
+        Assert.Contains("Header \"Victory Points\"", panel);
         Assert.Contains("Player1 \"Player 1--------" + game.Playeinfo[0].VictoryPoints + "\"", panel);
         Assert.Contains("Player2 \"Player 2--------7\"", panel);
         Assert.Contains("Player3 \"Player 3--------" + game.Playeinfo[2].VictoryPoints + "\"", panel);
@@ -126,5 +127,11 @@ public class EndTests : Player
         Assert.Contains("Text \"Player 1 wins the game.\"", panel);
         Assert.Contains("Text \"Main Menu\"", panel);
         Assert.Single(GameManager.Instance.GameData.ConquerAndHotSeat);
+
+        game = Begin(true, "GameMode/Dominate");
+        TakeLastCity(1, 0);
+        Do("click " + End + "/Fallen/Button");
+        TakeLastCity(1, 0);
+        Assert.Contains("Player1 \"Player 1--------" + game.Playeinfo[0].VictoryPoints + "\"", Show(End + "/Result"));
     }
 }

@@ -500,6 +500,7 @@ public class UIGameEndPage : TTUIPage
         gam[0].transform.GetChild(2).GetComponent<Text>().text = GameManager.Instance.Completefile.Playeinfo[AIname].Name+ LocalizationManager.Get("win4");
         gam[0].transform.GetChild(3).GetChild(5).gameObject.SetActive(true);
         gam[0].transform.GetChild(3).GetChild(6).GetComponent<Text>().text = LocalizationManager.Get("victory_score");//胜利分数
+        gam[0].transform.GetChild(3).GetChild(0).GetComponent<Text>().text = LocalizationManager.Get("victory_points");//胜利积分
         //计算分数
         int Rounds = Game.Instance.Roundlimit;
         int Score = 0;
@@ -607,7 +608,7 @@ public class UIGameEndPage : TTUIPage
         {
             if (i <= GameManager.Instance.Completefile.Playeinfo.Count - 1)
             {
-                gam[0].transform.GetChild(3).GetChild(i + 1).GetComponent<Text>().text = GameManager.Instance.Completefile.Playeinfo[i].Name + GameManager.Instance.Completefile.Playeinfo[i].VictoryPoints;
+                gam[0].transform.GetChild(3).GetChild(i + 1).GetComponent<Text>().text = GameManager.Instance.Completefile.Playeinfo[i].Name + "--------" + GameManager.Instance.Completefile.Playeinfo[i].VictoryPoints;
                 gam[0].transform.GetChild(3).GetChild(i + 1).gameObject.SetActive(true);
             }
             else
