@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using GameData;
 using UnityEngine;
 using Xunit;
@@ -38,11 +39,14 @@ public class EndTests : Player
     {
         Completefile game = Begin(false, "GameMode/Dominate");
         game.Playeinfo[0].VictoryPoints = 9;
+        game.Playeinfo[0].AnnihilatedUnit = 3;
+        game.Playeinfo[0].lossUnit = 4;
         game.GameSettings.Round = Game.Instance.Roundlimit;
         EndTurn();
         string panel = Show(End + "/Result");
         Assert.Contains("Title \"Victory!\"", panel);
         Assert.Contains("Player1 \"Player 1-----------9\"", panel);
+        Assert.Contains("FightScore \"Battle score: 7\"", panel);
         Assert.Contains("Total \"Total score: ", panel);
         Assert.Single(GameManager.Instance.GameData.DominateAndSingle);
 
@@ -96,7 +100,10 @@ public class EndTests : Player
 
         TakeLastCity(1, 0);
         Do("click " + End + "/Fallen/Button");
-        Assert.Contains("Title \"Victory!\"", Show(End + "/Result"));
+        string panel = Show(End + "/Result");
+        Assert.Contains("Title \"Victory!\"", panel);
+        Assert.Contains("VictoryScore \"Victory points score: ", panel);
+        Assert.Contains("FightScore \"Battle score: 50\"", panel);
         Assert.Single(GameManager.Instance.GameData.ConquerAndSingle);
     }
 
@@ -117,21 +124,30 @@ public class EndTests : Player
         Assert.Contains("Player2 \"Player 2--------7\"", panel);
         Assert.Contains("Player3 \"Player 3--------" + game.Playeinfo[2].VictoryPoints + "\"", panel);
         Assert.DoesNotContain("Player4", panel);
+        Assert.Contains("\"Victory points score: " + 7 * 50 / game.Playeinfo.Sum(player => player.VictoryPoints) + "\"", panel);
         Assert.Single(GameManager.Instance.GameData.DominateAndHotSeat);
+        Do("click " + End + "/Result/Button");
+        Assert.Equal(1, GameManager.Instance.SettingsDate.Wins);
 
         game = Begin(true);
+        game.GameSettings.Round = Game.Instance.Roundlimit - 1;
         TakeLastCity(1, 0);
         Do("click " + End + "/Fallen/Button");
         TakeLastCity(1, 0);
         panel = Show(End + "/Result");
         Assert.Contains("Text \"Player 1 wins the game.\"", panel);
+        Assert.Contains("\"Turns score: " + (Game.Instance.Roundlimit - 1) * 20 / Game.Instance.Roundlimit + "\"", panel);
         Assert.Contains("Text \"Main Menu\"", panel);
         Assert.Single(GameManager.Instance.GameData.ConquerAndHotSeat);
+        Do("click " + End + "/Result/Button");
+        Assert.Equal(1, GameManager.Instance.SettingsDate.Wins);
 
         game = Begin(true, "GameMode/Dominate");
         TakeLastCity(1, 0);
         Do("click " + End + "/Fallen/Button");
         TakeLastCity(1, 0);
-        Assert.Contains("Player1 \"Player 1--------" + game.Playeinfo[0].VictoryPoints + "\"", Show(End + "/Result"));
+        panel = Show(End + "/Result");
+        Assert.Contains("Player1 \"Player 1--------" + game.Playeinfo[0].VictoryPoints + "\"", panel);
+        Assert.DoesNotContain("Player4", panel);
     }
 }

@@ -47,6 +47,57 @@ public class GameStartTests : Player
         Assert.Contains("Name \"Orcs\"", Show("Map/City_" + Game.Instance.List[0].City[0].Position.x + "_" + Game.Instance.List[0].City[0].Position.y));
     }
 
+    // size x size 的陆地，(1..last, y..y+last-1) 为海
+    static int[,] LandWithSea(int size, int last, params int[] ys)
+    {
+        int[,] map = new int[size, size];
+        foreach (int y in ys)
+        {
+            for (int i = 1; i <= last; i++)
+            {
+                for (int j = y; j < y + last; j++)
+                {
+                    map[i, j] = 1;
+                }
+            }
+        }
+        return map;
+    }
+
+    static Vector3 FirstCity(int[,] map)
+    {
+        for (int x = 0; x < map.GetLength(0); x++)
+        {
+            for (int y = 0; y < map.GetLength(1); y++)
+            {
+                if (map[x, y] == 1) return new Vector3(x, y, 0);
+            }
+        }
+        return new Vector3(-1, -1, 0);
+    }
+
+    [Fact]
+    public void CityLayoutFollowsWhereTheLandIs()
+    {
+        Save("Settings.json", new SettingsDate { NoviceTeaching = false });
+        StartNewGame(false, new string[0], 0, 1, 2);
+        var settings = GameManager.Instance.Completefile.GameSettings;
+        // 三座城：红、蓝、黄三方的地盘各有海，取绿方布局，第一座城在右上角
+        settings.MapWaterAndland = LandWithSea(15, 4, 1, 10);
+        Loading.instance.inst_MapCity();
+        Vector3 first = FirstCity(settings.MapCity);
+        Assert.True(first.x >= 9 && first.y >= 9, first.ToString());
+
+        // 四座城：四角有海时取菱形布局，第一座城在下边中间
+        StartNewGame(false, new[] { "Player/Four" }, 0, 1, 2, 3);
+        settings = GameManager.Instance.Completefile.GameSettings;
+        settings.MapWaterAndland = LandWithSea(18, 5, 1);
+        Random.InitState(8); // 第四座城取在最右一列旁
+        Loading.instance.inst_MapCity();
+        first = FirstCity(settings.MapCity);
+        Assert.True(first.x >= 6 && first.x <= 12, first.ToString());
+    }
+
     [Fact]
     public void HardComputerCitiesStartBiggerAndExitSavesTheGame()
     {

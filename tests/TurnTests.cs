@@ -1,3 +1,4 @@
+using System.Linq;
 using GameData;
 using UnityEngine;
 using Xunit;
@@ -72,14 +73,24 @@ public class TurnTests : Player
     }
 
     [Fact]
-    public void UnpaidUpkeepScrapsTheLargestUnit()
+    public void UpkeepIsPaidPerSurplusAndUnpaidUpkeepScrapsTheLargestUnits()
     {
         Completefile game = Begin(false, "Player/Two");
-        game.Playeinfo[0].Gold = 0;
+        game.Playeinfo[0].Gold = 20;
         game.Playeinfo[0].ActualPopulation = game.Playeinfo[0].Population + 1;
         EndTurn();
+        Assert.Equal(20 - 3 + 2, game.Playeinfo[0].Gold);
+
+        // 战士之后再有一个占 2 人口的单位：先裁掉它，再裁战士
+        game.Playeinfo[0].Gold = 0;
+        game.Playeinfo[0].ActualPopulation = 1;
+        game.Playeinfo[0].Population = 0;
+        GridMap map = MapGenerator.Instance.GridMap;
+        Tile free = map.Map.First(tile => !tile.MapInfo.Water && map.UnitZ[map.Get(tile.Position)] == null && map.CityZ[map.Get(tile.Position)] == null);
+        MapGenerator.Instance.InitUnit(0, 3, free.Position);
+        EndTurn();
         Assert.Empty(Game.Instance.List[0].Unit);
-        Assert.Equal(1, game.Playeinfo[0].lossUnit);
+        Assert.Equal(2, game.Playeinfo[0].lossUnit);
     }
 
     [Fact]

@@ -120,6 +120,12 @@ public class UnitTests : Player
         Do("click " + UnitPage + "/Back");
         Tap(Ground(Cells().First(Empty)));
         Assert.Matches("Terrain \"Terrain: (Plain|Forest|Mountain)\"\n  Resource \"Resource: none\"\n  Owner \"Owner: none\"", Show("UIRoot/NormalRoot/UIGameMapinfo(Clone)"));
+
+        // 全部单位休息时，下一个单位什么也不选
+        warrior.Unit.rest = archer.Unit.rest = true;
+        Do("click UIRoot/NormalRoot/UIGameMapinfo(Clone)/Back");
+        Assert.True(System.Threading.Tasks.Task.Run(() => Do("click " + Menu + "/Unit")).Wait(5000));
+        Assert.Equal("", Show(UnitPage));
     }
 
     [Fact]

@@ -222,13 +222,13 @@ public class UIGameEndPage : TTUIPage
             AlWPercent = 0;
             if (GameManager.Instance.Completefile.Playeinfo[AIname].lossUnit != 0)
             {
-                if (GameManager.Instance.Completefile.Playeinfo[AIname].AnnihilatedUnit / GameManager.Instance.Completefile.Playeinfo[AIname].lossUnit * 10 > 50)
+                if (GameManager.Instance.Completefile.Playeinfo[AIname].AnnihilatedUnit * 10 / GameManager.Instance.Completefile.Playeinfo[AIname].lossUnit > 50)
                 {
                     AlWPercent = 50;
                 }
                 else
                 {
-                    AlWPercent = GameManager.Instance.Completefile.Playeinfo[AIname].AnnihilatedUnit / GameManager.Instance.Completefile.Playeinfo[AIname].lossUnit * 10;
+                    AlWPercent = GameManager.Instance.Completefile.Playeinfo[AIname].AnnihilatedUnit * 10 / GameManager.Instance.Completefile.Playeinfo[AIname].lossUnit;
                 }
             }
             else
@@ -350,25 +350,25 @@ public class UIGameEndPage : TTUIPage
         //胜利得分比例
         AlWPercent = AlWPercent == 0 ? 0 : MWPercent * 50 / AlWPercent;
         Score += AlWPercent;
-        gam[0].transform.GetChild(3).GetChild(11).GetComponent<Text>().text = LocalizationManager.Get("victory_score_points") + AlWPercent;//胜利分数
+        gam[0].transform.GetChild(3).GetChild(10).GetComponent<Text>().text = LocalizationManager.Get("victory_score_points") + AlWPercent;//胜利分数
         //战斗比分
         AlWPercent = 0;
         if (GameManager.Instance.Completefile.Playeinfo[AIname].lossUnit != 0)
         {
-            if(GameManager.Instance.Completefile.Playeinfo[AIname].AnnihilatedUnit / GameManager.Instance.Completefile.Playeinfo[AIname].lossUnit * 10 > 50)
+            if(GameManager.Instance.Completefile.Playeinfo[AIname].AnnihilatedUnit * 10 / GameManager.Instance.Completefile.Playeinfo[AIname].lossUnit > 50)
             {
                 AlWPercent = 50;
             }
             else
             {
-                AlWPercent = GameManager.Instance.Completefile.Playeinfo[AIname].AnnihilatedUnit / GameManager.Instance.Completefile.Playeinfo[AIname].lossUnit * 10;
+                AlWPercent = GameManager.Instance.Completefile.Playeinfo[AIname].AnnihilatedUnit * 10 / GameManager.Instance.Completefile.Playeinfo[AIname].lossUnit;
             }
         }
         else
         {
             AlWPercent = 50;
         }
-        gam[0].transform.GetChild(3).GetChild(10).GetComponent<Text>().text = LocalizationManager.Get("fight_score") + AlWPercent;//战斗得分比例
+        gam[0].transform.GetChild(3).GetChild(11).GetComponent<Text>().text = LocalizationManager.Get("fight_score") + AlWPercent;//战斗得分比例
         Score += AlWPercent;
         //难度系数
         AlWPercent = 0;
@@ -508,7 +508,7 @@ public class UIGameEndPage : TTUIPage
         int MWPercent = 0;
         foreach (GameData.Playeinfo a in GameManager.Instance.Completefile.Playeinfo)
         {
-            if (a.AI == false)
+            if (a == GameManager.Instance.Completefile.Playeinfo[AIname])
             {
                 MWPercent = a.VictoryPoints;
             }
@@ -522,13 +522,13 @@ public class UIGameEndPage : TTUIPage
         AlWPercent = 0;
         if (GameManager.Instance.Completefile.Playeinfo[AIname].lossUnit != 0)
         {
-            if (GameManager.Instance.Completefile.Playeinfo[AIname].AnnihilatedUnit / GameManager.Instance.Completefile.Playeinfo[AIname].lossUnit * 10 > 50)
+            if (GameManager.Instance.Completefile.Playeinfo[AIname].AnnihilatedUnit * 10 / GameManager.Instance.Completefile.Playeinfo[AIname].lossUnit > 50)
             {
                 AlWPercent = 50;
             }
             else
             {
-                AlWPercent = GameManager.Instance.Completefile.Playeinfo[AIname].AnnihilatedUnit / GameManager.Instance.Completefile.Playeinfo[AIname].lossUnit * 10;
+                AlWPercent = GameManager.Instance.Completefile.Playeinfo[AIname].AnnihilatedUnit * 10 / GameManager.Instance.Completefile.Playeinfo[AIname].lossUnit;
             }
         }
         else
@@ -576,6 +576,7 @@ public class UIGameEndPage : TTUIPage
             rd.Defficulty = LocalizationManager.Get("difficulty" + (GameManager.Instance.Completefile.GameSettings.GameDifficulty + 1));
             rd.TheNumberOf = GameManager.Instance.Completefile.GameSettings.NumberOfCamps;
             rd.Score = Score;
+            win = true;
             GameManager.Instance.GameData.DominateAndHotSeat.Add(rd);
         }
         gam[0].transform.GetChild(4).GetChild(0).GetComponent<Text>().text = LocalizationManager.Get("main_menu");
@@ -613,7 +614,7 @@ public class UIGameEndPage : TTUIPage
             }
             else
             {
-                gam[0].transform.GetChild(3).GetChild(i+1).gameObject.SetActive(true);
+                gam[0].transform.GetChild(3).GetChild(i+1).gameObject.SetActive(false);
             }
         }
         gam[0].transform.GetChild(3).GetChild(5).gameObject.SetActive(true);
@@ -623,13 +624,13 @@ public class UIGameEndPage : TTUIPage
         int Rounds = Game.Instance.Roundlimit;
         int Score = 0;
         int findWperce = GameManager.Instance.Completefile.GameSettings.Round;
-        if (findWperce / Rounds * 20 > 25)
+        if (findWperce * 20 / Rounds > 25)
         {
             findWperce = 25;
         }
         else
         {
-            findWperce = findWperce / Rounds * 20;
+            findWperce = findWperce * 20 / Rounds;
         }
         gam[0].transform.GetChild(3).GetChild(8).GetComponent<Text>().text = LocalizationManager.Get("rounds") + findWperce;
         Score += findWperce;
@@ -637,13 +638,13 @@ public class UIGameEndPage : TTUIPage
         int AlWPercent = 0;
         if (GameManager.Instance.Completefile.Playeinfo[AIname].lossUnit != 0)
         {
-            if (GameManager.Instance.Completefile.Playeinfo[AIname].AnnihilatedUnit / GameManager.Instance.Completefile.Playeinfo[AIname].lossUnit * 10 > 50)
+            if (GameManager.Instance.Completefile.Playeinfo[AIname].AnnihilatedUnit * 10 / GameManager.Instance.Completefile.Playeinfo[AIname].lossUnit > 50)
             {
                 AlWPercent = 50;
             }
             else
             {
-                AlWPercent = GameManager.Instance.Completefile.Playeinfo[AIname].AnnihilatedUnit / GameManager.Instance.Completefile.Playeinfo[AIname].lossUnit * 10;
+                AlWPercent = GameManager.Instance.Completefile.Playeinfo[AIname].AnnihilatedUnit * 10 / GameManager.Instance.Completefile.Playeinfo[AIname].lossUnit;
             }
         }
         else
@@ -723,13 +724,13 @@ public class UIGameEndPage : TTUIPage
         int Rounds = Game.Instance.Roundlimit;
         int Score = 0;
         int findWperce = GameManager.Instance.Completefile.GameSettings.Round;
-        if (findWperce / Rounds * 20 > 25)
+        if (findWperce * 20 / Rounds > 25)
         {
             findWperce = 25;
         }
         else
         {
-            findWperce = findWperce / Rounds * 20;
+            findWperce = findWperce * 20 / Rounds;
         }
         gam[0].transform.GetChild(3).GetChild(8).GetComponent<Text>().text = LocalizationManager.Get("rounds") + findWperce;
         Score += findWperce;
@@ -737,13 +738,13 @@ public class UIGameEndPage : TTUIPage
         int AlWPercent = 0;
         if (GameManager.Instance.Completefile.Playeinfo[AIname].lossUnit != 0)
         {
-            if (GameManager.Instance.Completefile.Playeinfo[AIname].AnnihilatedUnit / GameManager.Instance.Completefile.Playeinfo[AIname].lossUnit * 10 > 50)
+            if (GameManager.Instance.Completefile.Playeinfo[AIname].AnnihilatedUnit * 10 / GameManager.Instance.Completefile.Playeinfo[AIname].lossUnit > 50)
             {
                 AlWPercent = 50;
             }
             else
             {
-                AlWPercent = GameManager.Instance.Completefile.Playeinfo[AIname].AnnihilatedUnit / GameManager.Instance.Completefile.Playeinfo[AIname].lossUnit * 10;
+                AlWPercent = GameManager.Instance.Completefile.Playeinfo[AIname].AnnihilatedUnit * 10 / GameManager.Instance.Completefile.Playeinfo[AIname].lossUnit;
             }
         }
         else
@@ -793,6 +794,7 @@ public class UIGameEndPage : TTUIPage
         rd.Defficulty = LocalizationManager.Get("difficulty" + (GameManager.Instance.Completefile.GameSettings.GameDifficulty  + 1));
         rd.TheNumberOf = GameManager.Instance.Completefile.GameSettings.NumberOfCamps;
         rd.Score = Score;
+        win = true;
         Debug.Log(" ss");
         GameManager.Instance.GameData.ConquerAndHotSeat.Add(rd);
     }

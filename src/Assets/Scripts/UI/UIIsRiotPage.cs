@@ -45,7 +45,7 @@ public class UIIsRiotPage : TTUIPage
         }
         cityInfo.info.RtotTime = skill.Skil_2[4] ? 0 : 1;
         cityInfo.info.Riot = cityInfo.info.RtotTime > 0;
-        //不反抗时只保留本阵营能建的建筑
+        //本阵营能建的建筑；不反抗时城中只留其中的 2 号建筑，同 Game.Occupie 电脑玩家的分支
         List<int> kept = cityInfo.info.Riot ? cityInfo.info.Buildings : GameHelper.Instance.CityTybe.CityList.Find(item => item.Camp == cmap).Buildinglist.SelectMany(item => item.Building).ToList();
         if (!isriot)
         {

@@ -76,6 +76,7 @@ public class UINoviceputupPage : TTUIPage {
             {
                 Click.GetComponent<RectTransform>().anchoredPosition = new Vector2(94, -609);
             }
+            Click.onClick.RemoveAllListeners();
             Click.onClick.AddListener(() =>
             {
                 Click.GetComponent<Animation>().CrossFade("Scale1", 0);

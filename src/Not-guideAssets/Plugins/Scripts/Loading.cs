@@ -535,7 +535,7 @@ public class Loading : MonoBehaviour
                 {
                     for (int j = 1; j < 5; j++)
                     {
-                        if (GameManager.Instance.Completefile.GameSettings.MapCity[i, j] == 0)
+                        if (GameManager.Instance.Completefile.GameSettings.MapWaterAndland[i, j] == 0)
                         {
                             Red++;
                         }
@@ -545,7 +545,7 @@ public class Loading : MonoBehaviour
                 {
                     for (int j = 10; j < 10 + 4; j++)
                     {
-                        if (GameManager.Instance.Completefile.GameSettings.MapCity[i, j] == 0)
+                        if (GameManager.Instance.Completefile.GameSettings.MapWaterAndland[i, j] == 0)
                         {
                             Red++;
                         }
@@ -555,7 +555,7 @@ public class Loading : MonoBehaviour
                 {
                     for (int j = 1; j < 1 + 4; j++)
                     {
-                        if (GameManager.Instance.Completefile.GameSettings.MapCity[i, j] == 0)
+                        if (GameManager.Instance.Completefile.GameSettings.MapWaterAndland[i, j] == 0)
                         {
                             Red++;
                         }
@@ -568,7 +568,7 @@ public class Loading : MonoBehaviour
                 {
                     for (int j = 10; j < 10 + 4; j++)
                     {
-                        if (GameManager.Instance.Completefile.GameSettings.MapCity[i, j] == 0)
+                        if (GameManager.Instance.Completefile.GameSettings.MapWaterAndland[i, j] == 0)
                         {
                             Blue++;
                         }
@@ -578,7 +578,7 @@ public class Loading : MonoBehaviour
                 {
                     for (int j = 1; j < 1 + 4; j++)
                     {
-                        if (GameManager.Instance.Completefile.GameSettings.MapCity[i, j] == 0)
+                        if (GameManager.Instance.Completefile.GameSettings.MapWaterAndland[i, j] == 0)
                         {
                             Blue++;
                         }
@@ -588,7 +588,7 @@ public class Loading : MonoBehaviour
                 {
                     for (int j = 10; j < 10 + 4; j++)
                     {
-                        if (GameManager.Instance.Completefile.GameSettings.MapCity[i, j] == 0)
+                        if (GameManager.Instance.Completefile.GameSettings.MapWaterAndland[i, j] == 0)
                         {
                             Blue++;
                         }
@@ -601,7 +601,7 @@ public class Loading : MonoBehaviour
                 {
                     for (int j = 10; j < 14; j++)
                     {
-                        if (GameManager.Instance.Completefile.GameSettings.MapCity[i, j] == 0)
+                        if (GameManager.Instance.Completefile.GameSettings.MapWaterAndland[i, j] == 0)
                         {
                             Yellow++;
                         }
@@ -611,7 +611,7 @@ public class Loading : MonoBehaviour
                 {
                     for (int j = 5; j < 10; j++)
                     {
-                        if (GameManager.Instance.Completefile.GameSettings.MapCity[i, j] == 0)
+                        if (GameManager.Instance.Completefile.GameSettings.MapWaterAndland[i, j] == 0)
                         {
                             Yellow++;
                         }
@@ -621,7 +621,7 @@ public class Loading : MonoBehaviour
                 {
                     for (int j = 1; j < 5; j++)
                     {
-                        if (GameManager.Instance.Completefile.GameSettings.MapCity[i, j] == 0)
+                        if (GameManager.Instance.Completefile.GameSettings.MapWaterAndland[i, j] == 0)
                         {
                             Yellow++;
                         }
@@ -633,7 +633,7 @@ public class Loading : MonoBehaviour
                 {
                     for (int j = 10; j < 14; j++)
                     {
-                        if (GameManager.Instance.Completefile.GameSettings.MapCity[i, j] == 0)
+                        if (GameManager.Instance.Completefile.GameSettings.MapWaterAndland[i, j] == 0)
                         {
                             Green++;
                         }
@@ -643,7 +643,7 @@ public class Loading : MonoBehaviour
                 {
                     for (int j = 5; j < 10; j++)
                     {
-                        if (GameManager.Instance.Completefile.GameSettings.MapCity[i, j] == 0)
+                        if (GameManager.Instance.Completefile.GameSettings.MapWaterAndland[i, j] == 0)
                         {
                             Green++;
                         }
@@ -653,7 +653,7 @@ public class Loading : MonoBehaviour
                 {
                     for (int j = 1; j < 5; j++)
                     {
-                        if (GameManager.Instance.Completefile.GameSettings.MapCity[i, j] == 0)
+                        if (GameManager.Instance.Completefile.GameSettings.MapWaterAndland[i, j] == 0)
                         {
                             Green++;
                         }
@@ -830,7 +830,7 @@ public class Loading : MonoBehaviour
                 {
                     for (int j = 1; j < 1 + 5; j++)
                     {
-                        if (GameManager.Instance.Completefile.GameSettings.MapCity[i, j] == 0)
+                        if (GameManager.Instance.Completefile.GameSettings.MapWaterAndland[i, j] == 0)
                         {
                             Denominator++;
                         }
@@ -840,7 +840,7 @@ public class Loading : MonoBehaviour
                 {
                     for (int j = 1; j < 1 + 5; j++)
                     {
-                        if (GameManager.Instance.Completefile.GameSettings.MapCity[i, j] == 0)
+                        if (GameManager.Instance.Completefile.GameSettings.MapWaterAndland[i, j] == 0)
                         {
                             Denominator++;
                         }
@@ -850,7 +850,7 @@ public class Loading : MonoBehaviour
                 {
                     for (int j = 12; j < 12 + 5; j++)
                     {
-                        if (GameManager.Instance.Completefile.GameSettings.MapCity[i, j] == 0)
+                        if (GameManager.Instance.Completefile.GameSettings.MapWaterAndland[i, j] == 0)
                         {
                             Denominator++;
                         }
@@ -860,7 +860,7 @@ public class Loading : MonoBehaviour
                 {
                     for (int j = 12; j < 12 + 5; j++)
                     {
-                        if (GameManager.Instance.Completefile.GameSettings.MapCity[i, j] == 0)
+                        if (GameManager.Instance.Completefile.GameSettings.MapWaterAndland[i, j] == 0)
                         {
                             Denominator++;
                         }
@@ -872,7 +872,7 @@ public class Loading : MonoBehaviour
                 {
                     for (int j = 1; j < 1 + 5; j++)
                     {
-                        if (GameManager.Instance.Completefile.GameSettings.MapCity[i, j] == 0)
+                        if (GameManager.Instance.Completefile.GameSettings.MapWaterAndland[i, j] == 0)
                         {
                             Numerator++;
                         }
@@ -882,7 +882,7 @@ public class Loading : MonoBehaviour
                 {
                     for (int j = 12; j < 12 + 5; j++)
                     {
-                        if (GameManager.Instance.Completefile.GameSettings.MapCity[i, j] == 0)
+                        if (GameManager.Instance.Completefile.GameSettings.MapWaterAndland[i, j] == 0)
                         {
                             Numerator++;
                         }
@@ -892,7 +892,7 @@ public class Loading : MonoBehaviour
                 {
                     for (int j = 5; j < 5 + 5; j++)
                     {
-                        if (GameManager.Instance.Completefile.GameSettings.MapCity[i, j] == 0)
+                        if (GameManager.Instance.Completefile.GameSettings.MapWaterAndland[i, j] == 0)
                         {
                             Numerator++;
                         }
@@ -902,7 +902,7 @@ public class Loading : MonoBehaviour
                 {
                     for (int j = 5; j < 5 + 5; j++)
                     {
-                        if (GameManager.Instance.Completefile.GameSettings.MapCity[i, j] == 0)
+                        if (GameManager.Instance.Completefile.GameSettings.MapWaterAndland[i, j] == 0)
                         { Numerator++; }
                     }
                 }
@@ -1023,7 +1023,7 @@ public class Loading : MonoBehaviour
                         do
                         {
                             Rx = Random.Range(-1, 1 + 1);
-                        } while (x + range + Rx < 1);
+                        } while (x + range + Rx >= 17);
                         GameManager.Instance.Completefile.GameSettings.MapCity[x + range + Rx, y + range + Ry] = 4;
                     }
                 }
@@ -1053,7 +1053,7 @@ public class Loading : MonoBehaviour
                     do
                     {
                         Rx = Random.Range(-1, 1 + 1);
-                    } while (x + range + Rx < 1);
+                    } while (x + range + Rx >= 17);
                     Ry = Random.Range(-1, 1 + 1);
                     GameManager.Instance.Completefile.GameSettings.MapCity[x + range + Rx, y + range + Ry] = 4;
                 }
@@ -1366,6 +1366,7 @@ public class Loading : MonoBehaviour
                     if (!break0)
                     {
                         int Rm = Random.Range(1, Number);
+                        Number = 0;
                         for (int y = i - 3; y <= i + 3; y++)
                         {
                             if (break0)
@@ -1380,6 +1381,7 @@ public class Loading : MonoBehaviour
                                 }
                                 if (y >= 0 && y < width && x >= 0 && x < height && GameManager.Instance.Completefile.GameSettings.MapWaterAndland[y, x] == 0)
                                 {
+                                    Number++;
                                     if (Number == Rm)
                                     {
                                         GameManager.Instance.Completefile.GameSettings.MapMountainsAndWoodlands[y, x] = 1;
@@ -1430,6 +1432,7 @@ public class Loading : MonoBehaviour
                     if (!break0)
                     {
                         int Rm = Random.Range(1, Number);
+                        Number = 0;
 
                         for (int y = i - 3; y <= i + 3; y++)
                         {
@@ -1447,6 +1450,7 @@ public class Loading : MonoBehaviour
                                 //判断中心区域的地块
                                 if (y >= 0 && y < width && x >= 0 && x < height && GameManager.Instance.Completefile.GameSettings.MapWaterAndland[y, x] == 0)
                                 {
+                                    Number++;
                                     if (Number == Rm)
                                     {
                                         GameManager.Instance.Completefile.GameSettings.MapMountainsAndWoodlands[y, x] = 0;
@@ -1889,7 +1893,7 @@ public class Loading : MonoBehaviour
         {
             for (int j = 0; j < height; j++)
             {
-                if (GameManager.Instance.Completefile.GameSettings.MapMountainsAndWoodlands[i, j] == 0)
+                if (GameManager.Instance.Completefile.GameSettings.MapMountainsAndWoodlands[i, j] == 0 && GameManager.Instance.Completefile.GameSettings.MapResourcePoint[i, j] == 0)
                 {
                     Rx++;
                 }
@@ -1903,7 +1907,7 @@ public class Loading : MonoBehaviour
         {
             for (int j = 0; j < height; j++)
             {
-                if (GameManager.Instance.Completefile.GameSettings.MapMountainsAndWoodlands[i, j] == 0)
+                if (GameManager.Instance.Completefile.GameSettings.MapMountainsAndWoodlands[i, j] == 0 && GameManager.Instance.Completefile.GameSettings.MapResourcePoint[i, j] == 0)
                 {
                     Rx++;
                     if (cor2 < one2.Length)
@@ -1924,7 +1928,7 @@ public class Loading : MonoBehaviour
         {
             for (int j = 0; j < height; j++)
             {
-                if (GameManager.Instance.Completefile.GameSettings.MapMountainsAndWoodlands[i, j] == 0)
+                if (GameManager.Instance.Completefile.GameSettings.MapMountainsAndWoodlands[i, j] == 0 && GameManager.Instance.Completefile.GameSettings.MapResourcePoint[i, j] == 0)
                 {
                     Rx++;
                 }
@@ -1938,7 +1942,7 @@ public class Loading : MonoBehaviour
         {
             for (int j = 0; j < height; j++)
             {
-                if (GameManager.Instance.Completefile.GameSettings.MapMountainsAndWoodlands[i, j] == 0)
+                if (GameManager.Instance.Completefile.GameSettings.MapMountainsAndWoodlands[i, j] == 0 && GameManager.Instance.Completefile.GameSettings.MapResourcePoint[i, j] == 0)
                 {
                     Rx++;
                     if (cor2 < one2.Length)
@@ -1959,7 +1963,7 @@ public class Loading : MonoBehaviour
         {
             for (int j = 0; j < height; j++)
             {
-                if (GameManager.Instance.Completefile.GameSettings.MapMountainsAndWoodlands[i, j] == 0)
+                if (GameManager.Instance.Completefile.GameSettings.MapMountainsAndWoodlands[i, j] == 0 && GameManager.Instance.Completefile.GameSettings.MapResourcePoint[i, j] == 0)
                 {
                     Rx++;
                 }
@@ -1973,7 +1977,7 @@ public class Loading : MonoBehaviour
         {
             for (int j = 0; j < height; j++)
             {
-                if (GameManager.Instance.Completefile.GameSettings.MapMountainsAndWoodlands[i, j] == 0)
+                if (GameManager.Instance.Completefile.GameSettings.MapMountainsAndWoodlands[i, j] == 0 && GameManager.Instance.Completefile.GameSettings.MapResourcePoint[i, j] == 0)
                 {
                     Rx++;
                     if (cor2 < one2.Length)
@@ -1994,7 +1998,7 @@ public class Loading : MonoBehaviour
         {
             for (int j = 0; j < height; j++)
             {
-                if (GameManager.Instance.Completefile.GameSettings.MapMountainsAndWoodlands[i, j] == 0)
+                if (GameManager.Instance.Completefile.GameSettings.MapMountainsAndWoodlands[i, j] == 0 && GameManager.Instance.Completefile.GameSettings.MapResourcePoint[i, j] == 0)
                 {
                     Rx++;
                 }
@@ -2008,7 +2012,7 @@ public class Loading : MonoBehaviour
         {
             for (int j = 0; j < height; j++)
             {
-                if (GameManager.Instance.Completefile.GameSettings.MapMountainsAndWoodlands[i, j] == 0)
+                if (GameManager.Instance.Completefile.GameSettings.MapMountainsAndWoodlands[i, j] == 0 && GameManager.Instance.Completefile.GameSettings.MapResourcePoint[i, j] == 0)
                 {
                     Rx++;
                     if (cor2 < one2.Length)
@@ -2090,7 +2094,7 @@ public class Loading : MonoBehaviour
             }
             if (Rx > 0)
             {
-                int cs = Random.Range(0, Rx);
+                int cs = Random.Range(1, Rx + 1);
                 Rx = 0;
                 for (int j = 0; j < width; j++)
                 {

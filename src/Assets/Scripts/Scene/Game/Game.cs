@@ -415,7 +415,7 @@ public class Game : MonoBehaviour
                 case UnitDisplay.NoAction:
                     foreach (var item in List[GameManager.Instance.CurrentPlayer()].Unit)
                     {
-                        if (item.UnitInfo.Unit.Outline == Outline.Initial)
+                        if (!item.UnitInfo.Unit.rest && item.UnitInfo.Unit.Outline == Outline.Initial)
                         {
                             no = true;
                         }
@@ -446,7 +446,7 @@ public class Game : MonoBehaviour
                 case UnitDisplay.InAction:
                     foreach (var item in List[GameManager.Instance.CurrentPlayer()].Unit)
                     {
-                        if (item.UnitInfo.Unit.MovingForc > 0)
+                        if (!item.UnitInfo.Unit.rest && item.UnitInfo.Unit.MovingForc > 0)
                         {
                             no = true;
                         }
@@ -478,7 +478,7 @@ public class Game : MonoBehaviour
                 case UnitDisplay.EndOfAction:
                     foreach (var item in List[GameManager.Instance.CurrentPlayer()].Unit)
                     {
-                        if (item.UnitInfo.Unit.MovingForc <= 0)
+                        if (!item.UnitInfo.Unit.rest && item.UnitInfo.Unit.MovingForc <= 0)
                         {
                             no = true;
                         }
@@ -500,6 +500,10 @@ public class Game : MonoBehaviour
                         {
                             o = true;
                         }
+                    }
+                    else
+                    {
+                        o = false;
                     }
                     break;
             }
@@ -610,7 +614,7 @@ public class Game : MonoBehaviour
                 }
                 if (GameManager.Instance.Completefile.Playeinfo[IsPlayer].Gold - (beh * gol) >= 0)
                 {
-                    GameManager.Instance.Completefile.Playeinfo[IsPlayer].Gold -= beh;
+                    GameManager.Instance.Completefile.Playeinfo[IsPlayer].Gold -= beh * gol;
                     if (!GameManager.Instance.Completefile.Playeinfo[IsPlayer].AI)
                     {
                         TTUIPage.ShowPage<UIGameMenuInfoPage>();
@@ -629,6 +633,7 @@ public class Game : MonoBehaviour
                         }
                     }
                     DestroyUnit(List[IsPlayer].Unit[index].UnitInfo);
+                    Unit.RemoveAt(index);
                     scrapped = true;
                 }
             }
@@ -960,7 +965,7 @@ public class Game : MonoBehaviour
     }
     public void AddPolicy(int S)
     {
-        if (GameManager.Instance.Completefile.Playeinfo[S].SkillTree.NotAssigned > 1)
+        if (GameManager.Instance.Completefile.Playeinfo[S].SkillTree.NotAssigned >= 1)
         {
             List<sk> skilllist = new List<sk>();
             for (int i = 0; i < GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_1.Length; i++)

@@ -134,7 +134,7 @@ public class UIGameSettingsPage : TTUIPage
         });
         StartGame.onClick.AddListener(() =>
         {
-            if (ArchiveName == null)
+            if (string.IsNullOrEmpty(ArchiveName))
                 return;
             AudioManager.Instance.PlayNewSound("checked", false, false, null, GameData.AudioTybe.Sound);
             TTUIPage.ShowPage<UIGameCampPage>(new GameData.UIGameSettings
