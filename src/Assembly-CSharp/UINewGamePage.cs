@@ -187,7 +187,7 @@ public class UINewGamePage : TinyTeam.UI.TTUIPage
                 {
                     if (GameManager.Instance.IsArchive(GameTybe, GameManager.Instance.GameData.Archive1[i].Player))
                     {
-                        CreateRankingItem(GameManager.Instance.GameData.Archive1[i], i);
+                        CreateArchiveItem(GameManager.Instance.GameData.Archive1[i], i);
 
                     }
                     else
@@ -202,7 +202,7 @@ public class UINewGamePage : TinyTeam.UI.TTUIPage
                 {
                     if (GameManager.Instance.IsArchive(GameTybe, GameManager.Instance.GameData.Archive2[i].Player))
                     {
-                        CreateRankingItem(GameManager.Instance.GameData.Archive2[i], i);
+                        CreateArchiveItem(GameManager.Instance.GameData.Archive2[i], i);
 
                     }
                     else
@@ -282,7 +282,7 @@ public class UINewGamePage : TinyTeam.UI.TTUIPage
     }
 
 
-    public void CreateRankingItem(GameData.Archive Archive, int number)
+    public void CreateArchiveItem(GameData.Archive Archive, int number)
     {
         GameObject item = UnityEngine.Object.Instantiate(Archivelltem, Archivelltem.transform.parent);
         item.transform.localScale = Vector3.one;
@@ -293,7 +293,7 @@ public class UINewGamePage : TinyTeam.UI.TTUIPage
 
         ArchivelItemS.Add(item);
 
-        item.transform.GetChild(1).GetChild(1).GetComponent<Button>().onClick.AddListener(OnClickSkillItem);
+        item.transform.GetChild(1).GetChild(1).GetComponent<Button>().onClick.AddListener(OnClickDeleteItem);
         item.transform.GetChild(1).GetChild(0).GetComponent<Button>().onClick.AddListener(StartTheGame);
         item.SetActive(true);
     }
@@ -302,12 +302,12 @@ public class UINewGamePage : TinyTeam.UI.TTUIPage
     {
         AudioManager.Instance.PlayNewSound("determine");
 
-        var dateItem = UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject.transform.parent.parent.GetComponent<Archivelltem>();
+        var archiveItem = UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject.transform.parent.parent.GetComponent<Archivelltem>();
 
         Hide();
-        GameManager.Instance.ReadTheArchive(GameTybe, dateItem.number);
+        GameManager.Instance.ReadTheArchive(GameTybe, archiveItem.number);
     }
-    private void OnClickSkillItem()
+    private void OnClickDeleteItem()
     {
         AudioManager.Instance.PlayNewSound("determine");
 

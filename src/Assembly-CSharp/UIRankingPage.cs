@@ -40,7 +40,7 @@ public class UIRankingPage : TinyTeam.UI.TTUIPage
         Item = transform.Find("RankingList/Viewport/Content/item").gameObject;
         Item.AddComponent<RankingItem>();
         Item.GetComponent<RankingItem>().Init();
-        Item.gameObject.SetActive(false);
+        Item.SetActive(false);
 
         UINameText = transform.Find("UIName").GetComponent<Text>();
         ConquerOrDominateText = transform.Find("ConquerOrDominate").GetChild(0).GetComponent<Text>();
@@ -196,7 +196,7 @@ public class UIRankingPage : TinyTeam.UI.TTUIPage
         }
 
 
-        Ranking.Sort((student1, student2) => { return student1.Score>student2.Score ? -1 : (student1.Score<student2.Score ? 1 : 0); });
+        Ranking.Sort((ranking1, ranking2) => { return ranking1.Score>ranking2.Score ? -1 : (ranking1.Score<ranking2.Score ? 1 : 0); });
 
         if(Ranking.Count>10)
         {
@@ -211,11 +211,11 @@ public class UIRankingPage : TinyTeam.UI.TTUIPage
 
     }
 
-    public void CreateRankingItem(GameData.Rankings Rankings,int S)
+    public void CreateRankingItem(GameData.Rankings Rankings,int rank)
     {
         GameObject newItem = UnityEngine.Object.Instantiate(Item, Item.transform.parent);
         newItem.transform.localScale = Vector3.one;
-        newItem.GetComponent<RankingItem>().Show(Rankings, S);
+        newItem.GetComponent<RankingItem>().Show(Rankings, rank);
         newItem.SetActive(true);
         RankingItemS.Add(newItem);
     }

@@ -23,9 +23,9 @@ public class RankingItem : MonoBehaviour
         ScoreText = transform.Find("Score").GetComponent<Text>();
     }
 
-    public void Show(GameData.Rankings Rankings, int S)
+    public void Show(GameData.Rankings Rankings, int rank)
     {
-        RankingText.text = S.ToString();
+        RankingText.text = rank.ToString();
         DefficultyText.text = Rankings.Defficulty;
         NameText.text = Rankings.Name;
         //记录的是 NumberOfCamps，玩家人数为它加 2

@@ -28,7 +28,7 @@ public class UIGameSettingsPage : TTUIPage
     Text[] Player = new Text[3];
     Text[] GameMode_ = new Text[2];
 
-    Button[] PlarerButton = new Button[3];
+    Button[] PlayerButton = new Button[3];
     Button[] GameMode_Button = new Button[2];
     public Text[] Defficulty = new Text[5];
     public Button[] DefficultyButton = new Button[5];
@@ -53,7 +53,7 @@ public class UIGameSettingsPage : TTUIPage
         UINameText = transform.Find("UIName").GetComponent<Text>();
         Content = transform.Find("ArchiveList/Viewport/Content");
         IMAGE = transform.Find("Image").gameObject;
-        IMAGE.gameObject.SetActive(false);
+        IMAGE.SetActive(false);
         
         GameNameText = Content.Find("Input/GameName").GetComponent<Text>();
         ArchiveInput = Content.Find("Input/ArchiveInput").GetComponent<InputField>();
@@ -80,36 +80,36 @@ public class UIGameSettingsPage : TTUIPage
         IMAGE.transform.GetChild(4).GetComponent<Text>().text = LocalizationManager.Get("dominate_mode_explain");
         IMAGE.transform.Find("Button").GetComponent<Button>().onClick.AddListener(() =>
         {
-            IMAGE.gameObject.SetActive(false);
+            IMAGE.SetActive(false);
         });
 
-        GameObject.DestroyImmediate(Content.Find("Player/ArchiveList/Viewport/Content").GetChild(4).transform.gameObject);
-        GameObject.DestroyImmediate(Content.Find("Player/ArchiveList/Viewport/Content").GetChild(3).transform.gameObject);
+        GameObject.DestroyImmediate(Content.Find("Player/ArchiveList/Viewport/Content").GetChild(4).gameObject);
+        GameObject.DestroyImmediate(Content.Find("Player/ArchiveList/Viewport/Content").GetChild(3).gameObject);
 
         ScrollRectCenter[0] = Content.Find("Player/ArchiveList").gameObject.AddComponent<ScrollRectCenter>();
         ScrollRectCenter[0].S = 3;
         for (int i = 0; i < 3; i++)
         {
-            PlarerButton[i] = Content.Find("Player/ArchiveList/Viewport/Content").GetChild(i).GetComponent<Button>();
-            list list = PlarerButton[i].gameObject.AddComponent<list>();
-            list.S = i;
-            PlarerButton[i].onClick.AddListener(() =>
+            PlayerButton[i] = Content.Find("Player/ArchiveList/Viewport/Content").GetChild(i).GetComponent<Button>();
+            list list = PlayerButton[i].gameObject.AddComponent<list>();
+            list.index = i;
+            PlayerButton[i].onClick.AddListener(() =>
             {
-                Content.Find("Player/ArchiveList").gameObject.GetComponent<ScrollRectCenter>().On(list.S);
-                OnPlayer(list.S);
+                Content.Find("Player/ArchiveList").gameObject.GetComponent<ScrollRectCenter>().On(list.index);
+                OnPlayer(list.index);
             });
-            PlarerButton[i].GetComponent<Image>().color = new Color(0, 0, 0, 0);
+            PlayerButton[i].GetComponent<Image>().color = new Color(0, 0, 0, 0);
             Player[i]= Content.Find("Player/ArchiveList/Viewport/Content").GetChild(i).GetChild(0).GetComponent<Text>();
         }
         for (int i = 0; i < 2; i++)
         {
             GameMode_Button[i] = Content.Find("GameMode/ArchiveList/Viewport/Content").GetChild(i).GetComponent<Button>();
             list list = GameMode_Button[i].gameObject.AddComponent<list>();
-            list.S = i;
+            list.index = i;
             GameMode_Button[i].onClick.AddListener(() =>
             {
-                Content.Find("GameMode/ArchiveList").gameObject.GetComponent<ScrollRectCenter>().On(list.S);
-                OnGameMode(list.S);
+                Content.Find("GameMode/ArchiveList").gameObject.GetComponent<ScrollRectCenter>().On(list.index);
+                OnGameMode(list.index);
             });
             GameMode_Button[i].GetComponent<Image>().color = new Color(0, 0, 0, 0);
             GameMode_[i] = Content.Find("GameMode/ArchiveList/Viewport/Content").GetChild(i).GetChild(0).GetComponent<Text>();
@@ -118,11 +118,11 @@ public class UIGameSettingsPage : TTUIPage
         {
             DefficultyButton[i] = Content.Find("Defficulty/ArchiveList/Viewport/Content").GetChild(i).GetComponent<Button>();
             list list = DefficultyButton[i].gameObject.AddComponent<list>();
-            list.S = i;
+            list.index = i;
             DefficultyButton[i].onClick.AddListener(() =>
             {
-                Content.Find("Defficulty/ArchiveList").gameObject.GetComponent<ScrollRectCenter>().On(list.S);
-                OnDefficulty(list.S);
+                Content.Find("Defficulty/ArchiveList").gameObject.GetComponent<ScrollRectCenter>().On(list.index);
+                OnDefficulty(list.index);
             });
             DefficultyButton[i].GetComponent<Image>().color = new Color(0, 0, 0, 0);
             Defficulty[i] = Content.Find("Defficulty/ArchiveList/Viewport/Content").GetChild(i).GetChild(0).GetComponent<Text>();
@@ -147,7 +147,7 @@ public class UIGameSettingsPage : TTUIPage
             });
         });
         ArchiveInput.text = string.Empty;
-        if ((int)GameManager.Instance.iPhone == 0)
+        if (GameManager.Instance.iPhone == GameData.IPhone.Default)
         {
             transform.GetChild(0).GetComponent<RectTransform>().anchoredPosition = new Vector2(375, -240);
             transform.GetChild(2).GetComponent<RectTransform>().anchoredPosition = new Vector2(0, -200);
@@ -180,7 +180,7 @@ public class UIGameSettingsPage : TTUIPage
             return;
         }
 
-        if ((int)GameManager.Instance.SettingsDate.language == 0)
+        if (GameManager.Instance.SettingsDate.language == GameData.language.中文)
         {
             UINameText.fontStyle = FontStyle.Normal;
         }
@@ -206,34 +206,34 @@ public class UIGameSettingsPage : TTUIPage
         StartGameText.text = LocalizationManager.Get("next");
         Default();
         if (ArchiveInput.text.Length==0)
-        ArchiveInput.text = (LocalizationManager.Get("archive")+ GameManager.Instance.GameData.Player).ToString();
+        ArchiveInput.text = LocalizationManager.Get("archive")+ GameManager.Instance.GameData.Player;
     }
-    public void OnPlayer(int W)
+    public void OnPlayer(int index)
     {
         for (int i = 0; i < 3; i++)
         {
-            if (i != W)
+            if (i != index)
             {
-                PlarerButton[i].image.color = new Color(0, 0, 0, 0);
+                PlayerButton[i].image.color = new Color(0, 0, 0, 0);
                 Player[i].color=new Color(1, 1, 1, 1);
             }
             else
             {
-                PlarerButton[i].image.color = new Color(1, 1, 1, 1);
+                PlayerButton[i].image.color = new Color(1, 1, 1, 1);
                 Player[i].color = new Color(0, 0, 0, 1);
             }
         }
-        if (Music == null || (NumberOfCamps != W && !Music.Playing))
+        if (Music == null || (NumberOfCamps != index && !Music.Playing))
         {
             Music = AudioManager.Instance.PlayNewSound("checked", false, false, null, GameData.AudioTybe.Sound);
         }
-        NumberOfCamps = W;
+        NumberOfCamps = index;
     }
-    public void OnGameMode(int W)
+    public void OnGameMode(int index)
     {
         for (int i = 0; i < 2; i++)
         {
-            if (i != W)
+            if (i != index)
             {
                 GameMode_Button[i].image.color = new Color(0, 0, 0, 0);
                 GameMode_[i].color = new Color(1, 1, 1, 1);
@@ -254,7 +254,7 @@ public class UIGameSettingsPage : TTUIPage
                 tempGameMode = 1;
                 break;
         }
-        switch (W)
+        switch (index)
         {
             case 0:
                 GameMode = GameData.GameMode.Conquer;
@@ -263,16 +263,16 @@ public class UIGameSettingsPage : TTUIPage
                 GameMode = GameData.GameMode.Dominate;
                 break;
         }
-        if (Music==null||( tempGameMode != W && !Music.Playing))
+        if (Music==null||( tempGameMode != index && !Music.Playing))
         {
             Music = AudioManager.Instance.PlayNewSound("checked", false, false, null, GameData.AudioTybe.Sound);
         }
     }
-    public void OnDefficulty(int W)
+    public void OnDefficulty(int index)
     {
         for (int i = 0; i < 5; i++)
         {
-            if (i != W)
+            if (i != index)
             {
                 DefficultyButton[i].image.color = new Color(0, 0, 0, 0);
                 Defficulty[i].color = new Color(1, 1, 1, 1);
@@ -283,11 +283,11 @@ public class UIGameSettingsPage : TTUIPage
                 Defficulty[i].color = new Color(0, 0, 0, 1);
             }
         }
-        if (Music == null||( GameDifficulty != W && !Music.Playing))
+        if (Music == null||( GameDifficulty != index && !Music.Playing))
         {
             Music = AudioManager.Instance.PlayNewSound("checked", false, false, null, GameData.AudioTybe.Sound);
         }
-        GameDifficulty = W;
+        GameDifficulty = index;
     }
     public void Default()
     {

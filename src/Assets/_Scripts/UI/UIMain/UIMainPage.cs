@@ -44,7 +44,7 @@ public class UIMainPage : TTUIPage
         AboutText = transform.Find("About").GetChild(1).GetComponent<Text>();
         Version = transform.Find("Version").GetComponent<Text>();
         
-        if((int)GameManager.Instance.iPhone == 0)
+        if(GameManager.Instance.iPhone == GameData.IPhone.Default)
         {
             transform.GetChild(0).GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 450);
             this.Ranking.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, -160);
@@ -96,7 +96,7 @@ public class UIMainPage : TTUIPage
     public override void Refresh()
     {
         QuitText.text= LocalizationManager.Get("exit&save");
-        if ((int)GameManager.Instance.SettingsDate.language == 0)
+        if (GameManager.Instance.SettingsDate.language == GameData.language.中文)
         {
             NewGameText.fontStyle = FontStyle.Normal;
             RankingText.fontStyle = FontStyle.Normal;

@@ -5,5 +5,5 @@ using UnityEngine;
 /// </summary>
 public class list : MonoBehaviour
 {
-    public int S;
+    public int index;
 }
