@@ -12,7 +12,7 @@ using UnityEngine.UI;
 public class UIGameEndPage : TTUIPage
 {//胜
     public bool win;
-    public GameObject[] gam = new GameObject[3];
+    public GameObject[] panels = new GameObject[3];
     public UIGameEndPage() : base(UIType.PopUp, UIMode.DoNothing, UICollider.None)
     {
         uiPath = "Game/UIGameEnd";
@@ -24,8 +24,8 @@ public class UIGameEndPage : TTUIPage
     {
         for (int a = 0; a < 3; a++)
         {
-            gam[a] = transform.GetChild(a).gameObject;
-            gam[a].SetActive(false);
+            panels[a] = transform.GetChild(a).gameObject;
+            panels[a].SetActive(false);
         }
     }
     /// <summary>
@@ -34,7 +34,7 @@ public class UIGameEndPage : TTUIPage
     public override void Refresh()
     {
         Debug.Log("gb");
-        gam[2].transform.GetChild(2).GetComponent<Button>().onClick.RemoveAllListeners();
+        panels[2].transform.GetChild(2).GetComponent<Button>().onClick.RemoveAllListeners();
         if (GameManager.Instance.Completefile.GameSettings.GameTybe == GameData.GameTybe.Single)
         {
             if (GameManager.Instance.Completefile.GameSettings.GameMode == GameData.GameMode.Dominate && GameManager.Instance.Completefile.GameSettings.Round == Game.Instance.Roundlimit+ 1)
@@ -64,7 +64,7 @@ public class UIGameEndPage : TTUIPage
                 else
                 {
                     AudioManager.Instance.PlayNewSound("cmapdeose", false, false, null, GameData.AudioTybe.Sound);
-                    SingAIFailuer();
+                    SingleAIFailure();
                 }
             }
         }
@@ -87,15 +87,15 @@ public class UIGameEndPage : TTUIPage
                 if (a >1)
                 {
                     AudioManager.Instance.PlayNewSound("cmapdeose", false, false, null, GameData.AudioTybe.Sound);
-                    SingAIFailuer();
+                    SingleAIFailure();
                 }
                 else if (GameManager.Instance.Completefile.GameSettings.GameMode == GameData.GameMode.Dominate)
                 {
-                    MultiMOde1Win();
+                    MultiMode1Win();
                 }
                 else
                 {
-                    MultiMOde0Win();
+                    MultiMode0Win();
                 }
             }
             else
@@ -110,16 +110,16 @@ public class UIGameEndPage : TTUIPage
                 }
                 if (a >= 2)
                 {
-                    SingAIFailuer();
+                    SingleAIFailure();
                 }
                 else if (a == 1) {
                     if (GameManager.Instance.Completefile.GameSettings.GameMode == GameData.GameMode.Dominate)
                     {
-                        MultiMOde1Win();
+                        MultiMode1Win();
                     }
                     else
                     {
-                        MultiMOde0Win();
+                        MultiMode0Win();
                     }
                 }
             }
@@ -134,7 +134,7 @@ public class UIGameEndPage : TTUIPage
         List<int> list = new List<int>();
         int maxPoints = 0;
         win = false;
-        int AIname = -1;
+        int winner = -1;
         for (int i = 0; i <6; i++)
         {
             if (i <= GameManager.Instance.Completefile.Playeinfo.Count - 1)
@@ -144,31 +144,31 @@ public class UIGameEndPage : TTUIPage
                 {
                     maxPoints = GameManager.Instance.Completefile.Playeinfo[i].VictoryPoints;
                 }
-                gam[0].transform.GetChild(3).GetChild(i + 1).gameObject.SetActive(true);
+                panels[0].transform.GetChild(3).GetChild(i + 1).gameObject.SetActive(true);
             }
             else
             {
-                gam[0].transform.GetChild(3).GetChild(i + 1).gameObject.SetActive(false);
+                panels[0].transform.GetChild(3).GetChild(i + 1).gameObject.SetActive(false);
             }
         }
-        list.Sort(delegate (int student1, int student2) {
-            return student1 > student2 ? -1 : 1;
+        list.Sort(delegate (int points1, int points2) {
+            return points1 > points2 ? -1 : 1;
         });
-        List<int> PAILISE = new List<int>();
+        List<int> ranked = new List<int>();
         for (int a = 0; a < list.Count; a++)
         {
             for (int b = 0; b < GameManager.Instance.Completefile.Playeinfo.Count; b++)
             {
-                if (list[a] == GameManager.Instance.Completefile.Playeinfo[b].VictoryPoints && PAILISE.Contains(b) == false)
+                if (list[a] == GameManager.Instance.Completefile.Playeinfo[b].VictoryPoints && ranked.Contains(b) == false)
                 {
-                    PAILISE.Add(b);
+                    ranked.Add(b);
                     if (GameManager.Instance.Completefile.Playeinfo[b].AI == false)
                     {
-                        gam[0].transform.GetChild(3).GetChild(a + 1).GetComponent<Text>().text = GameManager.Instance.Completefile.Playeinfo[b].Name + "-----------" + GameManager.Instance.Completefile.Playeinfo[b].VictoryPoints;
+                        panels[0].transform.GetChild(3).GetChild(a + 1).GetComponent<Text>().text = GameManager.Instance.Completefile.Playeinfo[b].Name + "-----------" + GameManager.Instance.Completefile.Playeinfo[b].VictoryPoints;
                     }
                     else
                     {
-                        gam[0].transform.GetChild(3).GetChild(a + 1).GetComponent<Text>().text = GameManager.Instance.Completefile.Playeinfo[b].Name + "(" + LocalizationManager.Get("computer") + ")-----------" + GameManager.Instance.Completefile.Playeinfo[b].VictoryPoints;
+                        panels[0].transform.GetChild(3).GetChild(a + 1).GetComponent<Text>().text = GameManager.Instance.Completefile.Playeinfo[b].Name + "(" + LocalizationManager.Get("computer") + ")-----------" + GameManager.Instance.Completefile.Playeinfo[b].VictoryPoints;
                     }
                     break;
                 }
@@ -190,19 +190,18 @@ public class UIGameEndPage : TTUIPage
                 {
                     win = true;
                 }
-                AIname = i;
+                winner = i;
             }
         }
         if(win == true)
         {
             AudioManager.Instance.PlayNewSound("gamev", false, false, null, GameData.AudioTybe.Sound);
-            gam[0].transform.GetChild(0).GetComponent<Image>().sprite = GameHelper.Instance.GameSprites.UI.END[0];
-            gam[0].transform.GetChild(1).GetComponent<Text>().text = LocalizationManager.Get("win1");
-            gam[0].transform.GetChild(2).GetComponent<Text>().text = LocalizationManager.Get("win2");
-            gam[0].transform.GetChild(3).GetChild(7).gameObject.SetActive(true);
-            gam[0].transform.GetChild(3).GetChild(8).GetComponent<Text>().text = LocalizationManager.Get("victory_score");//胜利分数
+            panels[0].transform.GetChild(0).GetComponent<Image>().sprite = GameHelper.Instance.GameSprites.UI.END[0];
+            panels[0].transform.GetChild(1).GetComponent<Text>().text = LocalizationManager.Get("win1");
+            panels[0].transform.GetChild(2).GetComponent<Text>().text = LocalizationManager.Get("win2");
+            panels[0].transform.GetChild(3).GetChild(7).gameObject.SetActive(true);
+            panels[0].transform.GetChild(3).GetChild(8).GetComponent<Text>().text = LocalizationManager.Get("victory_score");//胜利分数
                                                                                                                          //计算分数
-            int Rounds = Game.Instance.Roundlimit;
             int Score = 0;
             int AlWPercent = 0;
             int MWPercent = 0;
@@ -217,25 +216,25 @@ public class UIGameEndPage : TTUIPage
             //胜利得分比例
             AlWPercent = AlWPercent == 0 ? 0 : MWPercent * 50 / AlWPercent;
             Score += AlWPercent;
-            gam[0].transform.GetChild(3).GetChild(10).GetComponent<Text>().text = LocalizationManager.Get("victory_score_points") + AlWPercent;//胜利分数
+            panels[0].transform.GetChild(3).GetChild(10).GetComponent<Text>().text = LocalizationManager.Get("victory_score_points") + AlWPercent;//胜利分数
             //战斗比分
             AlWPercent = 0;
-            if (GameManager.Instance.Completefile.Playeinfo[AIname].lossUnit != 0)
+            if (GameManager.Instance.Completefile.Playeinfo[winner].lossUnit != 0)
             {
-                if (GameManager.Instance.Completefile.Playeinfo[AIname].AnnihilatedUnit * 10 / GameManager.Instance.Completefile.Playeinfo[AIname].lossUnit > 50)
+                if (GameManager.Instance.Completefile.Playeinfo[winner].AnnihilatedUnit * 10 / GameManager.Instance.Completefile.Playeinfo[winner].lossUnit > 50)
                 {
                     AlWPercent = 50;
                 }
                 else
                 {
-                    AlWPercent = GameManager.Instance.Completefile.Playeinfo[AIname].AnnihilatedUnit * 10 / GameManager.Instance.Completefile.Playeinfo[AIname].lossUnit;
+                    AlWPercent = GameManager.Instance.Completefile.Playeinfo[winner].AnnihilatedUnit * 10 / GameManager.Instance.Completefile.Playeinfo[winner].lossUnit;
                 }
             }
             else
             {
                 AlWPercent = 50;
             }
-            gam[0].transform.GetChild(3).GetChild(11).GetComponent<Text>().text = LocalizationManager.Get("fight_score") + AlWPercent;//战斗得分比例
+            panels[0].transform.GetChild(3).GetChild(11).GetComponent<Text>().text = LocalizationManager.Get("fight_score") + AlWPercent;//战斗得分比例
             Score += AlWPercent;
             //难度系数
             AlWPercent = 0;
@@ -258,18 +257,18 @@ public class UIGameEndPage : TTUIPage
                     break;
             }
             Score += AlWPercent;
-            gam[0].transform.GetChild(3).GetChild(9).GetComponent<Text>().text = LocalizationManager.Get("difficult_scores") + AlWPercent;
+            panels[0].transform.GetChild(3).GetChild(9).GetComponent<Text>().text = LocalizationManager.Get("difficult_scores") + AlWPercent;
             //最终分数
-            gam[0].transform.GetChild(3).GetChild(13).GetComponent<Text>().text = LocalizationManager.Get("total_score") +
+            panels[0].transform.GetChild(3).GetChild(13).GetComponent<Text>().text = LocalizationManager.Get("total_score") +
                 Score;//最终分数
 
             for (int i = 7; i < 14; i++)
             {
-                gam[0].transform.GetChild(3).GetChild(i).gameObject.SetActive(true);
+                panels[0].transform.GetChild(3).GetChild(i).gameObject.SetActive(true);
             }
 
             GameData.Rankings rd = new GameData.Rankings();
-            rd.Name = GameManager.Instance.Completefile.Playeinfo[AIname].Name;
+            rd.Name = GameManager.Instance.Completefile.Playeinfo[winner].Name;
             rd.Rounds = GameManager.Instance.Completefile.GameSettings.Round;
             rd.Defficulty = LocalizationManager.Get("difficulty" + (GameManager.Instance.Completefile.GameSettings.GameDifficulty + 1));
             rd.TheNumberOf = GameManager.Instance.Completefile.GameSettings.NumberOfCamps;
@@ -279,21 +278,21 @@ public class UIGameEndPage : TTUIPage
         else
         {
             AudioManager.Instance.PlayNewSound("gameg", false, false, null, GameData.AudioTybe.Sound);
-            gam[0].transform.GetChild(0).GetComponent<Image>().sprite = GameHelper.Instance.GameSprites.UI.END[1];
-            gam[0].transform.GetChild(1).GetComponent<Text>().text = LocalizationManager.Get("failure1");
-            gam[0].transform.GetChild(2).GetComponent<Text>().text = LocalizationManager.Get("failure2");
+            panels[0].transform.GetChild(0).GetComponent<Image>().sprite = GameHelper.Instance.GameSprites.UI.END[1];
+            panels[0].transform.GetChild(1).GetComponent<Text>().text = LocalizationManager.Get("failure1");
+            panels[0].transform.GetChild(2).GetComponent<Text>().text = LocalizationManager.Get("failure2");
             for (int i = 7; i < 14; i++)
             {
-                gam[0].transform.GetChild(3).GetChild(i).gameObject.SetActive(false);
+                panels[0].transform.GetChild(3).GetChild(i).gameObject.SetActive(false);
             }
         }
-        gam[0].transform.GetChild(4).GetChild(0).GetComponent<Text>().text = LocalizationManager.Get("main_menu");
-        gam[0].transform.GetChild(3).GetChild(0).GetComponent<Text>().text = LocalizationManager.Get("victory_points");//胜利积分
-        gam[0].transform.GetChild(4).GetComponent<Button>().onClick.AddListener(() => {
+        panels[0].transform.GetChild(4).GetChild(0).GetComponent<Text>().text = LocalizationManager.Get("main_menu");
+        panels[0].transform.GetChild(3).GetChild(0).GetComponent<Text>().text = LocalizationManager.Get("victory_points");//胜利积分
+        panels[0].transform.GetChild(4).GetComponent<Button>().onClick.AddListener(() => {
             Quit();
         });
-        gam[0].gameObject.SetActive(true);
-        gam[1].gameObject.SetActive(false);
+        panels[0].SetActive(true);
+        panels[1].SetActive(false);
     }
     /// <summary>
     /// 单玩挑战失败（失败了）
@@ -301,41 +300,40 @@ public class UIGameEndPage : TTUIPage
     public void SingleFailure()
     {
         Game.Instance.Ending = true;
-        gam[1].transform.GetChild(0).GetComponent<Text>().text = LocalizationManager.Get("failure4").ToString().Replace(@"\n","\n");
-        gam[1].transform.GetChild(2).GetChild(0).GetComponent<Text>().text = LocalizationManager.Get("continue");
-        gam[1].transform.GetChild(1).GetComponent<Image>().sprite = GameHelper.Instance.GameSprites.UI.City[Game.Instance.Camp];
-        gam[1].transform.GetChild(2).GetComponent<Button>().onClick.AddListener(() => {
+        panels[1].transform.GetChild(0).GetComponent<Text>().text = LocalizationManager.Get("failure4").Replace(@"\n","\n");
+        panels[1].transform.GetChild(2).GetChild(0).GetComponent<Text>().text = LocalizationManager.Get("continue");
+        panels[1].transform.GetChild(1).GetComponent<Image>().sprite = GameHelper.Instance.GameSprites.UI.City[Game.Instance.Camp];
+        panels[1].transform.GetChild(2).GetComponent<Button>().onClick.AddListener(() => {
             Quit();
         });
-        gam[1].SetActive(true);
+        panels[1].SetActive(true);
     }
     /// <summary>
     /// 单玩胜利版(胜利)
     /// </summary>
-    public void SingleMOde0Win()
+    public void SingleMode0Win()
     {
         AudioManager.Instance.PlayNewSound("gamev", false, false, null, GameData.AudioTybe.Sound);
         Debug.LogError("支配胜利");
-        int AIname = 0;
+        int winner = 0;
         for (int i = 0; i < GameManager.Instance.Completefile.Playeinfo.Count; i++)
         {
             if (GameManager.Instance.Completefile.Playeinfo[i].AI == false)
             {
-                AIname = i;
+                winner = i;
             }
         }
         Game.Instance.Ending = true;
-        gam[0].transform.GetChild(0).GetComponent<Image>().sprite = GameHelper.Instance.GameSprites.UI.END[0];
-        gam[0].transform.GetChild(1).GetComponent<Text>().text = LocalizationManager.Get("win1");
-        gam[0].transform.GetChild(2).GetComponent<Text>().text = LocalizationManager.Get("win2");
+        panels[0].transform.GetChild(0).GetComponent<Image>().sprite = GameHelper.Instance.GameSprites.UI.END[0];
+        panels[0].transform.GetChild(1).GetComponent<Text>().text = LocalizationManager.Get("win1");
+        panels[0].transform.GetChild(2).GetComponent<Text>().text = LocalizationManager.Get("win2");
         for (int i = 0; i < 7; i++)
         {
-            gam[0].transform.GetChild(3).GetChild(i).gameObject.SetActive(false);
+            panels[0].transform.GetChild(3).GetChild(i).gameObject.SetActive(false);
         }
-        gam[0].transform.GetChild(3).GetChild(8).GetComponent<Text>().text = LocalizationManager.Get("victory_score");//胜利分数
+        panels[0].transform.GetChild(3).GetChild(8).GetComponent<Text>().text = LocalizationManager.Get("victory_score");//胜利分数
        
         //计算分数
-        int Rounds = Game.Instance.Roundlimit;
         int Score = 0;
         int AlWPercent = 0;
         int MWPercent = 0;
@@ -350,25 +348,25 @@ public class UIGameEndPage : TTUIPage
         //胜利得分比例
         AlWPercent = AlWPercent == 0 ? 0 : MWPercent * 50 / AlWPercent;
         Score += AlWPercent;
-        gam[0].transform.GetChild(3).GetChild(10).GetComponent<Text>().text = LocalizationManager.Get("victory_score_points") + AlWPercent;//胜利分数
+        panels[0].transform.GetChild(3).GetChild(10).GetComponent<Text>().text = LocalizationManager.Get("victory_score_points") + AlWPercent;//胜利分数
         //战斗比分
         AlWPercent = 0;
-        if (GameManager.Instance.Completefile.Playeinfo[AIname].lossUnit != 0)
+        if (GameManager.Instance.Completefile.Playeinfo[winner].lossUnit != 0)
         {
-            if(GameManager.Instance.Completefile.Playeinfo[AIname].AnnihilatedUnit * 10 / GameManager.Instance.Completefile.Playeinfo[AIname].lossUnit > 50)
+            if(GameManager.Instance.Completefile.Playeinfo[winner].AnnihilatedUnit * 10 / GameManager.Instance.Completefile.Playeinfo[winner].lossUnit > 50)
             {
                 AlWPercent = 50;
             }
             else
             {
-                AlWPercent = GameManager.Instance.Completefile.Playeinfo[AIname].AnnihilatedUnit * 10 / GameManager.Instance.Completefile.Playeinfo[AIname].lossUnit;
+                AlWPercent = GameManager.Instance.Completefile.Playeinfo[winner].AnnihilatedUnit * 10 / GameManager.Instance.Completefile.Playeinfo[winner].lossUnit;
             }
         }
         else
         {
             AlWPercent = 50;
         }
-        gam[0].transform.GetChild(3).GetChild(11).GetComponent<Text>().text = LocalizationManager.Get("fight_score") + AlWPercent;//战斗得分比例
+        panels[0].transform.GetChild(3).GetChild(11).GetComponent<Text>().text = LocalizationManager.Get("fight_score") + AlWPercent;//战斗得分比例
         Score += AlWPercent;
         //难度系数
         AlWPercent = 0;
@@ -391,25 +389,25 @@ public class UIGameEndPage : TTUIPage
                 break;
         }
         Score += AlWPercent;
-        gam[0].transform.GetChild(3).GetChild(9).GetComponent<Text>().text = LocalizationManager.Get("difficult_scores") + AlWPercent;
+        panels[0].transform.GetChild(3).GetChild(9).GetComponent<Text>().text = LocalizationManager.Get("difficult_scores") + AlWPercent;
         //最终分数
-        gam[0].transform.GetChild(3).GetChild(13).GetComponent<Text>().text= LocalizationManager.Get("total_score")+
+        panels[0].transform.GetChild(3).GetChild(13).GetComponent<Text>().text= LocalizationManager.Get("total_score")+
             Score;//最终分数
 
         for (int i = 7; i < 14; i++)
         {
-            gam[0].transform.GetChild(3).GetChild(i).gameObject.SetActive(true);
+            panels[0].transform.GetChild(3).GetChild(i).gameObject.SetActive(true);
         }
 
 
-        gam[0].transform.GetChild(4).GetChild(0).GetComponent<Text>().text = LocalizationManager.Get("main_menu");
-        gam[0].transform.GetChild(4).GetComponent<Button>().onClick.AddListener(() => {
+        panels[0].transform.GetChild(4).GetChild(0).GetComponent<Text>().text = LocalizationManager.Get("main_menu");
+        panels[0].transform.GetChild(4).GetComponent<Button>().onClick.AddListener(() => {
             Quit();
         });
         if (GameManager.Instance.SettingsDate.NoviceTeaching == false)
         {
             GameData.Rankings rd = new GameData.Rankings();
-            rd.Name = GameManager.Instance.Completefile.Playeinfo[AIname].Name;
+            rd.Name = GameManager.Instance.Completefile.Playeinfo[winner].Name;
             rd.Rounds = GameManager.Instance.Completefile.GameSettings.Round;
             rd.Defficulty = LocalizationManager.Get("difficulty" + (GameManager.Instance.Completefile.GameSettings.GameDifficulty + 1));
             rd.TheNumberOf = GameManager.Instance.Completefile.GameSettings.NumberOfCamps;
@@ -418,29 +416,29 @@ public class UIGameEndPage : TTUIPage
         }
        
         win = true;
-        gam[0].gameObject.SetActive(true);
-        gam[1].gameObject.SetActive(false);
+        panels[0].SetActive(true);
+        panels[1].SetActive(false);
 
     }
     /// <summary>
     /// 对战电脑获胜
     /// </summary>
-    public void SingAIFailuer()
+    public void SingleAIFailure()
     {
         GameAI.Instance.up = false;
-        gam[2].transform.GetChild(0).GetComponent<Text>().text = LocalizationManager.Get("camp_" + Game.Instance.Camp) + LocalizationManager.Get("failure5");
-        gam[2].transform.GetChild(1).GetComponent<Image>().sprite = GameHelper.Instance.GameSprites.UI.City[Game.Instance.Camp];
-        gam[2].transform.GetChild(2).GetChild(0).GetComponent<Text>().text = LocalizationManager.Get("continue");
-        gam[2].transform.GetChild(2).GetComponent<Button>().onClick.RemoveAllListeners();
-        gam[2].transform.GetChild(2).GetComponent<Button>().onClick.AddListener(() => {
+        panels[2].transform.GetChild(0).GetComponent<Text>().text = LocalizationManager.Get("camp_" + Game.Instance.Camp) + LocalizationManager.Get("failure5");
+        panels[2].transform.GetChild(1).GetComponent<Image>().sprite = GameHelper.Instance.GameSprites.UI.City[Game.Instance.Camp];
+        panels[2].transform.GetChild(2).GetChild(0).GetComponent<Text>().text = LocalizationManager.Get("continue");
+        panels[2].transform.GetChild(2).GetComponent<Button>().onClick.RemoveAllListeners();
+        panels[2].transform.GetChild(2).GetComponent<Button>().onClick.AddListener(() => {
             AudioManager.Instance.PlayNewSound("checked", false, false, null, GameData.AudioTybe.Sound);
             Game.Instance.DestroyPlayer(Game.Instance.Camp);
             GameAI.Instance.up = true;
             Game.Instance.STOP = false;
-            gam[2].SetActive(false);
+            panels[2].SetActive(false);
             Hide();
         });
-        gam[2].SetActive(true);
+        panels[2].SetActive(true);
       
 
     }
@@ -450,17 +448,17 @@ public class UIGameEndPage : TTUIPage
     public void transitionAI()
     {
         Game.Instance.Ending = true;
-        gam[2].transform.GetChild(0).GetComponent<Text>().text = LocalizationManager.Get("camp_" + Game.Instance.Camp) + LocalizationManager.Get("failure5");
-        gam[2].transform.GetChild(1).GetComponent<Image>().sprite = GameHelper.Instance.GameSprites.UI.City[Game.Instance.Camp];
-        gam[2].transform.GetChild(2).GetChild(0).GetComponent<Text>().text = LocalizationManager.Get("continue");
-        gam[2].transform.GetChild(2).GetComponent<Button>().onClick.RemoveAllListeners();
-        gam[2].transform.GetChild(2).GetComponent<Button>().onClick.AddListener(() => {
+        panels[2].transform.GetChild(0).GetComponent<Text>().text = LocalizationManager.Get("camp_" + Game.Instance.Camp) + LocalizationManager.Get("failure5");
+        panels[2].transform.GetChild(1).GetComponent<Image>().sprite = GameHelper.Instance.GameSprites.UI.City[Game.Instance.Camp];
+        panels[2].transform.GetChild(2).GetChild(0).GetComponent<Text>().text = LocalizationManager.Get("continue");
+        panels[2].transform.GetChild(2).GetComponent<Button>().onClick.RemoveAllListeners();
+        panels[2].transform.GetChild(2).GetComponent<Button>().onClick.AddListener(() => {
             AudioManager.Instance.PlayNewSound("checked", false, false, null, GameData.AudioTybe.Sound);
             Game.Instance.DestroyPlayer(Game.Instance.Camp);
-            gam[2].SetActive(false);
-            SingleMOde0Win();
+            panels[2].SetActive(false);
+            SingleMode0Win();
         });
-        gam[2].SetActive(true);
+        panels[2].SetActive(true);
     }
     /// <summary>
     /// 多人达到回合上限
@@ -470,7 +468,7 @@ public class UIGameEndPage : TTUIPage
         Game.Instance.Ending = true;
         List<int> list = new List<int>();
         int maxPoints = 0;
-        int AIname = -1;
+        int winner = -1;
         for (int i = 0; i <4; i++)
         {
             if (i <= GameManager.Instance.Completefile.Playeinfo.Count - 1)
@@ -480,35 +478,34 @@ public class UIGameEndPage : TTUIPage
                 {
                     maxPoints = GameManager.Instance.Completefile.Playeinfo[i].VictoryPoints;
                 }
-                gam[0].transform.GetChild(3).GetChild(i + 1).GetComponent<Text>().text = GameManager.Instance.Completefile.Playeinfo[i].Name + "--------" + GameManager.Instance.Completefile.Playeinfo[i].VictoryPoints;
-                gam[0].transform.GetChild(3).GetChild(i + 1).gameObject.SetActive(true);
+                panels[0].transform.GetChild(3).GetChild(i + 1).GetComponent<Text>().text = GameManager.Instance.Completefile.Playeinfo[i].Name + "--------" + GameManager.Instance.Completefile.Playeinfo[i].VictoryPoints;
+                panels[0].transform.GetChild(3).GetChild(i + 1).gameObject.SetActive(true);
             }
             else
             {
-                gam[0].transform.GetChild(3).GetChild(i+1).gameObject.SetActive(false);
+                panels[0].transform.GetChild(3).GetChild(i+1).gameObject.SetActive(false);
             }
         }
         for (int i = list.Count - 1; i >= 0; i--)
         {
             if (list[i] == maxPoints)
             {
-                AIname = i;
+                winner = i;
             }
         }
-        gam[0].transform.GetChild(0).GetComponent<Image>().sprite = GameHelper.Instance.GameSprites.UI.END[0];
-        gam[0].transform.GetChild(1).GetComponent<Text>().text = LocalizationManager.Get("win1");
-        gam[0].transform.GetChild(2).GetComponent<Text>().text = GameManager.Instance.Completefile.Playeinfo[AIname].Name+ LocalizationManager.Get("win4");
-        gam[0].transform.GetChild(3).GetChild(5).gameObject.SetActive(true);
-        gam[0].transform.GetChild(3).GetChild(6).GetComponent<Text>().text = LocalizationManager.Get("victory_score");//胜利分数
-        gam[0].transform.GetChild(3).GetChild(0).GetComponent<Text>().text = LocalizationManager.Get("victory_points");//胜利积分
+        panels[0].transform.GetChild(0).GetComponent<Image>().sprite = GameHelper.Instance.GameSprites.UI.END[0];
+        panels[0].transform.GetChild(1).GetComponent<Text>().text = LocalizationManager.Get("win1");
+        panels[0].transform.GetChild(2).GetComponent<Text>().text = GameManager.Instance.Completefile.Playeinfo[winner].Name+ LocalizationManager.Get("win4");
+        panels[0].transform.GetChild(3).GetChild(5).gameObject.SetActive(true);
+        panels[0].transform.GetChild(3).GetChild(6).GetComponent<Text>().text = LocalizationManager.Get("victory_score");//胜利分数
+        panels[0].transform.GetChild(3).GetChild(0).GetComponent<Text>().text = LocalizationManager.Get("victory_points");//胜利积分
         //计算分数
-        int Rounds = Game.Instance.Roundlimit;
         int Score = 0;
         int AlWPercent = 0;
         int MWPercent = 0;
         foreach (GameData.Playeinfo a in GameManager.Instance.Completefile.Playeinfo)
         {
-            if (a == GameManager.Instance.Completefile.Playeinfo[AIname])
+            if (a == GameManager.Instance.Completefile.Playeinfo[winner])
             {
                 MWPercent = a.VictoryPoints;
             }
@@ -517,25 +514,25 @@ public class UIGameEndPage : TTUIPage
         //胜利得分比例
         AlWPercent = AlWPercent == 0 ? 0 : MWPercent * 50 / AlWPercent;
         Score += AlWPercent;
-        gam[0].transform.GetChild(3).GetChild(8).GetComponent<Text>().text = LocalizationManager.Get("victory_score_points") + AlWPercent;//胜利分数
+        panels[0].transform.GetChild(3).GetChild(8).GetComponent<Text>().text = LocalizationManager.Get("victory_score_points") + AlWPercent;//胜利分数
         //战斗比分
         AlWPercent = 0;
-        if (GameManager.Instance.Completefile.Playeinfo[AIname].lossUnit != 0)
+        if (GameManager.Instance.Completefile.Playeinfo[winner].lossUnit != 0)
         {
-            if (GameManager.Instance.Completefile.Playeinfo[AIname].AnnihilatedUnit * 10 / GameManager.Instance.Completefile.Playeinfo[AIname].lossUnit > 50)
+            if (GameManager.Instance.Completefile.Playeinfo[winner].AnnihilatedUnit * 10 / GameManager.Instance.Completefile.Playeinfo[winner].lossUnit > 50)
             {
                 AlWPercent = 50;
             }
             else
             {
-                AlWPercent = GameManager.Instance.Completefile.Playeinfo[AIname].AnnihilatedUnit * 10 / GameManager.Instance.Completefile.Playeinfo[AIname].lossUnit;
+                AlWPercent = GameManager.Instance.Completefile.Playeinfo[winner].AnnihilatedUnit * 10 / GameManager.Instance.Completefile.Playeinfo[winner].lossUnit;
             }
         }
         else
         {
             AlWPercent = 50;
         }
-        gam[0].transform.GetChild(3).GetChild(9).GetComponent<Text>().text = LocalizationManager.Get("fight_score") + AlWPercent;//战斗得分比例
+        panels[0].transform.GetChild(3).GetChild(9).GetComponent<Text>().text = LocalizationManager.Get("fight_score") + AlWPercent;//战斗得分比例
         Score += AlWPercent;
         //难度系数
         AlWPercent = 0;
@@ -558,17 +555,17 @@ public class UIGameEndPage : TTUIPage
                 break;
         }
         Score += AlWPercent;
-        gam[0].transform.GetChild(3).GetChild(7).GetComponent<Text>().text = LocalizationManager.Get("difficult_scores") + AlWPercent;
+        panels[0].transform.GetChild(3).GetChild(7).GetComponent<Text>().text = LocalizationManager.Get("difficult_scores") + AlWPercent;
         //最终分数
-        gam[0].transform.GetChild(3).GetChild(11).GetComponent<Text>().text = LocalizationManager.Get("total_score") +
+        panels[0].transform.GetChild(3).GetChild(11).GetComponent<Text>().text = LocalizationManager.Get("total_score") +
             Score;//最终分数
 
         for (int i = 5; i < 12; i++)
         {
-            gam[0].transform.GetChild(3).GetChild(i).gameObject.SetActive(true);
+            panels[0].transform.GetChild(3).GetChild(i).gameObject.SetActive(true);
         }
 
-        if (GameManager.Instance.Completefile.Playeinfo[AIname].AI == false)
+        if (GameManager.Instance.Completefile.Playeinfo[winner].AI == false)
         {
             GameData.Rankings rd = new GameData.Rankings();
             rd.Name = GameManager.Instance.Completefile.GameSettings.ArchiveName;
@@ -579,46 +576,46 @@ public class UIGameEndPage : TTUIPage
             win = true;
             GameManager.Instance.GameData.DominateAndHotSeat.Add(rd);
         }
-        gam[0].transform.GetChild(4).GetChild(0).GetComponent<Text>().text = LocalizationManager.Get("main_menu");
-        gam[0].transform.GetChild(4).GetComponent<Button>().onClick.AddListener(() => {
+        panels[0].transform.GetChild(4).GetChild(0).GetComponent<Text>().text = LocalizationManager.Get("main_menu");
+        panels[0].transform.GetChild(4).GetComponent<Button>().onClick.AddListener(() => {
             Quit();
         });
-        gam[0].gameObject.SetActive(true);
+        panels[0].SetActive(true);
     }
     /// <summary>
     /// 支配胜利
     /// </summary>
-    public void MultiMOde1Win()
+    public void MultiMode1Win()
     {
-        int AIname = 0;
+        int winner = 0;
         for (int i = 0; i < GameManager.Instance.Completefile.Playeinfo.Count; i++)
         {
             if (GameManager.Instance.Completefile.Playeinfo[i].AI == false && Game.Instance.List[i].City.Count > 0)
             {
-                AIname = i;
+                winner = i;
             }
         }
         Game.Instance.Ending = true;
-        gam[0].transform.GetChild(0).GetComponent<Image>().sprite = GameHelper.Instance.GameSprites.UI.END[0];
-        gam[0].transform.GetChild(1).GetComponent<Text>().text = LocalizationManager.Get("win1");
-        gam[0].transform.GetChild(2).GetComponent<Text>().text = GameManager.Instance.Completefile.Playeinfo[AIname].Name + LocalizationManager.Get("win4");
-        gam[0].transform.GetChild(3).GetChild(5).gameObject.SetActive(true);
-        gam[0].transform.GetChild(3).GetChild(6).GetComponent<Text>().text = LocalizationManager.Get("victory_score");
-        gam[0].transform.GetChild(3).GetChild(0).GetComponent<Text>().text = LocalizationManager.Get("victory_points");//胜利积分
+        panels[0].transform.GetChild(0).GetComponent<Image>().sprite = GameHelper.Instance.GameSprites.UI.END[0];
+        panels[0].transform.GetChild(1).GetComponent<Text>().text = LocalizationManager.Get("win1");
+        panels[0].transform.GetChild(2).GetComponent<Text>().text = GameManager.Instance.Completefile.Playeinfo[winner].Name + LocalizationManager.Get("win4");
+        panels[0].transform.GetChild(3).GetChild(5).gameObject.SetActive(true);
+        panels[0].transform.GetChild(3).GetChild(6).GetComponent<Text>().text = LocalizationManager.Get("victory_score");
+        panels[0].transform.GetChild(3).GetChild(0).GetComponent<Text>().text = LocalizationManager.Get("victory_points");//胜利积分
         for (int i = 0; i < 4; i++)
         {
             if (i <= GameManager.Instance.Completefile.Playeinfo.Count - 1)
             {
-                gam[0].transform.GetChild(3).GetChild(i + 1).GetComponent<Text>().text = GameManager.Instance.Completefile.Playeinfo[i].Name + "--------" + GameManager.Instance.Completefile.Playeinfo[i].VictoryPoints;
-                gam[0].transform.GetChild(3).GetChild(i + 1).gameObject.SetActive(true);
+                panels[0].transform.GetChild(3).GetChild(i + 1).GetComponent<Text>().text = GameManager.Instance.Completefile.Playeinfo[i].Name + "--------" + GameManager.Instance.Completefile.Playeinfo[i].VictoryPoints;
+                panels[0].transform.GetChild(3).GetChild(i + 1).gameObject.SetActive(true);
             }
             else
             {
-                gam[0].transform.GetChild(3).GetChild(i+1).gameObject.SetActive(false);
+                panels[0].transform.GetChild(3).GetChild(i+1).gameObject.SetActive(false);
             }
         }
-        gam[0].transform.GetChild(3).GetChild(5).gameObject.SetActive(true);
-        gam[0].transform.GetChild(3).GetChild(6).GetComponent<Text>().text = LocalizationManager.Get("victory_score");//胜利分数
+        panels[0].transform.GetChild(3).GetChild(5).gameObject.SetActive(true);
+        panels[0].transform.GetChild(3).GetChild(6).GetComponent<Text>().text = LocalizationManager.Get("victory_score");//胜利分数
        
         //计算分数
         int Rounds = Game.Instance.Roundlimit;
@@ -632,26 +629,26 @@ public class UIGameEndPage : TTUIPage
         {
             findWperce = findWperce * 20 / Rounds;
         }
-        gam[0].transform.GetChild(3).GetChild(8).GetComponent<Text>().text = LocalizationManager.Get("rounds") + findWperce;
+        panels[0].transform.GetChild(3).GetChild(8).GetComponent<Text>().text = LocalizationManager.Get("rounds") + findWperce;
         Score += findWperce;
         //战斗比分
         int AlWPercent = 0;
-        if (GameManager.Instance.Completefile.Playeinfo[AIname].lossUnit != 0)
+        if (GameManager.Instance.Completefile.Playeinfo[winner].lossUnit != 0)
         {
-            if (GameManager.Instance.Completefile.Playeinfo[AIname].AnnihilatedUnit * 10 / GameManager.Instance.Completefile.Playeinfo[AIname].lossUnit > 50)
+            if (GameManager.Instance.Completefile.Playeinfo[winner].AnnihilatedUnit * 10 / GameManager.Instance.Completefile.Playeinfo[winner].lossUnit > 50)
             {
                 AlWPercent = 50;
             }
             else
             {
-                AlWPercent = GameManager.Instance.Completefile.Playeinfo[AIname].AnnihilatedUnit * 10 / GameManager.Instance.Completefile.Playeinfo[AIname].lossUnit;
+                AlWPercent = GameManager.Instance.Completefile.Playeinfo[winner].AnnihilatedUnit * 10 / GameManager.Instance.Completefile.Playeinfo[winner].lossUnit;
             }
         }
         else
         {
             AlWPercent = 50;
         }
-        gam[0].transform.GetChild(3).GetChild(9).GetComponent<Text>().text = LocalizationManager.Get("fight_score")  + AlWPercent;
+        panels[0].transform.GetChild(3).GetChild(9).GetComponent<Text>().text = LocalizationManager.Get("fight_score")  + AlWPercent;
         Score += AlWPercent;
         //难度系数
         AlWPercent = 0;
@@ -674,20 +671,20 @@ public class UIGameEndPage : TTUIPage
                 break;
         }
         Score += AlWPercent;
-        gam[0].transform.GetChild(3).GetChild(7).GetComponent<Text>().text =LocalizationManager.Get("difficult_scores") + AlWPercent;
+        panels[0].transform.GetChild(3).GetChild(7).GetComponent<Text>().text =LocalizationManager.Get("difficult_scores") + AlWPercent;
         //最终分数
-        gam[0].transform.GetChild(3).GetChild(11).GetComponent<Text>().text =LocalizationManager.Get("total_score") +
+        panels[0].transform.GetChild(3).GetChild(11).GetComponent<Text>().text =LocalizationManager.Get("total_score") +
             Score;//最终分数
         for (int i = 5; i <12; i++)
         {
-            gam[0].transform.GetChild(3).GetChild(i).gameObject.SetActive(true);
+            panels[0].transform.GetChild(3).GetChild(i).gameObject.SetActive(true);
         }
-        gam[0].transform.GetChild(4).GetChild(0).GetComponent<Text>().text = LocalizationManager.Get("main_menu");
-        gam[0].transform.GetChild(4).GetComponent<Button>().onClick.AddListener(() => {
+        panels[0].transform.GetChild(4).GetChild(0).GetComponent<Text>().text = LocalizationManager.Get("main_menu");
+        panels[0].transform.GetChild(4).GetComponent<Button>().onClick.AddListener(() => {
             AudioManager.Instance.PlayNewSound("Button", false, false, null, GameData.AudioTybe.Sound);
             Quit();
         });
-        gam[0].gameObject.SetActive(true);
+        panels[0].SetActive(true);
         GameData.Rankings rd = new GameData.Rankings();
         rd.Name = GameManager.Instance.Completefile.GameSettings.ArchiveName;
         rd.Rounds = GameManager.Instance.Completefile.GameSettings.Round;
@@ -700,25 +697,25 @@ public class UIGameEndPage : TTUIPage
     /// <summary>
     /// 普通模式胜利
     /// </summary>
-    public void MultiMOde0Win()
+    public void MultiMode0Win()
     {
-        int AIname = 0;
+        int winner = 0;
         for (int i = 0; i < GameManager.Instance.Completefile.Playeinfo.Count; i++)
         {
             if (GameManager.Instance.Completefile.Playeinfo[i].AI == false && Game.Instance.List[i].City.Count > 0)
             {
-                AIname = i;
+                winner = i;
             }
         }
         Game.Instance.Ending = true;
-        gam[0].transform.GetChild(0).GetComponent<Image>().sprite = GameHelper.Instance.GameSprites.UI.END[0];
-        gam[0].transform.GetChild(1).GetComponent<Text>().text =LocalizationManager.Get("win");
-        gam[0].transform.GetChild(2).GetComponent<Text>().text = GameManager.Instance.Completefile.Playeinfo[AIname].Name + LocalizationManager.Get("win4");
+        panels[0].transform.GetChild(0).GetComponent<Image>().sprite = GameHelper.Instance.GameSprites.UI.END[0];
+        panels[0].transform.GetChild(1).GetComponent<Text>().text =LocalizationManager.Get("win");
+        panels[0].transform.GetChild(2).GetComponent<Text>().text = GameManager.Instance.Completefile.Playeinfo[winner].Name + LocalizationManager.Get("win4");
         for (int i = 0; i < 5; i++)
         {
-            gam[0].transform.GetChild(3).GetChild(i + 1).gameObject.SetActive(false);
+            panels[0].transform.GetChild(3).GetChild(i + 1).gameObject.SetActive(false);
         }
-        gam[0].transform.GetChild(3).GetChild(6).GetComponent<Text>().text = LocalizationManager.Get("victory_score");//胜利分数
+        panels[0].transform.GetChild(3).GetChild(6).GetComponent<Text>().text = LocalizationManager.Get("victory_score");//胜利分数
        
         //计算分数
         int Rounds = Game.Instance.Roundlimit;
@@ -732,26 +729,26 @@ public class UIGameEndPage : TTUIPage
         {
             findWperce = findWperce * 20 / Rounds;
         }
-        gam[0].transform.GetChild(3).GetChild(8).GetComponent<Text>().text = LocalizationManager.Get("rounds") + findWperce;
+        panels[0].transform.GetChild(3).GetChild(8).GetComponent<Text>().text = LocalizationManager.Get("rounds") + findWperce;
         Score += findWperce;
         //战斗比分
         int AlWPercent = 0;
-        if (GameManager.Instance.Completefile.Playeinfo[AIname].lossUnit != 0)
+        if (GameManager.Instance.Completefile.Playeinfo[winner].lossUnit != 0)
         {
-            if (GameManager.Instance.Completefile.Playeinfo[AIname].AnnihilatedUnit * 10 / GameManager.Instance.Completefile.Playeinfo[AIname].lossUnit > 50)
+            if (GameManager.Instance.Completefile.Playeinfo[winner].AnnihilatedUnit * 10 / GameManager.Instance.Completefile.Playeinfo[winner].lossUnit > 50)
             {
                 AlWPercent = 50;
             }
             else
             {
-                AlWPercent = GameManager.Instance.Completefile.Playeinfo[AIname].AnnihilatedUnit * 10 / GameManager.Instance.Completefile.Playeinfo[AIname].lossUnit;
+                AlWPercent = GameManager.Instance.Completefile.Playeinfo[winner].AnnihilatedUnit * 10 / GameManager.Instance.Completefile.Playeinfo[winner].lossUnit;
             }
         }
         else
         {
             AlWPercent = 50;
         }
-        gam[0].transform.GetChild(3).GetChild(9).GetComponent<Text>().text = LocalizationManager.Get("fight_score") + AlWPercent;
+        panels[0].transform.GetChild(3).GetChild(9).GetComponent<Text>().text = LocalizationManager.Get("fight_score") + AlWPercent;
         Score += AlWPercent;
         //难度系数
         AlWPercent = 0;
@@ -774,20 +771,20 @@ public class UIGameEndPage : TTUIPage
                 break;
         }
         Score += AlWPercent;
-        gam[0].transform.GetChild(3).GetChild(7).GetComponent<Text>().text =LocalizationManager.Get("difficult_scores") + AlWPercent;
+        panels[0].transform.GetChild(3).GetChild(7).GetComponent<Text>().text =LocalizationManager.Get("difficult_scores") + AlWPercent;
         //最终分数
-        gam[0].transform.GetChild(3).GetChild(11).GetComponent<Text>().text = LocalizationManager.Get("total_score") +
+        panels[0].transform.GetChild(3).GetChild(11).GetComponent<Text>().text = LocalizationManager.Get("total_score") +
             Score;//最终分数
         for (int i = 5; i < 12; i++)
         {
-            gam[0].transform.GetChild(3).GetChild(i).gameObject.SetActive(true);
+            panels[0].transform.GetChild(3).GetChild(i).gameObject.SetActive(true);
         }
-        gam[0].transform.GetChild(4).GetChild(0).GetComponent<Text>().text = LocalizationManager.Get("main_menu");
-        gam[0].transform.GetChild(4).GetComponent<Button>().onClick.AddListener(() => {
+        panels[0].transform.GetChild(4).GetChild(0).GetComponent<Text>().text = LocalizationManager.Get("main_menu");
+        panels[0].transform.GetChild(4).GetComponent<Button>().onClick.AddListener(() => {
             AudioManager.Instance.PlayNewSound("Button", false, false, null, GameData.AudioTybe.Sound);
             Quit();
         });
-        gam[0].gameObject.SetActive(true);
+        panels[0].SetActive(true);
         GameData.Rankings rd = new GameData.Rankings();
         rd.Name = GameManager.Instance.Completefile.GameSettings.ArchiveName;
         rd.Rounds = GameManager.Instance.Completefile.GameSettings.Round;
