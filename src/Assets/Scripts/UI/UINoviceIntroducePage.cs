@@ -8,7 +8,7 @@ public class UINoviceIntroducePage : TTUIPage{
     public Text text;
     public Button Click;
     public Button Button;
-    GameData.InitUnit IsUnit;
+    GameData.InitUnit initUnit;
     public UINoviceIntroducePage() : base(UIType.PopUp, UIMode.HideOther, UICollider.Normal)
     {
         uiPath = "Novice/IntroducePage"; // 最后不需要 .prefab的扩展名
@@ -17,7 +17,7 @@ public class UINoviceIntroducePage : TTUIPage{
     public override void Active()
     {
         text = transform.Find("Text/Text").GetComponent<Text>();
-        text.text = LocalizationManager.Get("guidance_4").ToString().Replace("\\n", "\n");
+        text.text = LocalizationManager.Get("guidance_4").Replace("\\n", "\n");
         Click = transform.Find("Click").GetComponent<Button>();
         Button = transform.Find("Text/Button").GetComponent<Button>();
         if (GameManager.Instance.iPhone == GameData.IPhone.Non_Full_Screen)
@@ -48,7 +48,7 @@ public class UINoviceIntroducePage : TTUIPage{
     {
         if (data == null)
         {
-            Button.gameObject.transform.GetChild(0).GetComponent<Text>().text = LocalizationManager.Get("Ok_Recover");
+            Button.transform.GetChild(0).GetComponent<Text>().text = LocalizationManager.Get("Ok_Recover");
             Button.onClick.AddListener(() =>
             {
                 transform.Find("Click2").gameObject.SetActive(false);
@@ -86,15 +86,15 @@ public class UINoviceIntroducePage : TTUIPage{
 
     public void training()
     {
-        text.text = LocalizationManager.Get("guidance_6").ToString().Replace("\\n", "\n");
+        text.text = LocalizationManager.Get("guidance_6").Replace("\\n", "\n");
         Click.onClick.RemoveAllListeners();
         Click.onClick.AddListener(() =>
         {
             Click.GetComponent<Animation>().Play("Scale1");
             AudioManager.Instance.PlayNewSound("checked", false, false, null, GameData.AudioTybe.Sound);
             transform.Find("Text").gameObject.SetActive(false);
-            IsUnit = transform.parent.parent.Find("NormalRoot").GetComponentsInChildren<UIUnitInfo>()[0].InitUnit;
-            TTUIPage.ShowPage<UIUnitPage>(IsUnit);
+            initUnit = transform.parent.parent.Find("NormalRoot").GetComponentsInChildren<UIUnitInfo>()[0].InitUnit;
+            TTUIPage.ShowPage<UIUnitPage>(initUnit);
             Click.GetComponent<Image>().sprite = GameHelper.Instance.GameSprites.UI.END[3];
             Click.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, -60);
             training1();
@@ -107,8 +107,8 @@ public class UINoviceIntroducePage : TTUIPage{
         Click.onClick.AddListener(() =>
         {
             AudioManager.Instance.PlayNewSound("checked", false, false, null, GameData.AudioTybe.Sound);
-            IsUnit = transform.parent.parent.Find("NormalRoot").GetComponentsInChildren<UIUnitInfo>()[0].InitUnit;
-            GameUI.Instance.OnUiInitUnIt(IsUnit);
+            initUnit = transform.parent.parent.Find("NormalRoot").GetComponentsInChildren<UIUnitInfo>()[0].InitUnit;
+            GameUI.Instance.OnUiInitUnIt(initUnit);
             Click.GetComponent<Image>().sprite = GameHelper.Instance.GameSprites.UI.END[2];
             if (GameManager.Instance.iPhone == GameData.IPhone.Non_Full_Screen)
             {

@@ -76,7 +76,7 @@ public class UINovicePolicyPage : TTUIPage
             {
                 TTUIPage.ClosePage<UIPolicyPage>();
                 transform.Find("Text").GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 340);
-                text.text = LocalizationManager.Get("guidance_15").ToString().Replace("\\n", "\n");
+                text.text = LocalizationManager.Get("guidance_15").Replace("\\n", "\n");
                 Click.GetComponent<RectTransform>().anchoredPosition = new Vector2(181, 91);
                 Button.gameObject.SetActive(true);
                 CameraController.Instance.PolicyEnd();
