@@ -209,103 +209,103 @@ public class Game : MonoBehaviour
             TTUIPage.ShowPage<UIGameMenuInfoPage>();
         }
     }
-    public void SetNusGold(int NUS, int cmap)
+    public void SetNusGold(int amount, int camp)
     {
-        int tmp = -1;
+        int player = -1;
         for (int i = 0; i < GameManager.Instance.Completefile.GameSettings.Camps.Length; i++)
         {
-            if (GameManager.Instance.Completefile.GameSettings.Camps[i] == cmap)
+            if (GameManager.Instance.Completefile.GameSettings.Camps[i] == camp)
             {
-                tmp = i;
+                player = i;
                 break;
             }
         }
-        GameManager.Instance.Completefile.Playeinfo[tmp].Gold -= NUS;
-        if (cmap == GameManager.Instance.CurrentCamp() && !GameManager.Instance.Completefile.Playeinfo[tmp].AI)
+        GameManager.Instance.Completefile.Playeinfo[player].Gold -= amount;
+        if (camp == GameManager.Instance.CurrentCamp() && !GameManager.Instance.Completefile.Playeinfo[player].AI)
         {
             //显示
             TTUIPage.ShowPage<UIGameMenuInfoPage>();
         }
     }
-    public void SetNusCrystal(int NUS, int cmap)
+    public void SetNusCrystal(int amount, int camp)
     {
-        int tmp = -1;
+        int player = -1;
         for (int i = 0; i < GameManager.Instance.Completefile.GameSettings.Camps.Length; i++)
         {
-            if (GameManager.Instance.Completefile.GameSettings.Camps[i] == cmap)
+            if (GameManager.Instance.Completefile.GameSettings.Camps[i] == camp)
             {
-                tmp = i;
+                player = i;
                 break;
             }
         }
-        GameManager.Instance.Completefile.Playeinfo[tmp].Crystal -= NUS;
-        if (cmap == GameManager.Instance.CurrentCamp() && !GameManager.Instance.Completefile.Playeinfo[tmp].AI)
+        GameManager.Instance.Completefile.Playeinfo[player].Crystal -= amount;
+        if (camp == GameManager.Instance.CurrentCamp() && !GameManager.Instance.Completefile.Playeinfo[player].AI)
         {
             //显示
             TTUIPage.ShowPage<UIGameMenuInfoPage>();
         }
     }
-    public void SetaddGold(int NUS, int cmap)
+    public void SetaddGold(int amount, int camp)
     {
-        GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.Completefile.Player].Gold += NUS;
-        int tmp = -1;
+        GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.Completefile.Player].Gold += amount;
+        int player = -1;
         for (int i = 0; i < GameManager.Instance.Completefile.GameSettings.Camps.Length; i++)
         {
-            if (GameManager.Instance.Completefile.GameSettings.Camps[i] == cmap)
+            if (GameManager.Instance.Completefile.GameSettings.Camps[i] == camp)
             {
-                tmp = i;
+                player = i;
                 break;
             }
         }
-        if (cmap == GameManager.Instance.CurrentCamp() && !GameManager.Instance.Completefile.Playeinfo[tmp].AI)
+        if (camp == GameManager.Instance.CurrentCamp() && !GameManager.Instance.Completefile.Playeinfo[player].AI)
         {
             //显示
             TTUIPage.ShowPage<UIGameMenuInfoPage>();
         }
     }
-    public void SetaddCrystal(int NUS, int cmap)
+    public void SetaddCrystal(int amount, int camp)
     {
-        GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.Completefile.Player].Crystal += NUS;
-        int tmp = -1;
+        GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.Completefile.Player].Crystal += amount;
+        int player = -1;
         for (int i = 0; i < GameManager.Instance.Completefile.GameSettings.Camps.Length; i++)
         {
-            if (GameManager.Instance.Completefile.GameSettings.Camps[i] == cmap)
+            if (GameManager.Instance.Completefile.GameSettings.Camps[i] == camp)
             {
-                tmp = i;
+                player = i;
                 break;
             }
         }
-        if (cmap == GameManager.Instance.CurrentCamp() && !GameManager.Instance.Completefile.Playeinfo[tmp].AI)
+        if (camp == GameManager.Instance.CurrentCamp() && !GameManager.Instance.Completefile.Playeinfo[player].AI)
         {
             //显示
             TTUIPage.ShowPage<UIGameMenuInfoPage>();
         }
     }
-    public void SetaddPopulation(int NUS, int cmap)
+    public void SetaddPopulation(int amount, int camp)
     {
-        GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.Completefile.Player].Population += NUS;
-        int tmp = -1;
+        GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.Completefile.Player].Population += amount;
+        int player = -1;
         for (int i = 0; i < GameManager.Instance.Completefile.GameSettings.Camps.Length; i++)
         {
-            if (GameManager.Instance.Completefile.GameSettings.Camps[i] == cmap)
+            if (GameManager.Instance.Completefile.GameSettings.Camps[i] == camp)
             {
-                tmp = i;
+                player = i;
                 break;
             }
         }
-        if (cmap == GameManager.Instance.CurrentCamp() && !GameManager.Instance.Completefile.Playeinfo[tmp].AI)
+        if (camp == GameManager.Instance.CurrentCamp() && !GameManager.Instance.Completefile.Playeinfo[player].AI)
         {
             //显示
             TTUIPage.ShowPage<UIGameMenuInfoPage>();
         }
     }
-    public void SetAddResearchNumber(int Number, int cmap)
+    public void SetAddResearchNumber(int Number, int camp)
     {
         GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.CurrentPlayer()].SkillTree.ResearchNumber += Number;
-        bool o = false;
+        bool again = false;
         do
         {
-            o = false;
+            again = false;
             switch (GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.CurrentPlayer()].SkillTree.Number)
             {
                 case 0:
@@ -349,21 +349,21 @@ public class Game : MonoBehaviour
                 }
                 if (GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.CurrentPlayer()].SkillTree.ResearchNumber >= GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.CurrentPlayer()].SkillTree.Ratio)
                 {
-                    o = true;
+                    again = true;
                 }
             }
         }
-        while (o);
-        int tmp = -1;
+        while (again);
+        int player = -1;
         for (int i = 0; i < GameManager.Instance.Completefile.GameSettings.Camps.Length; i++)
         {
-            if (GameManager.Instance.Completefile.GameSettings.Camps[i] == cmap)
+            if (GameManager.Instance.Completefile.GameSettings.Camps[i] == camp)
             {
-                tmp = i;
+                player = i;
                 break;
             }
         }
-        if (cmap == GameManager.Instance.CurrentCamp() && !GameManager.Instance.Completefile.Playeinfo[tmp].AI)
+        if (camp == GameManager.Instance.CurrentCamp() && !GameManager.Instance.Completefile.Playeinfo[player].AI)
         {
             if (GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.CurrentPlayer()].SkillTree.NotAssigned >= 1)
             {
@@ -376,10 +376,10 @@ public class Game : MonoBehaviour
             }
         }
     }
-    public void Open(int S)
+    public void Open(int player)
     {
         Debug.Log("打开首页");
-        if (!GameManager.Instance.Completefile.Playeinfo[S].AI)
+        if (!GameManager.Instance.Completefile.Playeinfo[player].AI)
         {
             if (GameManager.Instance.Completefile.GameSettings.GameTybe == GameTybe.HotSeat && GameManager.Instance.Completefile.GameSettings.Round != 1)
             {
@@ -388,7 +388,7 @@ public class Game : MonoBehaviour
             UiMenu.open = true;
             UiMenu.NextRed = false;
             Instance.PerformAi = false;
-            if (GameManager.Instance.Completefile.Playeinfo[S].SkillTree.NotAssigned >= 1) { UiMenu.PolicyRed = true; }
+            if (GameManager.Instance.Completefile.Playeinfo[player].SkillTree.NotAssigned >= 1) { UiMenu.PolicyRed = true; }
             else { UiMenu.PolicyRed = false; }
             //显示
             TTUIPage.ShowPage<UIGameMenuPage>();
@@ -429,7 +429,7 @@ public class Game : MonoBehaviour
                             TTUIPage.ShowPage<UIGameUnitPage>(List[GameManager.Instance.CurrentPlayer()].Unit[i].UnitInfo);
                             CameraController.Instance.Selected = List[GameManager.Instance.CurrentPlayer()].Unit[i].gameObject;
                             CameraController.Instance.stratification = Stratification.Unit;
-                            CameraController.Instance.setPOS(List[GameManager.Instance.CurrentPlayer()].Unit[i].GetComponent<Transform>().position);
+                            CameraController.Instance.setPOS(List[GameManager.Instance.CurrentPlayer()].Unit[i].transform.position);
                             o = false;
                         }
                         else
@@ -461,7 +461,7 @@ public class Game : MonoBehaviour
                             TTUIPage.ShowPage<UIGameUnitPage>(List[GameManager.Instance.CurrentPlayer()].Unit[i].UnitInfo);
                             CameraController.Instance.Selected = List[GameManager.Instance.CurrentPlayer()].Unit[i].gameObject;
                             CameraController.Instance.stratification = Stratification.Unit;
-                            CameraController.Instance.setPOS(List[GameManager.Instance.CurrentPlayer()].Unit[i].GetComponent<Transform>().position);
+                            CameraController.Instance.setPOS(List[GameManager.Instance.CurrentPlayer()].Unit[i].transform.position);
                             o = false;
                         }
                         else
@@ -493,7 +493,7 @@ public class Game : MonoBehaviour
                             TTUIPage.ShowPage<UIGameUnitPage>(List[GameManager.Instance.CurrentPlayer()].Unit[i].UnitInfo);
                             CameraController.Instance.Selected = List[GameManager.Instance.CurrentPlayer()].Unit[i].gameObject;
                             CameraController.Instance.stratification = Stratification.Unit;
-                            CameraController.Instance.setPOS(List[GameManager.Instance.CurrentPlayer()].Unit[i].GetComponent<Transform>().position);
+                            CameraController.Instance.setPOS(List[GameManager.Instance.CurrentPlayer()].Unit[i].transform.position);
                             o = false;
                         }
                         else
@@ -538,32 +538,32 @@ public class Game : MonoBehaviour
             UiMenu.open = false;
             TTUIPage.ShowPage<UIGameMenuPage>(UiMenu);
             int i = GameManager.Instance.Completefile.Player;
-            bool wh = false;
+            bool again = false;
             do
             {
                 i = (i + 1) % GameManager.Instance.Completefile.Playeinfo.Count;
                 if (GameManager.Instance.Completefile.Playeinfo[i].AI)
                 {
                     MapGenerator.Instance.PlaerMap(i);
-                    wh = true;
+                    again = true;
                 }
                 else
                 {
                     StartCoroutine(MapGenerator.Instance.AIgo());
-                    wh = false;
+                    again = false;
                 }
             }
-            while (wh);
+            while (again);
         }
     }
-    public IEnumerator DealBeforeTurn(int IsPlayer)
+    public IEnumerator DealBeforeTurn(int player)
     {
         bool have = false;
         //处理单位自动回复和治疗
-        List<int> Unit = new List<int>();
-        foreach (var item in List[IsPlayer].Unit)
+        List<int> populations = new List<int>();
+        foreach (var item in List[player].Unit)
         {
-            Unit.Add(item.UnitInfo.Unit.Population);
+            populations.Add(item.UnitInfo.Unit.Population);
             foreach (var skill in item.UnitInfo.Unit.SKill)
             {
                 if (skill == 7)//顺着寒剑守护者技能为单位加上 治疗效果
@@ -591,31 +591,31 @@ public class Game : MonoBehaviour
         do
         {
             scrapped = false;
-            int beh = GameManager.Instance.Completefile.Playeinfo[IsPlayer].ActualPopulation - GameManager.Instance.Completefile.Playeinfo[IsPlayer].Population;
-            if (beh > 0)
+            int surplus = GameManager.Instance.Completefile.Playeinfo[player].ActualPopulation - GameManager.Instance.Completefile.Playeinfo[player].Population;
+            if (surplus > 0)
             {
 
-                int gol = 0;
-                if (beh >= 1 && beh <= 5)
+                int upkeep = 0;
+                if (surplus >= 1 && surplus <= 5)
                 {
-                    gol = 3;
+                    upkeep = 3;
                 }
-                else if (beh >= 6 && beh <= 10)
+                else if (surplus >= 6 && surplus <= 10)
                 {
-                    gol = 4;
+                    upkeep = 4;
                 }
-                else if (beh >= 11 && beh <= 15)
+                else if (surplus >= 11 && surplus <= 15)
                 {
-                    gol = 5;
+                    upkeep = 5;
                 }
-                else if (beh > 15)
+                else if (surplus > 15)
                 {
-                    gol = 6;
+                    upkeep = 6;
                 }
-                if (GameManager.Instance.Completefile.Playeinfo[IsPlayer].Gold - (beh * gol) >= 0)
+                if (GameManager.Instance.Completefile.Playeinfo[player].Gold - (surplus * upkeep) >= 0)
                 {
-                    GameManager.Instance.Completefile.Playeinfo[IsPlayer].Gold -= beh * gol;
-                    if (!GameManager.Instance.Completefile.Playeinfo[IsPlayer].AI)
+                    GameManager.Instance.Completefile.Playeinfo[player].Gold -= surplus * upkeep;
+                    if (!GameManager.Instance.Completefile.Playeinfo[player].AI)
                     {
                         TTUIPage.ShowPage<UIGameMenuInfoPage>();
                     }
@@ -623,17 +623,17 @@ public class Game : MonoBehaviour
                 else
                 {
                     int index = 0;
-                    int nnus = 0;
-                    for (int i = 0; i < Unit.Count; i++)
+                    int largest = 0;
+                    for (int i = 0; i < populations.Count; i++)
                     {
-                        if (nnus < Unit[i])
+                        if (largest < populations[i])
                         {
                             index = i;
-                            nnus = Unit[i];
+                            largest = populations[i];
                         }
                     }
-                    DestroyUnit(List[IsPlayer].Unit[index].UnitInfo);
-                    Unit.RemoveAt(index);
+                    DestroyUnit(List[player].Unit[index].UnitInfo);
+                    populations.RemoveAt(index);
                     scrapped = true;
                 }
             }
@@ -642,15 +642,15 @@ public class Game : MonoBehaviour
     }
 
 
-    public IEnumerator AddNext(int S)
+    public IEnumerator AddNext(int player)
     {
         Debug.Log("前");
         yield return null;
         if (GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.CurrentPlayer()].AI)
         {
-            AddPolicy(S);
+            AddPolicy(player);
         }
-        if (S == 0)
+        if (player == 0)
         {
             GameManager.Instance.Completefile.GameSettings.Round += 1;
             if (GameManager.Instance.Completefile.GameSettings.Round == Roundlimit + 1)
@@ -675,7 +675,7 @@ public class Game : MonoBehaviour
             SetaddGold(Mathf.RoundToInt((GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.CurrentPlayer()].Population - GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.CurrentPlayer()].ActualPopulation) * 0.5f), GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.CurrentPlayer()].Camp);
         }
         SetAddResearchNumber(1, GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.CurrentPlayer()].Camp);
-        foreach (var item in List[S].City)
+        foreach (var item in List[player].City)
         {
             if (GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.CurrentPlayer()].AI)
             {
@@ -708,17 +708,17 @@ public class Game : MonoBehaviour
                     {
                         if (item1.Camp == item.CityInfo.info.Camp)
                         {
-                            List<int> bool2 = new List<int>();
+                            List<int> campBuildings = new List<int>();
                             foreach (var item2 in item1.Buildinglist)
                             {
                                 foreach (var item3 in item2.Building)
                                 {
-                                    bool2.Add(item3);
+                                    campBuildings.Add(item3);
                                 }
                             }
                             for (int j = 0; j < item.CityInfo.info.Buildings.Count; j++)
                             {
-                                if (!bool2.Contains(item.CityInfo.info.Buildings[j]))
+                                if (!campBuildings.Contains(item.CityInfo.info.Buildings[j]))
                                 {
                                     item.CityInfo.info.Buildings.RemoveAt(j);
                                     j--;
@@ -784,7 +784,7 @@ public class Game : MonoBehaviour
                 bool cb = false;
                 bool sb = false;
                 bool ss = false;
-                bool gold = false;
+                bool research = false;
                 bool HPmushroom = false;
                 foreach (var item2 in item.CityInfo.info.Buildings)
                 {
@@ -797,7 +797,7 @@ public class Game : MonoBehaviour
                             ss = true;
                             break;
                         case 5:
-                            gold = true;
+                            research = true;
                             break;
                         case 7:
                             sb = true;
@@ -831,7 +831,7 @@ public class Game : MonoBehaviour
                 {
                     Gold += 2;
                 }
-                if (gold)
+                if (research)
                 {
                     SetAddResearchNumber(1, GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.CurrentPlayer()].Camp);
                 }
@@ -848,7 +848,7 @@ public class Game : MonoBehaviour
                     Gold += 2;
                 }
                 else
-                if (GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.CurrentPlayer()].SkillTree.Skil_2[2] && MapGenerator.Instance.GridMap.GetUnitZ(item.CityInfo.info.Camp, item.CityInfo.GetComponent<Tile>().Position))
+                if (GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.CurrentPlayer()].SkillTree.Skil_2[2] && MapGenerator.Instance.GridMap.GetUnitZ(item.CityInfo.info.Camp, item.CityInfo.Tile.Position))
                 {
                     Gold += 1;
                 }
@@ -872,7 +872,7 @@ public class Game : MonoBehaviour
                 item.UnitInfo.Unit.Counterattack = true;
         }
         //补充行动力
-        foreach (var item in List[S].Unit)
+        foreach (var item in List[player].Unit)
         {
             if (!item.UnitInfo.Unit.SKill.Contains(4))
                 item.UnitInfo.Unit.Counterattack = true;
@@ -888,7 +888,7 @@ public class Game : MonoBehaviour
                     i--;
                 }
             }
-            bool is2 = false;//判断是否不能移动状态
+            bool frozen = false;//判断是否不能移动状态
             foreach (var item2 in item.UnitInfo.Unit.Status)
             {
                 switch (item2.Tybe)
@@ -900,7 +900,7 @@ public class Game : MonoBehaviour
                         item.UnitInfo.Unit.MovingForc = 0;
                         item.UnitInfo.Unit.Counterattack = false;
                         item.UnitInfo.Unit.IsMobile = false;
-                        is2 = true;
+                        frozen = true;
                         break;
                     case 3://单位被移动减速
                         item.UnitInfo.Unit.MovingForc = 0;
@@ -914,7 +914,7 @@ public class Game : MonoBehaviour
             }
             if (item.UnitInfo.Unit.MovingForc > 0)
             {
-                if (is2)
+                if (frozen)
                 {
                     if (item.UnitInfo.Unit.Outline != Outline.Frozen)
                         item.UnitInfo.Outline(Outline.Frozen);
@@ -931,17 +931,17 @@ public class Game : MonoBehaviour
                     item.UnitInfo.Outline(Outline.NoMoving);
             }
         }
-        int Cmap = GameManager.Instance.Completefile.Playeinfo[S].Camp;
-        foreach (var item in List[S].Farmland)
+        int camp = GameManager.Instance.Completefile.Playeinfo[player].Camp;
+        foreach (var item in List[player].Farmland)
         {
-            if (Cmap == 0 && GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_1[4])
+            if (camp == 0 && GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_1[4])
             {
                 SetaddGold(1, GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.CurrentPlayer()].Camp);
             }
         }
-        foreach (var item in List[S].GoldMine)
+        foreach (var item in List[player].GoldMine)
         {
-            if (GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_1[2])
+            if (GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_1[2])
             {
                 SetaddGold(3, GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.CurrentPlayer()].Camp);
             }
@@ -950,9 +950,9 @@ public class Game : MonoBehaviour
                 SetaddGold(2, GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.CurrentPlayer()].Camp);
             }
         }
-        foreach (var item in List[S].CrystalMine)
+        foreach (var item in List[player].CrystalMine)
         {
-            if (GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_1[3])
+            if (GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_1[3])
             {
                 SetaddCrystal(2, GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.CurrentPlayer()].Camp);
             }
@@ -963,14 +963,14 @@ public class Game : MonoBehaviour
 
         }
     }
-    public void AddPolicy(int S)
+    public void AddPolicy(int player)
     {
-        if (GameManager.Instance.Completefile.Playeinfo[S].SkillTree.NotAssigned >= 1)
+        if (GameManager.Instance.Completefile.Playeinfo[player].SkillTree.NotAssigned >= 1)
         {
             List<sk> skilllist = new List<sk>();
-            for (int i = 0; i < GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_1.Length; i++)
+            for (int i = 0; i < GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_1.Length; i++)
             {
-                if (!GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_1[i])
+                if (!GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_1[i])
                 {
                     switch (i)
                     {
@@ -980,20 +980,20 @@ public class Game : MonoBehaviour
                             break;
                         case 2:
                         case 3:
-                            if (GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_1[0])
+                            if (GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_1[0])
                             {
                                 skilllist.Add(new sk(1, i));
                             }
                             break;
                         case 4:
-                            if (GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_1[0] || GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_1[1])
+                            if (GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_1[0] || GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_1[1])
                             {
                                 skilllist.Add(new sk(1, i));
                             }
                             break;
                         case 5:
                         case 6:
-                            if (GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_1[1])
+                            if (GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_1[1])
                             {
                                 skilllist.Add(new sk(1, i));
                             }
@@ -1001,9 +1001,9 @@ public class Game : MonoBehaviour
                     }
                 }
             }
-            for (int i = 0; i < GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_2.Length; i++)
+            for (int i = 0; i < GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_2.Length; i++)
             {
-                if (!GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_2[i])
+                if (!GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_2[i])
                 {
                     switch (i)
                     {
@@ -1013,20 +1013,20 @@ public class Game : MonoBehaviour
                             break;
                         case 2:
                         case 3:
-                            if (GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_2[0])
+                            if (GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_2[0])
                             {
                                 skilllist.Add(new sk(2, i));
                             }
                             break;
                         case 4:
-                            if (GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_2[0] || GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_2[1])
+                            if (GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_2[0] || GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_2[1])
                             {
                                 skilllist.Add(new sk(2, i));
                             }
                             break;
                         case 5:
                         case 6:
-                            if (GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_2[1])
+                            if (GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_2[1])
                             {
                                 skilllist.Add(new sk(2, i));
                             }
@@ -1034,9 +1034,9 @@ public class Game : MonoBehaviour
                     }
                 }
             }
-            for (int i = 0; i < GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_3.Length; i++)
+            for (int i = 0; i < GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_3.Length; i++)
             {
-                if (!GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_3[i])
+                if (!GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_3[i])
                 {
                     switch (i)
                     {
@@ -1046,21 +1046,21 @@ public class Game : MonoBehaviour
                             break;
                         case 2:
                         case 3:
-                            if (GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_3[0])
+                            if (GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_3[0])
                             {
                                 skilllist.Add(new sk(3, i));
 
                             }
                             break;
                         case 4:
-                            if (GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_3[0] || GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_3[1])
+                            if (GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_3[0] || GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_3[1])
                             {
                                 skilllist.Add(new sk(3, i));
                             }
                             break;
                         case 5:
                         case 6:
-                            if (GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_3[1])
+                            if (GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_3[1])
                             {
                                 skilllist.Add(new sk(3, i));
                             }
@@ -1068,120 +1068,120 @@ public class Game : MonoBehaviour
                     }
                 }
             }
-            int nus = UnityEngine.Random.Range(0, skilllist.Count);
-            switch (skilllist[nus].tybe)
+            int pick = UnityEngine.Random.Range(0, skilllist.Count);
+            switch (skilllist[pick].tybe)
             {
                 case 1:
-                    if (!GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_1[skilllist[nus].id])
+                    if (!GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_1[skilllist[pick].id])
                     {
-                        switch (skilllist[nus].id)
+                        switch (skilllist[pick].id)
                         {
                             case 0:
                             case 1:
-                                GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_1[skilllist[nus].id] = true;
-                                GameManager.Instance.Completefile.Playeinfo[S].SkillTree.NotAssigned -= 1;
+                                GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_1[skilllist[pick].id] = true;
+                                GameManager.Instance.Completefile.Playeinfo[player].SkillTree.NotAssigned -= 1;
                                 break;
                             case 2:
                             case 3:
-                                if (GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_1[0])
+                                if (GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_1[0])
                                 {
-                                    GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_1[skilllist[nus].id] = true;
-                                    GameManager.Instance.Completefile.Playeinfo[S].SkillTree.NotAssigned -= 1;
+                                    GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_1[skilllist[pick].id] = true;
+                                    GameManager.Instance.Completefile.Playeinfo[player].SkillTree.NotAssigned -= 1;
                                 }
                                 break;
                             case 4:
-                                if (GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_1[0] || GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_1[1])
+                                if (GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_1[0] || GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_1[1])
                                 {
                                     GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.CurrentPlayer()].Population += Game.Instance.List[GameManager.Instance.CurrentPlayer()].Farmland.Count;
-                                    GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_1[skilllist[nus].id] = true;
-                                    GameManager.Instance.Completefile.Playeinfo[S].SkillTree.NotAssigned -= 1;
+                                    GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_1[skilllist[pick].id] = true;
+                                    GameManager.Instance.Completefile.Playeinfo[player].SkillTree.NotAssigned -= 1;
                                 }
                                 break;
                             case 5:
                             case 6:
-                                if (GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_1[1])
+                                if (GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_1[1])
                                 {
-                                    GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_1[skilllist[nus].id] = true;
-                                    GameManager.Instance.Completefile.Playeinfo[S].SkillTree.NotAssigned -= 1;
+                                    GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_1[skilllist[pick].id] = true;
+                                    GameManager.Instance.Completefile.Playeinfo[player].SkillTree.NotAssigned -= 1;
                                 }
                                 break;
                         }
                     }
                     break;
                 case 2:
-                    if (!GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_2[skilllist[nus].id])
+                    if (!GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_2[skilllist[pick].id])
                     {
-                        switch (skilllist[nus].id)
+                        switch (skilllist[pick].id)
                         {
                             case 0:
                             case 1:
-                                GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_2[skilllist[nus].id] = true;
-                                GameManager.Instance.Completefile.Playeinfo[S].SkillTree.NotAssigned -= 1;
+                                GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_2[skilllist[pick].id] = true;
+                                GameManager.Instance.Completefile.Playeinfo[player].SkillTree.NotAssigned -= 1;
                                 break;
                             case 2:
                             case 3:
-                                if (GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_2[0])
+                                if (GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_2[0])
                                 {
-                                    GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_2[skilllist[nus].id] = true;
-                                    GameManager.Instance.Completefile.Playeinfo[S].SkillTree.NotAssigned -= 1;
+                                    GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_2[skilllist[pick].id] = true;
+                                    GameManager.Instance.Completefile.Playeinfo[player].SkillTree.NotAssigned -= 1;
                                 }
                                 break;
                             case 4:
-                                if (GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_2[0] || GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_2[1])
+                                if (GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_2[0] || GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_2[1])
                                 {
-                                    GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_2[skilllist[nus].id] = true;
-                                    GameManager.Instance.Completefile.Playeinfo[S].SkillTree.NotAssigned -= 1;
+                                    GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_2[skilllist[pick].id] = true;
+                                    GameManager.Instance.Completefile.Playeinfo[player].SkillTree.NotAssigned -= 1;
                                 }
                                 break;
                             case 5:
                             case 6:
-                                if (GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_2[1])
+                                if (GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_2[1])
                                 {
-                                    GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_2[skilllist[nus].id] = true;
-                                    GameManager.Instance.Completefile.Playeinfo[S].SkillTree.NotAssigned -= 1;
+                                    GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_2[skilllist[pick].id] = true;
+                                    GameManager.Instance.Completefile.Playeinfo[player].SkillTree.NotAssigned -= 1;
                                 }
                                 break;
                         }
                     }
                     break;
                 case 3:
-                    if (!GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_3[skilllist[nus].id])
+                    if (!GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_3[skilllist[pick].id])
                     {
-                        switch (skilllist[nus].id)
+                        switch (skilllist[pick].id)
                         {
                             case 0:
                                 GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.CurrentPlayer()].Population += 3;
-                                GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_3[skilllist[nus].id] = true;
-                                GameManager.Instance.Completefile.Playeinfo[S].SkillTree.NotAssigned -= 1;
+                                GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_3[skilllist[pick].id] = true;
+                                GameManager.Instance.Completefile.Playeinfo[player].SkillTree.NotAssigned -= 1;
                                 break;
                             case 1:
-                                GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_3[skilllist[nus].id] = true;
-                                GameManager.Instance.Completefile.Playeinfo[S].SkillTree.NotAssigned -= 1;
+                                GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_3[skilllist[pick].id] = true;
+                                GameManager.Instance.Completefile.Playeinfo[player].SkillTree.NotAssigned -= 1;
                                 break;
                             case 2:
                             case 3:
-                                if (GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_3[0])
+                                if (GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_3[0])
                                 {
-                                    GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_3[skilllist[nus].id] = true;
-                                    GameManager.Instance.Completefile.Playeinfo[S].SkillTree.NotAssigned -= 1;
+                                    GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_3[skilllist[pick].id] = true;
+                                    GameManager.Instance.Completefile.Playeinfo[player].SkillTree.NotAssigned -= 1;
                                 }
                                 break;
                             case 4:
-                                if (GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_3[0] || GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_3[1])
+                                if (GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_3[0] || GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_3[1])
                                 {
-                                    GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_3[skilllist[nus].id] = true;
-                                    GameManager.Instance.Completefile.Playeinfo[S].SkillTree.NotAssigned -= 1;
+                                    GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_3[skilllist[pick].id] = true;
+                                    GameManager.Instance.Completefile.Playeinfo[player].SkillTree.NotAssigned -= 1;
                                 }
                                 break;
                             case 5:
-                                if (GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_3[1])
+                                if (GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_3[1])
                                 {
-                                    GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_3[skilllist[nus].id] = true;
-                                    GameManager.Instance.Completefile.Playeinfo[S].SkillTree.NotAssigned -= 1;
+                                    GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_3[skilllist[pick].id] = true;
+                                    GameManager.Instance.Completefile.Playeinfo[player].SkillTree.NotAssigned -= 1;
                                 }
                                 break;
                             case 6:
-                                if (GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_3[1])
+                                if (GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_3[1])
                                 {
                                     foreach (var item in Game.Instance.List[GameManager.Instance.CurrentPlayer()].Unit)
                                     {
@@ -1198,8 +1198,8 @@ public class Game : MonoBehaviour
                                             item.UnitInfo.Unit.SKill.Add(15);
                                         }
                                     }
-                                    GameManager.Instance.Completefile.Playeinfo[S].SkillTree.Skil_3[skilllist[nus].id] = true;
-                                    GameManager.Instance.Completefile.Playeinfo[S].SkillTree.NotAssigned -= 1;
+                                    GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_3[skilllist[pick].id] = true;
+                                    GameManager.Instance.Completefile.Playeinfo[player].SkillTree.NotAssigned -= 1;
                                 }
                                 break;
                         }
@@ -1209,103 +1209,103 @@ public class Game : MonoBehaviour
         }
     }
 
-    public void VictoryPoints(int Cmap, int s)
+    public void VictoryPoints(int camp, int points)
     {
-        GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCmapGetPlayr(Cmap)].VictoryPoints += s;
+        GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCmapGetPlayr(camp)].VictoryPoints += points;
     }
     public int GetVictoryPoints(int Grade)
     {
         return Grade;
     }
-    public void Occupie(int cmap, Tile tile, ResourcePoint resourcePoint)
+    public void Occupie(int camp, Tile tile, ResourcePoint resourcePoint)
     {
-        int amm = -1;
-        int bne = -1;
+        int owner = -1;
+        int taker = -1;
         for (int i = 0; i < GameManager.Instance.Completefile.GameSettings.Camps.Length; i++)
         {
             if (GameManager.Instance.Completefile.GameSettings.Camps[i] == tile.MapInfo.Cmap)
             {
-                amm = i;
+                owner = i;
             }
-            if (GameManager.Instance.Completefile.GameSettings.Camps[i] == cmap)
+            if (GameManager.Instance.Completefile.GameSettings.Camps[i] == camp)
             {
-                bne = i;
+                taker = i;
             }
         }
-        if (amm == -1)
+        if (owner == -1)
         {
             switch (resourcePoint)
             {
                 case ResourcePoint.CrystalMine:
-                    List[bne].CrystalMine.Add(tile);
+                    List[taker].CrystalMine.Add(tile);
                     break;
                 case ResourcePoint.Farm:
-                    List[bne].Farmland.Add(tile);
+                    List[taker].Farmland.Add(tile);
                     break;
                 case ResourcePoint.GoldMine:
-                    List[bne].GoldMine.Add(tile);
+                    List[taker].GoldMine.Add(tile);
                     break;
             }
             this.VictoryPoints(GameManager.Instance.CurrentCamp(), 1);
         }
         else
         {
-            if (GameManager.Instance.Completefile.Playeinfo[amm].VictoryPoints > 1)
+            if (GameManager.Instance.Completefile.Playeinfo[owner].VictoryPoints > 1)
             {
-                GameManager.Instance.Completefile.Playeinfo[amm].VictoryPoints -= 1;
+                GameManager.Instance.Completefile.Playeinfo[owner].VictoryPoints -= 1;
             }
-            this.VictoryPoints(cmap, 1);
-            if (!GameManager.Instance.Completefile.Playeinfo[bne].AI)
+            this.VictoryPoints(camp, 1);
+            if (!GameManager.Instance.Completefile.Playeinfo[taker].AI)
             {
                 AudioManager.Instance.PlayNewSound("resource", false, false, null, AudioTybe.Sound);
             }
             switch (resourcePoint)
             {
                 case ResourcePoint.CrystalMine:
-                    if (List[amm].CrystalMine.Count != 0)
+                    if (List[owner].CrystalMine.Count != 0)
                     {
-                        for (int i = 0; i < List[amm].CrystalMine.Count; i++)
+                        for (int i = 0; i < List[owner].CrystalMine.Count; i++)
                         {
-                            if (tile.Position == List[amm].CrystalMine[i].Position)
+                            if (tile.Position == List[owner].CrystalMine[i].Position)
                             {
-                                List[amm].CrystalMine.RemoveAt(i);
-                                List[bne].CrystalMine.Add(tile);
+                                List[owner].CrystalMine.RemoveAt(i);
+                                List[taker].CrystalMine.Add(tile);
                                 break;
                             }
                         }
                     }
                     break;
                 case ResourcePoint.Farm:
-                    if (List[amm].Farmland.Count != 0)
+                    if (List[owner].Farmland.Count != 0)
                     {
-                        for (int i = 0; i < List[amm].Farmland.Count; i++)
+                        for (int i = 0; i < List[owner].Farmland.Count; i++)
                         {
-                            if (tile.Position == List[amm].Farmland[i].Position)
+                            if (tile.Position == List[owner].Farmland[i].Position)
                             {
-                                if (GameManager.Instance.Completefile.Playeinfo[amm].SkillTree.Skil_1[4])
+                                if (GameManager.Instance.Completefile.Playeinfo[owner].SkillTree.Skil_1[4])
                                 {
-                                    GameManager.Instance.Completefile.Playeinfo[amm].Population -= 2;
+                                    GameManager.Instance.Completefile.Playeinfo[owner].Population -= 2;
                                 }
                                 else
                                 {
-                                    GameManager.Instance.Completefile.Playeinfo[amm].Population -= 1;
+                                    GameManager.Instance.Completefile.Playeinfo[owner].Population -= 1;
                                 }
-                                List[amm].Farmland.RemoveAt(i);
-                                List[bne].Farmland.Add(tile);
+                                List[owner].Farmland.RemoveAt(i);
+                                List[taker].Farmland.Add(tile);
                                 break;
                             }
                         }
                     }
                     break;
                 case ResourcePoint.GoldMine:
-                    if (List[amm].GoldMine.Count != 0)
+                    if (List[owner].GoldMine.Count != 0)
                     {
-                        for (int i = 0; i < List[amm].GoldMine.Count; i++)
+                        for (int i = 0; i < List[owner].GoldMine.Count; i++)
                         {
-                            if (tile.Position == List[amm].GoldMine[i].Position)
+                            if (tile.Position == List[owner].GoldMine[i].Position)
                             {
-                                List[amm].GoldMine.RemoveAt(i);
-                                List[bne].GoldMine.Add(tile);
+                                List[owner].GoldMine.RemoveAt(i);
+                                List[taker].GoldMine.Add(tile);
                                 break;
                             }
                         }
@@ -1315,24 +1315,24 @@ public class Game : MonoBehaviour
             }
         }
     }
-    public void Occupie(int cmap, CityInfo cityInfo)
+    public void Occupie(int camp, CityInfo cityInfo)
     {
-        int oll = -1;
+        int owner = -1;
         for (int i = 0; i < GameManager.Instance.Completefile.GameSettings.Camps.Length; i++)
         {
             if (GameManager.Instance.Completefile.GameSettings.Camps[i] == cityInfo.info.Camp)
             {
-                oll = i;
+                owner = i;
                 break;
             }
         }
-        if (oll == -1)
+        if (owner == -1)
         {
-            cityInfo.info.Unlocklevel = new List<int>(GameHelper.Instance.CityTybe.CityList[cmap].Unlocklevel);
-            cityInfo.info.Buildinglist = new List<Buildinglist>(GameHelper.Instance.CityTybe.CityList[cmap].Buildinglist);
-            cityInfo.info.Buildings = new List<int>(GameHelper.Instance.CityTybe.CityList[cmap].Buildings);
+            cityInfo.info.Unlocklevel = new List<int>(GameHelper.Instance.CityTybe.CityList[camp].Unlocklevel);
+            cityInfo.info.Buildinglist = new List<Buildinglist>(GameHelper.Instance.CityTybe.CityList[camp].Buildinglist);
+            cityInfo.info.Buildings = new List<int>(GameHelper.Instance.CityTybe.CityList[camp].Buildings);
 
-            cityInfo.info.Camp = cmap;
+            cityInfo.info.Camp = camp;
             cityInfo.Init(true);
             if (GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.CurrentPlayer()].SkillTree.Skil_2[0])
             {
@@ -1349,28 +1349,28 @@ public class Game : MonoBehaviour
         }
         else
         {
-            if (List[oll].City.Count != 0)
+            if (List[owner].City.Count != 0)
             {
 
-                for (int i = 0; i < List[oll].City.Count; i++)
+                for (int i = 0; i < List[owner].City.Count; i++)
                 {
-                    if (cityInfo.info.id == List[oll].City[i].CityInfo.info.id)
+                    if (cityInfo.info.id == List[owner].City[i].CityInfo.info.id)
                     {
-                        List[oll].City.RemoveAt(i);
-                        if (GameManager.Instance.Completefile.Playeinfo[oll].VictoryPoints > this.GetVictoryPoints(cityInfo.info.Grade))
+                        List[owner].City.RemoveAt(i);
+                        if (GameManager.Instance.Completefile.Playeinfo[owner].VictoryPoints > this.GetVictoryPoints(cityInfo.info.Grade))
                         {
-                            GameManager.Instance.Completefile.Playeinfo[oll].VictoryPoints -= this.GetVictoryPoints(cityInfo.info.Grade);
+                            GameManager.Instance.Completefile.Playeinfo[owner].VictoryPoints -= this.GetVictoryPoints(cityInfo.info.Grade);
                         }
-                        this.VictoryPoints(cmap, this.GetVictoryPoints(cityInfo.info.Grade));
-                        if (cmap == cityInfo.info.Havecity && cityInfo.info.Riot)
+                        this.VictoryPoints(camp, this.GetVictoryPoints(cityInfo.info.Grade));
+                        if (camp == cityInfo.info.Havecity && cityInfo.info.Riot)
                         {
-                            int tmpcmap = cityInfo.info.Camp;
-                            cityInfo.info.PreviousCamp = tmpcmap;
-                            cityInfo.info.Camp = cmap;
+                            int oldCamp = cityInfo.info.Camp;
+                            cityInfo.info.PreviousCamp = oldCamp;
+                            cityInfo.info.Camp = camp;
                             cityInfo.info.Riot = false;
                             cityInfo.Init(true);
                             cityInfo.Activation(cityInfo.Tile.Activation);
-                            if (!GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCmapGetPlayr(cmap)].AI)
+                            if (!GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCmapGetPlayr(camp)].AI)
                             {
                                 TTUIPage.ShowPage<UIRecoveryPage>(cityInfo);
                             }
@@ -1379,29 +1379,29 @@ public class Game : MonoBehaviour
                         {
                             if (!GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.Completefile.Player].AI)
                             {
-                                int tmpcmap = cityInfo.info.Camp;
-                                cityInfo.info.PreviousCamp = tmpcmap;
+                                int oldCamp = cityInfo.info.Camp;
+                                cityInfo.info.PreviousCamp = oldCamp;
                                 if (!cityInfo.info.Riot)
                                 {
-                                    cityInfo.info.Havecity = tmpcmap;
+                                    cityInfo.info.Havecity = oldCamp;
                                 }
-                                cityInfo.info.Camp = cmap;
+                                cityInfo.info.Camp = camp;
                                 TTUIPage.ShowPage<UIIsRiotPage>(cityInfo);
                             }
                             else
                             {
 
-                                int tmpcmap = cityInfo.info.Camp;
-                                cityInfo.info.PreviousCamp = tmpcmap;
+                                int oldCamp = cityInfo.info.Camp;
+                                cityInfo.info.PreviousCamp = oldCamp;
                                 if (!cityInfo.info.Riot)
                                 {
-                                    cityInfo.info.Havecity = tmpcmap;
+                                    cityInfo.info.Havecity = oldCamp;
                                 }
                                 bool isriot = cityInfo.info.Riot;
                                 int time = 1;
                                 if (GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.CurrentPlayer()].SkillTree.Skil_2[0])
                                 {
-                                    Instance.SetaddGold(1, cmap);
+                                    Instance.SetaddGold(1, camp);
                                 }
                                 if (GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.CurrentPlayer()].SkillTree.Skil_2[4])
                                 {
@@ -1417,27 +1417,27 @@ public class Game : MonoBehaviour
                                 {
                                     cityInfo.info.Riot = false;
                                     //处理被解放后可以建造的建筑
-                                    cityInfo.info.Unlocklevel = new List<int>(GameHelper.Instance.CityTybe.CityList[cmap].Unlocklevel);
-                                    cityInfo.info.Buildinglist = new List<Buildinglist>(GameHelper.Instance.CityTybe.CityList[cmap].Buildinglist);
+                                    cityInfo.info.Unlocklevel = new List<int>(GameHelper.Instance.CityTybe.CityList[camp].Unlocklevel);
+                                    cityInfo.info.Buildinglist = new List<Buildinglist>(GameHelper.Instance.CityTybe.CityList[camp].Buildinglist);
                                     //处理建筑
                                     if (!isriot)
                                     {
                                         foreach (var item in GameHelper.Instance.CityTybe.CityList)
                                         {
 
-                                            if (item.Camp == cmap)
+                                            if (item.Camp == camp)
                                             {
-                                                List<int> bool2 = new List<int>();
+                                                List<int> campBuildings = new List<int>();
                                                 foreach (var item2 in item.Buildinglist)
                                                 {
                                                     foreach (var item3 in item2.Building)
                                                     {
-                                                        bool2.Add(item3);
+                                                        campBuildings.Add(item3);
                                                     }
                                                 }
                                                 for (int j = 0; j < cityInfo.info.Buildings.Count; j++)
                                                 {
-                                                    if (!bool2.Contains(cityInfo.info.Buildings[j]))
+                                                    if (!campBuildings.Contains(cityInfo.info.Buildings[j]))
                                                     {
                                                         cityInfo.info.Buildings.RemoveAt(j);
                                                         j--;
@@ -1507,11 +1507,11 @@ public class Game : MonoBehaviour
                                         GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCmapGetPlayr(cityInfo.info.Camp)].Population -= Instance.CityGetPopulation(cityInfo);
                                     }
                                 }
-                                cityInfo.info.Camp = cmap;
+                                cityInfo.info.Camp = camp;
                                 cityInfo.Activation(cityInfo.Tile.Activation);
-                                if (List[oll].City.Count == 0)
+                                if (List[owner].City.Count == 0)
                                 {
-                                    this.Camp = GameManager.Instance.Completefile.Playeinfo[oll].Camp;
+                                    this.Camp = GameManager.Instance.Completefile.Playeinfo[owner].Camp;
                                     //显示
                                     TTUIPage.ShowPage<UIGameEndPage>();
                                 }
@@ -1537,13 +1537,13 @@ public class Game : MonoBehaviour
     public Ai_back_init CityImit(CityInfo CityInfo)
     {
         Ai_back_init ai = new Ai_back_init();
-        bool o = false;
+        bool built = false;
         for (int j = 0; j < CityInfo.info.Grade; j++)
         {
 
             for (int i = 0; i < CityInfo.info.Buildinglist[j].Building.Count; i++)
             {
-                o = false;
+                built = false;
                 bool ft = false;//装备1
                 bool st = false;
                 bool ft1 = false;//装备2
@@ -1552,7 +1552,7 @@ public class Game : MonoBehaviour
                 {
                     if (item2 == CityInfo.info.Buildinglist[j].Building[i])
                     {
-                        o = true;
+                        built = true;
                     }
                     if (item2 == 3)
                     {
@@ -1564,7 +1564,7 @@ public class Game : MonoBehaviour
                     }
 
                 }
-                if (!o)
+                if (!built)
                 {
                     if (ft | st)
                     {
@@ -1584,8 +1584,8 @@ public class Game : MonoBehaviour
                             break;
                         }
                     }
-                    IniuBuilding Buiding = GameHelper.Instance.Price(CityInfo.info.Buildinglist[j].Building[i], CityInfo);
-                    if (Buiding.Gold < tmpgold)
+                    IniuBuilding building = GameHelper.Instance.Price(CityInfo.info.Buildinglist[j].Building[i], CityInfo);
+                    if (building.Gold < tmpgold)
                     {
                         ai.PutUp.Add(CityInfo.info.Buildinglist[j].Building[i]);
                         ai.PutUpPriority.Add(GameHelper.Instance.CityTybe.CityPriority[CityInfo.info.Buildinglist[j].Building[i]]);
@@ -1593,17 +1593,17 @@ public class Game : MonoBehaviour
                 }
             }
         }
-        int INU = 0;
+        int unitIndex = 0;
         for (int j = 0; j < CityInfo.info.Unlocklevel.Count; j++)
         {
             if (CityInfo.info.Grade >= CityInfo.info.Unlocklevel[j])
             {
-                InitUnit iii = GameHelper.Instance.Price(false, INU, j, CityInfo);
-                INU += 1;
-                if (tmpgold >= iii.Gold && tmpcrystal >= iii.Crystal && PopulationDifference - ActualPopulation >= iii.Population)
+                InitUnit unit = GameHelper.Instance.Price(false, unitIndex, j, CityInfo);
+                unitIndex += 1;
+                if (tmpgold >= unit.Gold && tmpcrystal >= unit.Crystal && PopulationDifference - ActualPopulation >= unit.Population)
                 {
-                    ai.Training.Add(CityInfo.info.Camp * 4 + iii.ID);
-                    ai.TrainingPriority.Add(GameHelper.Instance.CityTybe.UnitPriority[CityInfo.info.Camp * 4 + iii.ID]);
+                    ai.Training.Add(CityInfo.info.Camp * 4 + unit.ID);
+                    ai.TrainingPriority.Add(GameHelper.Instance.CityTybe.UnitPriority[CityInfo.info.Camp * 4 + unit.ID]);
 
                 }
             }
@@ -1617,25 +1617,25 @@ public class Game : MonoBehaviour
 
     #endregion
     //击杀单位得分
-    public void unitVictoryPoints(int cmap, int s)
+    public void unitVictoryPoints(int camp, int points)
     {
-        GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCmapGetPlayr(cmap)].AnnihilatedUnit += s;
+        GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCmapGetPlayr(camp)].AnnihilatedUnit += points;
     }
     public void Recycling(UnitInfo unitInfo)
     {
-        int cut = -1;
+        int player = -1;
         for (int i = 0; i < GameManager.Instance.Completefile.GameSettings.Camps.Length; i++)
         {
             if (GameManager.Instance.Completefile.GameSettings.Camps[i] == unitInfo.Unit.Camp)
             {
-                cut = i;
+                player = i;
             }
         }
-        GameManager.Instance.Completefile.Playeinfo[cut].ActualPopulation -= unitInfo.Unit.Population;
-        List[cut].Unit.Remove(unitInfo.Tile);
+        GameManager.Instance.Completefile.Playeinfo[player].ActualPopulation -= unitInfo.Unit.Population;
+        List[player].Unit.Remove(unitInfo.Tile);
         MapGenerator.Instance.GridMap.Unit.Remove(unitInfo.Tile);
         MapGenerator.Instance.GridMap.UnitZ[MapGenerator.Instance.GridMap.Get(unitInfo.Tile.Position)] = null;
-        if (unitInfo.Unit.Camp == GameManager.Instance.CurrentCamp() && !GameManager.Instance.Completefile.Playeinfo[cut].AI)
+        if (unitInfo.Unit.Camp == GameManager.Instance.CurrentCamp() && !GameManager.Instance.Completefile.Playeinfo[player].AI)
         {
             TTUIPage.ShowPage<UIGameMenuInfoPage>();
         }
@@ -1650,18 +1650,18 @@ public class Game : MonoBehaviour
     }
     internal void DestroyUnit(UnitInfo unitInfo)
     {
-        int cut = -1;
+        int player = -1;
         for (int i = 0; i < GameManager.Instance.Completefile.GameSettings.Camps.Length; i++)
         {
             if (GameManager.Instance.Completefile.GameSettings.Camps[i] == unitInfo.Unit.Camp)
             {
-                cut = i;
+                player = i;
             }
         }
-        GameManager.Instance.Completefile.Playeinfo[cut].ActualPopulation -= unitInfo.Unit.Population;
-        GameManager.Instance.Completefile.Playeinfo[cut].lossUnit += 1;
-        List[cut].Unit.Remove(unitInfo.Tile);
-        if (unitInfo.Unit.Camp == GameManager.Instance.CurrentCamp() && !GameManager.Instance.Completefile.Playeinfo[cut].AI)
+        GameManager.Instance.Completefile.Playeinfo[player].ActualPopulation -= unitInfo.Unit.Population;
+        GameManager.Instance.Completefile.Playeinfo[player].lossUnit += 1;
+        List[player].Unit.Remove(unitInfo.Tile);
+        if (unitInfo.Unit.Camp == GameManager.Instance.CurrentCamp() && !GameManager.Instance.Completefile.Playeinfo[player].AI)
         {
             TTUIPage.ShowPage<UIGameMenuInfoPage>();
         }
@@ -1711,7 +1711,7 @@ public class Game : MonoBehaviour
         {
             MapGenerator.Instance.GridMap.Map[MapGenerator.Instance.GridMap.Get(unitInfo.Tile.Position)].GetComponent<PolygonCollider2D>().enabled = true;
         }
-        if (unitInfo.Unit.Camp == GameManager.Instance.CurrentCamp() && !GameManager.Instance.Completefile.Playeinfo[cut].AI)
+        if (unitInfo.Unit.Camp == GameManager.Instance.CurrentCamp() && !GameManager.Instance.Completefile.Playeinfo[player].AI)
         {
             TTUIPage.ShowPage<UIGameMenuInfoPage>();
         }
@@ -1726,18 +1726,18 @@ public class Game : MonoBehaviour
     }
     internal void DestroyUnit(int camp, UnitInfo unitInfo)
     {
-        int cut = -1;
+        int player = -1;
         for (int i = 0; i < GameManager.Instance.Completefile.GameSettings.Camps.Length; i++)
         {
             if (GameManager.Instance.Completefile.GameSettings.Camps[i] == unitInfo.Unit.Camp)
             {
-                cut = i;
+                player = i;
             }
         }
-        GameManager.Instance.Completefile.Playeinfo[cut].ActualPopulation -= unitInfo.Unit.Population;
-        GameManager.Instance.Completefile.Playeinfo[cut].lossUnit += 1;
-        List[cut].Unit.Remove(unitInfo.Tile);
-        if (unitInfo.Unit.Camp == GameManager.Instance.CurrentCamp() && !GameManager.Instance.Completefile.Playeinfo[cut].AI)
+        GameManager.Instance.Completefile.Playeinfo[player].ActualPopulation -= unitInfo.Unit.Population;
+        GameManager.Instance.Completefile.Playeinfo[player].lossUnit += 1;
+        List[player].Unit.Remove(unitInfo.Tile);
+        if (unitInfo.Unit.Camp == GameManager.Instance.CurrentCamp() && !GameManager.Instance.Completefile.Playeinfo[player].AI)
         {
             TTUIPage.ShowPage<UIGameMenuInfoPage>();
         }
@@ -1748,77 +1748,77 @@ public class Game : MonoBehaviour
         Conversion(4, 0, unitInfo);
 
     }
-    public void DestroyPlayer(int cmap)
+    public void DestroyPlayer(int camp)
     {
-        int tmp = GameManager.Instance.SetCmapGetPlayr(cmap);
-        for (int i = 0; i < List[tmp].City.Count; i++)
+        int player = GameManager.Instance.SetCmapGetPlayr(camp);
+        for (int i = 0; i < List[player].City.Count; i++)
         {
-            List[tmp].City[i].CityInfo.OnReset();
+            List[player].City[i].CityInfo.OnReset();
         }
-        List<UnitInfo> cuselsr = new List<UnitInfo>();
-        foreach (var item in Instance.List[tmp].Unit)
+        List<UnitInfo> unitList = new List<UnitInfo>();
+        foreach (var item in Instance.List[player].Unit)
         {
-            cuselsr.Add(item.UnitInfo);
+            unitList.Add(item.UnitInfo);
         }
-        UnitInfo[] dfgiv = cuselsr.ToArray();
-        for (int i = 0; i < dfgiv.Length; i++)
+        UnitInfo[] units = unitList.ToArray();
+        for (int i = 0; i < units.Length; i++)
         {
             for (int j = 0; j < MapGenerator.Instance.GridMap.Bubble.Count; j++)
             {
                 Debug.Log(j);
-                Debug.Log(MapGenerator.Instance.GridMap.Bubble[j].BubbleInfo.Unit.UnitInfo + " " + dfgiv[i]);
-                if (MapGenerator.Instance.GridMap.Bubble[j].BubbleInfo.Unit.UnitInfo == dfgiv[i])
+                Debug.Log(MapGenerator.Instance.GridMap.Bubble[j].BubbleInfo.Unit.UnitInfo + " " + units[i]);
+                if (MapGenerator.Instance.GridMap.Bubble[j].BubbleInfo.Unit.UnitInfo == units[i])
                 {
                     MapGenerator.Instance.GridMap.Bubble[j].GetComponent<PoolDestroyObject>().DestroyObject(false);
                     MapGenerator.Instance.GridMap.Bubble.RemoveAt(j);
                 }
             }
-            Instance.DestroyUnit(dfgiv[i]);
+            Instance.DestroyUnit(units[i]);
         }
-        for (int i = 0; i < List[tmp].GoldMine.Count; i++)
+        for (int i = 0; i < List[player].GoldMine.Count; i++)
         {
-            List[tmp].GoldMine[i].MapInfo.Cmap = -1;
+            List[player].GoldMine[i].MapInfo.Cmap = -1;
             for (int j = 0; j < MapGenerator.Instance.GridMap.Banner.Count; j++)
             {
-                if (MapGenerator.Instance.GridMap.Banner[j].Position == List[tmp].GoldMine[i].Position)
+                if (MapGenerator.Instance.GridMap.Banner[j].Position == List[player].GoldMine[i].Position)
                 {
                     MapGenerator.Instance.GridMap.Banner[j].BannerInfo.inte(-1);
                 }
             }
         }
-        for (int i = 0; i < List[tmp].CrystalMine.Count; i++)
+        for (int i = 0; i < List[player].CrystalMine.Count; i++)
         {
-            List[tmp].CrystalMine[i].MapInfo.Cmap = -1;
+            List[player].CrystalMine[i].MapInfo.Cmap = -1;
             for (int j = 0; j < MapGenerator.Instance.GridMap.Banner.Count; j++)
             {
-                if (MapGenerator.Instance.GridMap.Banner[j].Position == List[tmp].CrystalMine[i].Position)
+                if (MapGenerator.Instance.GridMap.Banner[j].Position == List[player].CrystalMine[i].Position)
                 {
                     MapGenerator.Instance.GridMap.Banner[j].BannerInfo.inte(-1);
                 }
             }
         }
-        for (int i = 0; i < List[tmp].Farmland.Count; i++)
+        for (int i = 0; i < List[player].Farmland.Count; i++)
         {
-            List[tmp].Farmland[i].MapInfo.Cmap = -1;
+            List[player].Farmland[i].MapInfo.Cmap = -1;
             for (int j = 0; j < MapGenerator.Instance.GridMap.Banner.Count; j++)
             {
-                if (MapGenerator.Instance.GridMap.Banner[j].Position == List[tmp].Farmland[i].Position)
+                if (MapGenerator.Instance.GridMap.Banner[j].Position == List[player].Farmland[i].Position)
                 {
-                    MapGenerator.Instance.GridMap.Banner[j].GetComponent<BannerInfo>().inte(-1);
+                    MapGenerator.Instance.GridMap.Banner[j].BannerInfo.inte(-1);
                 }
             }
         }
 
         //基础设施
-        List.RemoveAt(tmp);
-        int ueks = GameManager.Instance.CurrentCamp();
-        GameManager.Instance.Completefile.Playeinfo.RemoveAt(tmp);
-        GameAI.Instance.AI_Task.RemoveAt(tmp);
+        List.RemoveAt(player);
+        int currentCamp = GameManager.Instance.CurrentCamp();
+        GameManager.Instance.Completefile.Playeinfo.RemoveAt(player);
+        GameAI.Instance.AI_Task.RemoveAt(player);
         GameManager.Instance.Completefile.GameSettings.Camps = new int[GameManager.Instance.Completefile.Playeinfo.Count];
         for (int i = 0; i < GameManager.Instance.Completefile.Playeinfo.Count; i++)
         {
             GameManager.Instance.Completefile.GameSettings.Camps[i] = GameManager.Instance.Completefile.Playeinfo[i].Camp;
-            if (ueks == GameManager.Instance.Completefile.Playeinfo[i].Camp)
+            if (currentCamp == GameManager.Instance.Completefile.Playeinfo[i].Camp)
             {
                 GameManager.Instance.Completefile.Player = i;
             }
@@ -1866,7 +1866,7 @@ public class Game : MonoBehaviour
         }
         GameObject anim = Instantiate(GameHelper.Instance.GameSprites.Map.UnitAINM[4 * camp], unitInfo.transform);
         anim.name = "Anim";
-        anim.gameObject.SetActive(false);
+        anim.SetActive(false);
         int indes = 0;
         if (unitInfo.Unit.Grade > 2)
         {
@@ -1889,10 +1889,10 @@ public class Game : MonoBehaviour
             switch (MapGenerator.Instance.GridMap.Map[(int)unitInfo.Tile.Position.x * MapGenerator.Instance.width + (int)unitInfo.Tile.Position.y].MapInfo.ResourcePoint)
             {
                 case ResourcePoint.MagicalRelics:
-                    MapGenerator.Instance.GridMap.initBubble(unitInfo.Tile.Position, Bubble.Remains, unitInfo.Tile.gameObject.GetComponent<Tile>(), false);
+                    MapGenerator.Instance.GridMap.initBubble(unitInfo.Tile.Position, Bubble.Remains, unitInfo.Tile, false);
                     break;
                 case ResourcePoint.Tribe:
-                    MapGenerator.Instance.GridMap.initBubble(unitInfo.Tile.Position, Bubble.Tribe, unitInfo.Tile.gameObject.GetComponent<Tile>(), false);
+                    MapGenerator.Instance.GridMap.initBubble(unitInfo.Tile.Position, Bubble.Tribe, unitInfo.Tile, false);
                     break;
                 case ResourcePoint.DoesNotExist:
                     if (MapGenerator.Instance.GridMap.Map[
@@ -1903,13 +1903,13 @@ public class Game : MonoBehaviour
                         {
                             if(item.Position == unitInfo.Tile.Position)
                             {
-                                 MapGenerator.Instance.GridMap.initBubble(unitInfo.Tile.Position, Bubble.other, unitInfo.Tile.gameObject.GetComponent<Tile>(), false);
+                                 MapGenerator.Instance.GridMap.initBubble(unitInfo.Tile.Position, Bubble.other, unitInfo.Tile, false);
                             }
                         }
                     }
                     break;
                 default:
-                    MapGenerator.Instance.GridMap.initBubble(unitInfo.Tile.Position, Bubble.other, unitInfo.Tile.gameObject.GetComponent<Tile>(), false);
+                    MapGenerator.Instance.GridMap.initBubble(unitInfo.Tile.Position, Bubble.other, unitInfo.Tile, false);
                     break;
             }
         }
