@@ -66,7 +66,7 @@ public class CityTests : Player
         // 新手教程取第一项：第一个解锁的单位、第一个可建的建筑
         Transform normal = ConsolePlayer.Find("UIRoot/NormalRoot").transform;
         Assert.Equal(0, normal.GetComponentsInChildren<UIUnitInfo>()[0].InitUnit.ID);
-        Assert.Equal(0, normal.GetComponentsInChildren<BuildingInfo>()[0].IniuBuilding.ID);
+        Assert.Equal(0, normal.GetComponentsInChildren<BuildingInfo>()[0].InitBuilding.ID);
 
         // 等级 3 的城市解锁到第三个单位和第二层建筑
         Capital(0).setGrade(3);
@@ -123,29 +123,29 @@ public class CityTests : Player
     {
         Playeinfo player = NewGame();
         CityInfo city = Capital(0);
-        GameUI.Instance.OnUiInitUnIt(GameHelper.Instance.Price(false, 0, 0, city));
+        GameUI.Instance.OnUiInitUnit(GameHelper.Instance.Price(false, 0, 0, city));
         Assert.Single(Game.Instance.List[0].Unit);
         Assert.Equal(5, player.Gold);
         ClearCapital(city);
 
         player.Gold = 2;
-        GameUI.Instance.OnUiInitUnIt(GameHelper.Instance.Price(false, 0, 0, city));
+        GameUI.Instance.OnUiInitUnit(GameHelper.Instance.Price(false, 0, 0, city));
         player.Gold = 20;
         city.setGrade(3);
-        GameUI.Instance.OnUiInitUnIt(GameHelper.Instance.Price(false, 0, 3, city));
+        GameUI.Instance.OnUiInitUnit(GameHelper.Instance.Price(false, 0, 3, city));
         player.Crystal = 2;
         player.Population = 1;
-        GameUI.Instance.OnUiInitUnIt(GameHelper.Instance.Price(false, 0, 3, city));
+        GameUI.Instance.OnUiInitUnit(GameHelper.Instance.Price(false, 0, 3, city));
         Assert.Empty(Game.Instance.List[0].Unit);
         Assert.Equal(20, player.Gold);
         Assert.False(city.info.use);
 
         player.Population = 2;
         city.info.use = true;
-        GameUI.Instance.OnUiInitUnIt(GameHelper.Instance.Price(false, 0, 0, city));
+        GameUI.Instance.OnUiInitUnit(GameHelper.Instance.Price(false, 0, 0, city));
         Assert.Empty(Game.Instance.List[0].Unit);
         city.info.use = false;
-        GameUI.Instance.OnUiInitUnIt(GameHelper.Instance.Price(false, 0, 0, city));
+        GameUI.Instance.OnUiInitUnit(GameHelper.Instance.Price(false, 0, 0, city));
         Assert.Single(Game.Instance.List[0].Unit);
         Assert.Equal(17, player.Gold);
     }
@@ -191,7 +191,7 @@ public class CityTests : Player
 
         // 金币不够
         player.Gold = 4;
-        GameUI.Instance.OnUiinitBuilding(GameHelper.Instance.Price(4, city));
+        GameUI.Instance.OnUiInitBuilding(GameHelper.Instance.Price(4, city));
         Assert.Equal(4, player.Gold);
         Assert.DoesNotContain(4, city.info.Buildings);
     }

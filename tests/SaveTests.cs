@@ -21,7 +21,7 @@ public class SaveTests : Player
             Cities = map.City.ConvertAll(city => new { city.Position, city.CityInfo.info }),
             Units = Game.Instance.List.ConvertAll(player => player.Unit.ConvertAll(unit => new { unit.Position, unit.UnitInfo.Unit.ID, unit.UnitInfo.Unit.HP, unit.UnitInfo.Unit.MovingForc, unit.UnitInfo.Unit.SKill, unit.UnitInfo.Unit.Status, unit.UnitInfo.Unit.Outline })),
             Mines = Game.Instance.List.ConvertAll(player => player.GoldMine.Concat(player.CrystalMine).Concat(player.Farmland).Select(tile => tile.Position).ToList()),
-            Owners = map.Map.Select(tile => tile.MapInfo.Cmap).ToArray(),
+            Owners = map.Map.Select(tile => tile.MapInfo.Camp).ToArray(),
             Bubbles = map.Bubble.ConvertAll(bubble => bubble.name + " " + bubble.BubbleInfo.Unit.name),
             Camera = CameraController.Instance.transform.position
         });

@@ -243,7 +243,7 @@ public class UnitTests : Player
         Tile mine = Map.Map.First(t => t.MapInfo.ResourcePoint == ResourcePoint.GoldMine && Map.UnitZ[Map.Get(t.Position)] == null);
         PersonTakes(mine);
         Assert.Contains(mine, Game.Instance.List[0].GoldMine);
-        Assert.Equal(0, mine.MapInfo.Cmap);
+        Assert.Equal(0, mine.MapInfo.Camp);
         Assert.Contains("Victory Points 2", Show("UIRoot/NormalRoot/UIGameMenuInfo(Clone)"));
         Assert.Contains("\"Kingdom\"", Show("Map/Banner_" + mine.Position.x + "_" + mine.Position.y));
         Assert.DoesNotContain("Occupy", Show(UnitPage));
@@ -317,7 +317,7 @@ public class UnitTests : Player
         Assert.Equal(1, city.CityInfo.info.Havecity);
         Assert.Equal(population, File.Playeinfo[1].Population);
         Assert.Equal(2, File.Playeinfo[0].Population);
-        Assert.Equal(0, Ground(city.Position).MapInfo.Cmap);
+        Assert.Equal(0, Ground(city.Position).MapInfo.Camp);
         Assert.Contains("VictoryPoints \"Victory Points " + File.Playeinfo[0].VictoryPoints + "\"", Show("UIRoot/NormalRoot/UIGameMenuInfo(Clone)"));
 
         Do("click " + UnitPage + "/Back");

@@ -41,7 +41,7 @@ public class UIGameEndPage : TTUIPage
             {
                 SingleTimeArrival();
             }
-            else if (GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCmapGetPlayr(Game.Instance.Camp)].AI == false)
+            else if (GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCampGetPlayer(Game.Instance.Camp)].AI == false)
             {
                 Debug.LogError("支配失败");
                 AudioManager.Instance.PlayNewSound("gameg", false, false, null, GameData.AudioTybe.Sound);
@@ -74,7 +74,7 @@ public class UIGameEndPage : TTUIPage
             {
                 Multi_UserArrivalTimeArrives();
             }
-            else if (GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCmapGetPlayr(Game.Instance.Camp)].AI == false)
+            else if (GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCampGetPlayer(Game.Instance.Camp)].AI == false)
             {
                 int a = 0;
                 for (int b = 0; b < GameManager.Instance.Completefile.Playeinfo.Count; b++)

@@ -11,7 +11,7 @@ public class GameHelper : MonoBehaviour
     public CityTybe CityTybe;
     public GameSprites GameSprites;
     //建筑价格，按建筑编号
-    public List<IniuBuilding> Buildings;
+    public List<InitBuilding> Buildings;
     //单位数据与价格，按 camp * 4 + id
     public List<UnitDate> Units;
     public List<GameData.InitUnit> UnitPrices;
@@ -21,15 +21,15 @@ public class GameHelper : MonoBehaviour
         Instance = this;
         JObject data = JObject.Parse(Resources.Load<TextAsset>("Data/GameHelper").text);
         CityTybe = data["CityTybe"].ToObject<CityTybe>();
-        Buildings = data["Buildings"].ToObject<List<IniuBuilding>>();
+        Buildings = data["Buildings"].ToObject<List<InitBuilding>>();
         Units = data["Units"].ToObject<List<UnitDate>>();
         UnitPrices = data["Units"].ToObject<List<GameData.InitUnit>>();
     }
 
     //建筑价格
-    public IniuBuilding Price(int id, CityInfo cityInfo)
+    public InitBuilding Price(int id, CityInfo cityInfo)
     {
-        return new IniuBuilding { ID = id, Gold = Buildings[id].Gold, CityInfo = cityInfo };
+        return new InitBuilding { ID = id, Gold = Buildings[id].Gold, CityInfo = cityInfo };
     }
 
     //城市可训练的单位：level 为单位编号

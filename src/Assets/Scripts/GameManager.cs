@@ -103,7 +103,7 @@ public class GameManager : MonoBehaviour
     }
 
     //阵营对应的玩家序号
-    public int SetCmapGetPlayr(int camp)
+    public int SetCampGetPlayer(int camp)
     {
         return System.Array.IndexOf(Completefile.GameSettings.Camps, camp);
     }

@@ -74,9 +74,9 @@ public class UIGameCityPage : TTUIPage
                 {
                     if (!City.info.Buildings.Contains(id))
                     {
-                        IniuBuilding building = GameHelper.Instance.Price(id, City);
+                        InitBuilding building = GameHelper.Instance.Price(id, City);
                         Transform item = Item(PutUp, count++, "Building_" + id);
-                        item.GetComponent<BuildingInfo>().IniuBuilding = building;
+                        item.GetComponent<BuildingInfo>().InitBuilding = building;
                         item.Find("Name").GetComponent<Text>().text = LocalizationManager.Get("building_" + id);
                         item.Find("Price").GetComponent<Text>().text = LocalizationManager.Get("gold") + " " + building.Gold;
                     }
@@ -111,7 +111,7 @@ public class UIGameCityPage : TTUIPage
                 button.onClick.AddListener(() =>
                 {
                     AudioManager.Instance.PlayNewSound("checked", false, false, null, GameData.AudioTybe.Sound);
-                    ShowPage<UIBuildingPage>(button.GetComponent<BuildingInfo>().IniuBuilding);
+                    ShowPage<UIBuildingPage>(button.GetComponent<BuildingInfo>().InitBuilding);
                 });
             }
         }

@@ -28,6 +28,6 @@ public class UIGameMapinfoPage : TTUIPage
         transform.Find("Terrain").GetComponent<Text>().text = LocalizationManager.Get("terrain") + " "
             + LocalizationManager.Get(info.Water ? "terrain_water" : info.City ? "terrain_city" : "terrain_" + info.Terrain);
         transform.Find("Resource").GetComponent<Text>().text = LocalizationManager.Get("resource") + " " + LocalizationManager.Get("resource_" + (int)info.ResourcePoint);
-        transform.Find("Owner").GetComponent<Text>().text = LocalizationManager.Get("owner") + " " + LocalizationManager.Get(info.Cmap >= 0 ? "camp_" + info.Cmap : "none");
+        transform.Find("Owner").GetComponent<Text>().text = LocalizationManager.Get("owner") + " " + LocalizationManager.Get(info.Camp >= 0 ? "camp_" + info.Camp : "none");
     }
 }

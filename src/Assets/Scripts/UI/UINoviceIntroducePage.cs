@@ -53,7 +53,7 @@ public class UINoviceIntroducePage : TTUIPage{
             {
                 transform.Find("Click2").gameObject.SetActive(false);
                 AudioManager.Instance.PlayNewSound("checked", false, false, null, GameData.AudioTybe.Sound);
-                CameraController.Instance.Camermobile(2);
+                CameraController.Instance.CameraMobile(2);
                 text.text = LocalizationManager.Get("guidance_6");
                 transform.Find("Text").GetComponent<Animation>().Play("Moveup");
                 CameraController.Instance.Wait1 = true;
@@ -76,7 +76,7 @@ public class UINoviceIntroducePage : TTUIPage{
                 transform.GetChild(3).GetChild(3).GetComponent<Image>().raycastTarget = true;
                 transform.Find("Click2").gameObject.SetActive(false);
                 AudioManager.Instance.PlayNewSound("checked", false, false, null, GameData.AudioTybe.Sound);
-                CameraController.Instance.Camermobile(2);
+                CameraController.Instance.CameraMobile(2);
                 text.text = LocalizationManager.Get("guidance_6");
                 transform.Find("Text").GetComponent<Animation>().Play("Moveup");
                 CameraController.Instance.Wait1 = true;
@@ -108,7 +108,7 @@ public class UINoviceIntroducePage : TTUIPage{
         {
             AudioManager.Instance.PlayNewSound("checked", false, false, null, GameData.AudioTybe.Sound);
             initUnit = transform.parent.parent.Find("NormalRoot").GetComponentsInChildren<UIUnitInfo>()[0].InitUnit;
-            GameUI.Instance.OnUiInitUnIt(initUnit);
+            GameUI.Instance.OnUiInitUnit(initUnit);
             Click.GetComponent<Image>().sprite = GameHelper.Instance.GameSprites.UI.END[2];
             if (GameManager.Instance.iPhone == GameData.IPhone.Non_Full_Screen)
             {

@@ -81,7 +81,7 @@ public class UINoviceputupPage : TTUIPage {
             {
                 Click.GetComponent<Animation>().CrossFade("Scale1", 0);
                 text.text = LocalizationManager.Get("guidance_19").Replace("\\n", "\n");
-                var Ini = transform.parent.parent.Find("NormalRoot").GetComponentsInChildren<BuildingInfo>()[0].IniuBuilding;
+                var Ini = transform.parent.parent.Find("NormalRoot").GetComponentsInChildren<BuildingInfo>()[0].InitBuilding;
                 TTUIPage.ShowPage<UIBuildingPage>(Ini);
                 Click.GetComponent<Image>().sprite = GameHelper.Instance.GameSprites.UI.END[3];
                 Click.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, -100);
@@ -93,7 +93,7 @@ public class UINoviceputupPage : TTUIPage {
                     Click.gameObject.SetActive(false);
 
                     Click.onClick.RemoveAllListeners();
-                    GameUI.Instance.OnUiinitBuilding(Ini);
+                    GameUI.Instance.OnUiInitBuilding(Ini);
 
                     transform.Find("Text").GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 340);
                     Button.transform.GetChild(0).GetComponent<Text>().text = LocalizationManager.Get("Ok_Recover");

@@ -16,7 +16,7 @@ public class UIUnitPage : TTUIPage
     {
         transform.Find("Train/Text").GetComponent<Text>().text = LocalizationManager.Get("train");
         transform.Find("Back/Text").GetComponent<Text>().text = LocalizationManager.Get("back");
-        transform.Find("Train").GetComponent<Button>().onClick.AddListener(() => GameUI.Instance.OnUiInitUnIt((GameData.InitUnit)data));
+        transform.Find("Train").GetComponent<Button>().onClick.AddListener(() => GameUI.Instance.OnUiInitUnit((GameData.InitUnit)data));
         transform.Find("Back").GetComponent<Button>().onClick.AddListener(() =>
         {
             AudioManager.Instance.PlayNewSound("cancel", false, false, null, GameData.AudioTybe.Sound);

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 public class BannerInfo : MonoBehaviour
 {
     //camp 为 -1 时无人占有
-    public void inte(int camp)
+    public void init(int camp)
     {
         GetComponent<Text>().text = camp >= 0 ? LocalizationManager.Get("camp_" + camp) : "";
     }

@@ -5,5 +5,5 @@ using UnityEngine;
 /// </summary>
 public class BuildingInfo : MonoBehaviour
 {
-    public IniuBuilding IniuBuilding;
+    public InitBuilding InitBuilding;
 }

@@ -145,7 +145,7 @@ public class CameraController : MonoBehaviour
     }
 
     //新手教程：相机移到玩家的城市
-    public void Camermobile(int step)
+    public void CameraMobile(int step)
     {
         setPOS(Game.Instance.List[0].City[0].transform.position);
     }

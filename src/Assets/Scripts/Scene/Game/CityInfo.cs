@@ -15,7 +15,7 @@ public class CityInfo : MonoBehaviour
     {
         Round = transform.Find("Round").GetComponent<Image>();
         transform.Find("Name").GetComponent<Text>().text = LocalizationManager.Get(info.Camp >= 0 ? "camp_" + info.Camp : "free_city");
-        MapGenerator.Instance.GridMap.Map[MapGenerator.Instance.GridMap.Get(Tile.Position)].MapInfo.Cmap = info.Camp;
+        MapGenerator.Instance.GridMap.Map[MapGenerator.Instance.GridMap.Get(Tile.Position)].MapInfo.Camp = info.Camp;
         setGrade(info.Grade);
         Activation(activation);
     }

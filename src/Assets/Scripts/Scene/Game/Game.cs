@@ -151,7 +151,7 @@ public class Game : MonoBehaviour
     }
     public void GetCampAt(CityInfo cityInfo)
     {
-        List[GameManager.Instance.SetCmapGetPlayr(cityInfo.info.Camp)].City.Add(cityInfo.Tile);
+        List[GameManager.Instance.SetCampGetPlayer(cityInfo.info.Camp)].City.Add(cityInfo.Tile);
         if (!cityInfo.info.Riot)
         {
             foreach (int j in cityInfo.info.Buildings)
@@ -159,19 +159,19 @@ public class Game : MonoBehaviour
                 switch (j)
                 {
                     case 14:
-                        GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCmapGetPlayr(cityInfo.info.Camp)].Population += 1;
+                        GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCampGetPlayer(cityInfo.info.Camp)].Population += 1;
                         break;
                     case 15:
                     case 0:
                     case 6:
-                        GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCmapGetPlayr(cityInfo.info.Camp)].Population += 2;
+                        GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCampGetPlayer(cityInfo.info.Camp)].Population += 2;
                         break;
                 }
             }
-            GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCmapGetPlayr(cityInfo.info.Camp)].Population += this.CityGetPopulation(cityInfo);
+            GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCampGetPlayer(cityInfo.info.Camp)].Population += this.CityGetPopulation(cityInfo);
             if (cityInfo.info.Camp == GameManager.Instance.CurrentCamp())
             {
-                if (!GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCmapGetPlayr(cityInfo.info.Camp)].AI)
+                if (!GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCampGetPlayer(cityInfo.info.Camp)].AI)
                 {
                     if (cityInfo.Tile.Activation)
                     {
@@ -183,7 +183,7 @@ public class Game : MonoBehaviour
     }
     public int CityGetPopulation(CityInfo cityInfo)
     {
-        if (!GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCmapGetPlayr(cityInfo.info.Camp)].AI) { return 2; }
+        if (!GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCampGetPlayer(cityInfo.info.Camp)].AI) { return 2; }
         switch (GameManager.Instance.Completefile.GameSettings.GameDifficulty)
         {
             case 0:
@@ -200,10 +200,10 @@ public class Game : MonoBehaviour
     public void GetCampAt(UnitInfo UnitInfo)
     {
 
-        List[GameManager.Instance.SetCmapGetPlayr(UnitInfo.Unit.Camp)].Unit.Add(UnitInfo.Tile);
-        GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCmapGetPlayr(UnitInfo.Unit.Camp)].ActualPopulation += UnitInfo.Unit.Population;
+        List[GameManager.Instance.SetCampGetPlayer(UnitInfo.Unit.Camp)].Unit.Add(UnitInfo.Tile);
+        GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCampGetPlayer(UnitInfo.Unit.Camp)].ActualPopulation += UnitInfo.Unit.Population;
         if (UnitInfo.Unit.Camp == GameManager.Instance.CurrentCamp() &&
-        !GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCmapGetPlayr(UnitInfo.Unit.Camp)].AI)
+        !GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCampGetPlayer(UnitInfo.Unit.Camp)].AI)
         {
             //显示
             TTUIPage.ShowPage<UIGameMenuInfoPage>();
@@ -544,7 +544,7 @@ public class Game : MonoBehaviour
                 i = (i + 1) % GameManager.Instance.Completefile.Playeinfo.Count;
                 if (GameManager.Instance.Completefile.Playeinfo[i].AI)
                 {
-                    MapGenerator.Instance.PlaerMap(i);
+                    MapGenerator.Instance.PlayerMap(i);
                     again = true;
                 }
                 else
@@ -767,10 +767,10 @@ public class Game : MonoBehaviour
                             case 15:
                             case 0:
                             case 6:
-                                GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCmapGetPlayr(item.CityInfo.info.Camp)].Population += 2;
+                                GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCampGetPlayer(item.CityInfo.info.Camp)].Population += 2;
                                 break;
                             case 14:
-                                GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCmapGetPlayr(item.CityInfo.info.Camp)].Population += 1;
+                                GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCampGetPlayer(item.CityInfo.info.Camp)].Population += 1;
                                 break;
                         }
                     }
@@ -860,7 +860,7 @@ public class Game : MonoBehaviour
             else
             {
                 item.CityInfo.info.use = true;
-                if (!GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCmapGetPlayr(item.CityInfo.info.Camp)].AI)
+                if (!GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCampGetPlayer(item.CityInfo.info.Camp)].AI)
                 {
                     item.CityInfo.Round.sprite = GameHelper.Instance.GameSprites.Map.CityRound[1];
                 }
@@ -921,13 +921,13 @@ public class Game : MonoBehaviour
                 }
                 else
                 {
-                    if (!GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCmapGetPlayr(item.UnitInfo.Unit.Camp)].AI)
+                    if (!GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCampGetPlayer(item.UnitInfo.Unit.Camp)].AI)
                      item.UnitInfo.Outline(Outline.Initial);
                 }
             }
             else
             {
-                if (!GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCmapGetPlayr(item.UnitInfo.Unit.Camp)].AI)
+                if (!GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCampGetPlayer(item.UnitInfo.Unit.Camp)].AI)
                     item.UnitInfo.Outline(Outline.NoMoving);
             }
         }
@@ -967,7 +967,7 @@ public class Game : MonoBehaviour
     {
         if (GameManager.Instance.Completefile.Playeinfo[player].SkillTree.NotAssigned >= 1)
         {
-            List<sk> skilllist = new List<sk>();
+            List<Skill> skilllist = new List<Skill>();
             for (int i = 0; i < GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_1.Length; i++)
             {
                 if (!GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_1[i])
@@ -976,26 +976,26 @@ public class Game : MonoBehaviour
                     {
                         case 0:
                         case 1:
-                            skilllist.Add(new sk(1, i));
+                            skilllist.Add(new Skill(1, i));
                             break;
                         case 2:
                         case 3:
                             if (GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_1[0])
                             {
-                                skilllist.Add(new sk(1, i));
+                                skilllist.Add(new Skill(1, i));
                             }
                             break;
                         case 4:
                             if (GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_1[0] || GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_1[1])
                             {
-                                skilllist.Add(new sk(1, i));
+                                skilllist.Add(new Skill(1, i));
                             }
                             break;
                         case 5:
                         case 6:
                             if (GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_1[1])
                             {
-                                skilllist.Add(new sk(1, i));
+                                skilllist.Add(new Skill(1, i));
                             }
                             break;
                     }
@@ -1009,26 +1009,26 @@ public class Game : MonoBehaviour
                     {
                         case 0:
                         case 1:
-                            skilllist.Add(new sk(2, i));
+                            skilllist.Add(new Skill(2, i));
                             break;
                         case 2:
                         case 3:
                             if (GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_2[0])
                             {
-                                skilllist.Add(new sk(2, i));
+                                skilllist.Add(new Skill(2, i));
                             }
                             break;
                         case 4:
                             if (GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_2[0] || GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_2[1])
                             {
-                                skilllist.Add(new sk(2, i));
+                                skilllist.Add(new Skill(2, i));
                             }
                             break;
                         case 5:
                         case 6:
                             if (GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_2[1])
                             {
-                                skilllist.Add(new sk(2, i));
+                                skilllist.Add(new Skill(2, i));
                             }
                             break;
                     }
@@ -1042,27 +1042,27 @@ public class Game : MonoBehaviour
                     {
                         case 0:
                         case 1:
-                            skilllist.Add(new sk(3, i));
+                            skilllist.Add(new Skill(3, i));
                             break;
                         case 2:
                         case 3:
                             if (GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_3[0])
                             {
-                                skilllist.Add(new sk(3, i));
+                                skilllist.Add(new Skill(3, i));
 
                             }
                             break;
                         case 4:
                             if (GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_3[0] || GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_3[1])
                             {
-                                skilllist.Add(new sk(3, i));
+                                skilllist.Add(new Skill(3, i));
                             }
                             break;
                         case 5:
                         case 6:
                             if (GameManager.Instance.Completefile.Playeinfo[player].SkillTree.Skil_3[1])
                             {
-                                skilllist.Add(new sk(3, i));
+                                skilllist.Add(new Skill(3, i));
                             }
                             break;
                     }
@@ -1211,19 +1211,19 @@ public class Game : MonoBehaviour
 
     public void VictoryPoints(int camp, int points)
     {
-        GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCmapGetPlayr(camp)].VictoryPoints += points;
+        GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCampGetPlayer(camp)].VictoryPoints += points;
     }
     public int GetVictoryPoints(int Grade)
     {
         return Grade;
     }
-    public void Occupie(int camp, Tile tile, ResourcePoint resourcePoint)
+    public void Occupy(int camp, Tile tile, ResourcePoint resourcePoint)
     {
         int owner = -1;
         int taker = -1;
         for (int i = 0; i < GameManager.Instance.Completefile.GameSettings.Camps.Length; i++)
         {
-            if (GameManager.Instance.Completefile.GameSettings.Camps[i] == tile.MapInfo.Cmap)
+            if (GameManager.Instance.Completefile.GameSettings.Camps[i] == tile.MapInfo.Camp)
             {
                 owner = i;
             }
@@ -1315,7 +1315,7 @@ public class Game : MonoBehaviour
             }
         }
     }
-    public void Occupie(int camp, CityInfo cityInfo)
+    public void Occupy(int camp, CityInfo cityInfo)
     {
         int owner = -1;
         for (int i = 0; i < GameManager.Instance.Completefile.GameSettings.Camps.Length; i++)
@@ -1344,7 +1344,7 @@ public class Game : MonoBehaviour
             {
                 TTUIPage.ShowPage<UIGameUnitPage>();
                 AudioManager.Instance.PlayNewSound("cityoccupied", false, false, null, AudioTybe.Sound);
-                MapGenerator.Instance.GridMap.inteBuff(0, cityInfo.Tile.Position, Buff.Occupied);
+                MapGenerator.Instance.GridMap.initBuff(0, cityInfo.Tile.Position, Buff.Occupied);
             }
         }
         else
@@ -1370,7 +1370,7 @@ public class Game : MonoBehaviour
                             cityInfo.info.Riot = false;
                             cityInfo.Init(true);
                             cityInfo.Activation(cityInfo.Tile.Activation);
-                            if (!GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCmapGetPlayr(camp)].AI)
+                            if (!GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCampGetPlayer(camp)].AI)
                             {
                                 TTUIPage.ShowPage<UIRecoveryPage>(cityInfo);
                             }
@@ -1408,7 +1408,7 @@ public class Game : MonoBehaviour
                                     time -= 1;
                                     if (GameManager.Instance.CurrentCamp() == 4)
                                     {
-                                        MapGenerator.Instance.GridMap.Cmpa_4_Riot(cityInfo.Tile.Position);
+                                        MapGenerator.Instance.GridMap.Camp_4_Riot(cityInfo.Tile.Position);
                                     }
                                 }
                                 cityInfo.info.RtotTime = time;
@@ -1450,7 +1450,7 @@ public class Game : MonoBehaviour
                                                         case 0:
                                                         case 6:
                                                         case 15:
-                                                            GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCmapGetPlayr(cityInfo.info.Camp)].Population -= 2;
+                                                            GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCampGetPlayer(cityInfo.info.Camp)].Population -= 2;
                                                             cityInfo.info.Buildings.RemoveAt(j);
                                                             j--;
                                                             break;
@@ -1470,7 +1470,7 @@ public class Game : MonoBehaviour
                                                             j--;
                                                             break;
                                                         case 14:
-                                                            GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCmapGetPlayr(cityInfo.info.Camp)].Population -= 1;
+                                                            GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCampGetPlayer(cityInfo.info.Camp)].Population -= 1;
                                                             cityInfo.info.Buildings.RemoveAt(j);
                                                             j--;
                                                             break;
@@ -1479,7 +1479,7 @@ public class Game : MonoBehaviour
                                                 break;
                                             }
                                         }
-                                        GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCmapGetPlayr(cityInfo.info.Camp)].Population -= Instance.CityGetPopulation(cityInfo);
+                                        GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCampGetPlayer(cityInfo.info.Camp)].Population -= Instance.CityGetPopulation(cityInfo);
                                     }
 
                                     cityInfo.DownGrade();
@@ -1497,14 +1497,14 @@ public class Game : MonoBehaviour
                                                 case 15:
                                                 case 0:
                                                 case 6:
-                                                    GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCmapGetPlayr(cityInfo.info.Camp)].Population -= 2;
+                                                    GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCampGetPlayer(cityInfo.info.Camp)].Population -= 2;
                                                     break;
                                                 case 14:
-                                                    GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCmapGetPlayr(cityInfo.info.Camp)].Population -= 1;
+                                                    GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCampGetPlayer(cityInfo.info.Camp)].Population -= 1;
                                                     break;
                                             }
                                         }
-                                        GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCmapGetPlayr(cityInfo.info.Camp)].Population -= Instance.CityGetPopulation(cityInfo);
+                                        GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCampGetPlayer(cityInfo.info.Camp)].Population -= Instance.CityGetPopulation(cityInfo);
                                     }
                                 }
                                 cityInfo.info.Camp = camp;
@@ -1534,7 +1534,7 @@ public class Game : MonoBehaviour
         ActualPopulation = GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.CurrentPlayer()].ActualPopulation;
     }
     #region AI
-    public Ai_back_init CityImit(CityInfo CityInfo)
+    public Ai_back_init CityInit(CityInfo CityInfo)
     {
         Ai_back_init ai = new Ai_back_init();
         bool built = false;
@@ -1584,7 +1584,7 @@ public class Game : MonoBehaviour
                             break;
                         }
                     }
-                    IniuBuilding building = GameHelper.Instance.Price(CityInfo.info.Buildinglist[j].Building[i], CityInfo);
+                    InitBuilding building = GameHelper.Instance.Price(CityInfo.info.Buildinglist[j].Building[i], CityInfo);
                     if (building.Gold < tmpgold)
                     {
                         ai.PutUp.Add(CityInfo.info.Buildinglist[j].Building[i]);
@@ -1619,7 +1619,7 @@ public class Game : MonoBehaviour
     //击杀单位得分
     public void unitVictoryPoints(int camp, int points)
     {
-        GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCmapGetPlayr(camp)].AnnihilatedUnit += points;
+        GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCampGetPlayer(camp)].AnnihilatedUnit += points;
     }
     public void Recycling(UnitInfo unitInfo)
     {
@@ -1665,7 +1665,7 @@ public class Game : MonoBehaviour
         {
             TTUIPage.ShowPage<UIGameMenuInfoPage>();
         }
-        if (!GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCmapGetPlayr(unitInfo.Unit.Camp)].AI)
+        if (!GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCampGetPlayer(unitInfo.Unit.Camp)].AI)
         {
             foreach (var item in GameAI.Instance.AI_Task)
             {
@@ -1750,7 +1750,7 @@ public class Game : MonoBehaviour
     }
     public void DestroyPlayer(int camp)
     {
-        int player = GameManager.Instance.SetCmapGetPlayr(camp);
+        int player = GameManager.Instance.SetCampGetPlayer(camp);
         for (int i = 0; i < List[player].City.Count; i++)
         {
             List[player].City[i].CityInfo.OnReset();
@@ -1777,34 +1777,34 @@ public class Game : MonoBehaviour
         }
         for (int i = 0; i < List[player].GoldMine.Count; i++)
         {
-            List[player].GoldMine[i].MapInfo.Cmap = -1;
+            List[player].GoldMine[i].MapInfo.Camp = -1;
             for (int j = 0; j < MapGenerator.Instance.GridMap.Banner.Count; j++)
             {
                 if (MapGenerator.Instance.GridMap.Banner[j].Position == List[player].GoldMine[i].Position)
                 {
-                    MapGenerator.Instance.GridMap.Banner[j].BannerInfo.inte(-1);
+                    MapGenerator.Instance.GridMap.Banner[j].BannerInfo.init(-1);
                 }
             }
         }
         for (int i = 0; i < List[player].CrystalMine.Count; i++)
         {
-            List[player].CrystalMine[i].MapInfo.Cmap = -1;
+            List[player].CrystalMine[i].MapInfo.Camp = -1;
             for (int j = 0; j < MapGenerator.Instance.GridMap.Banner.Count; j++)
             {
                 if (MapGenerator.Instance.GridMap.Banner[j].Position == List[player].CrystalMine[i].Position)
                 {
-                    MapGenerator.Instance.GridMap.Banner[j].BannerInfo.inte(-1);
+                    MapGenerator.Instance.GridMap.Banner[j].BannerInfo.init(-1);
                 }
             }
         }
         for (int i = 0; i < List[player].Farmland.Count; i++)
         {
-            List[player].Farmland[i].MapInfo.Cmap = -1;
+            List[player].Farmland[i].MapInfo.Camp = -1;
             for (int j = 0; j < MapGenerator.Instance.GridMap.Banner.Count; j++)
             {
                 if (MapGenerator.Instance.GridMap.Banner[j].Position == List[player].Farmland[i].Position)
                 {
-                    MapGenerator.Instance.GridMap.Banner[j].BannerInfo.inte(-1);
+                    MapGenerator.Instance.GridMap.Banner[j].BannerInfo.init(-1);
                 }
             }
         }
@@ -1828,7 +1828,7 @@ public class Game : MonoBehaviour
     public void Conversion(int camp, int id, UnitInfo unitInfo)
     {
 
-        if (!GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCmapGetPlayr(unitInfo.Unit.Camp)].AI)
+        if (!GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCampGetPlayer(unitInfo.Unit.Camp)].AI)
         {
             foreach (var item in GameAI.Instance.AI_Task)
             {
@@ -1879,12 +1879,12 @@ public class Game : MonoBehaviour
             unitInfo.AddExp(3,false);
         }
         unitInfo.Init(true);
-        unitInfo.GetNaem();
+        unitInfo.GetName();
         unitInfo.Unit.MovingForc = 2;
         unitInfo.Activation(true);
         unitInfo.Outline(Outline.Initial);
 
-        if(MapGenerator.Instance.GridMap.Map[(int)unitInfo.Tile.Position.x * MapGenerator.Instance.width + (int)unitInfo.Tile.Position.y].MapInfo.Cmap != unitInfo.Unit.Camp)
+        if(MapGenerator.Instance.GridMap.Map[(int)unitInfo.Tile.Position.x * MapGenerator.Instance.width + (int)unitInfo.Tile.Position.y].MapInfo.Camp != unitInfo.Unit.Camp)
         {
             switch (MapGenerator.Instance.GridMap.Map[(int)unitInfo.Tile.Position.x * MapGenerator.Instance.width + (int)unitInfo.Tile.Position.y].MapInfo.ResourcePoint)
             {

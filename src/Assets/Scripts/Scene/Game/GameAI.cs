@@ -35,16 +35,16 @@ public class GameAI : MonoBehaviour
         {
             yield return Wait();
             Game.Instance.InitVirtualResources();
-            Ai_back_init ai = Game.Instance.CityImit(city.CityInfo);
+            Ai_back_init ai = Game.Instance.CityInit(city.CityInfo);
             int unit = Best(ai.Training, ai.TrainingPriority);
             int building = Best(ai.PutUp, ai.PutUpPriority);
             if (unit >= 0 && (building < 0 || ai.TrainingPriority[unit] >= ai.PutUpPriority[building]))
             {
-                GameUI.Instance.OnUiInitUnIt(GameHelper.Instance.Price(false, unit, ai.Training[unit] % 4, city.CityInfo));
+                GameUI.Instance.OnUiInitUnit(GameHelper.Instance.Price(false, unit, ai.Training[unit] % 4, city.CityInfo));
             }
             else if (building >= 0)
             {
-                GameUI.Instance.OnUiinitBuilding(GameHelper.Instance.Price(ai.PutUp[building], city.CityInfo));
+                GameUI.Instance.OnUiInitBuilding(GameHelper.Instance.Price(ai.PutUp[building], city.CityInfo));
             }
         }
         Tasks(S);

@@ -14,10 +14,10 @@ public class GameUI : MonoBehaviour
     }
 
     //建造：付金币，加入城市的建筑，计入人口（0、6、15 加 2，14 加 1）
-    public void OnUiinitBuilding(IniuBuilding building)
+    public void OnUiInitBuilding(InitBuilding building)
     {
         CityInfo city = building.CityInfo;
-        GameData.Playeinfo player = GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCmapGetPlayr(city.info.Camp)];
+        GameData.Playeinfo player = GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCampGetPlayer(city.info.Camp)];
         if (city.info.use || player.Gold < building.Gold)
         {
             return;
@@ -45,10 +45,10 @@ public class GameUI : MonoBehaviour
     }
 
     //训练：付金币和水晶，需要空闲人口，城市所在格上没有单位；新单位本回合不能移动
-    public void OnUiInitUnIt(GameData.InitUnit unit)
+    public void OnUiInitUnit(GameData.InitUnit unit)
     {
         CityInfo city = unit.CityInfo;
-        GameData.Playeinfo player = GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCmapGetPlayr(city.info.Camp)];
+        GameData.Playeinfo player = GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCampGetPlayer(city.info.Camp)];
         if (city.info.use || player.Gold < unit.Gold || player.Crystal < unit.Crystal
             || player.Population - player.ActualPopulation < unit.Population
             || MapGenerator.Instance.GridMap.UnitZ[MapGenerator.Instance.GridMap.Get(city.Tile.Position)] != null)

@@ -63,7 +63,7 @@ public class GridMap : MonoBehaviour
     }
 
     //在 position 上播放一次效果（如占领城市）
-    public void inteBuff(int camp, Vector3 position, Buff buff)
+    public void initBuff(int camp, Vector3 position, Buff buff)
     {
         GameObject effect = Instantiate(Resources.Load<GameObject>("Game/Buff"), transform);
         effect.name = "Buff_" + position.x + "_" + position.y;
@@ -79,7 +79,7 @@ public class GridMap : MonoBehaviour
     }
 
     //亡灵夺城不反抗：城中居民化为一个骷髅，出现在城市旁第一个空着的陆地上
-    public void Cmpa_4_Riot(Vector3 position)
+    public void Camp_4_Riot(Vector3 position)
     {
         for (int x = -1; x <= 1; x++)
         {

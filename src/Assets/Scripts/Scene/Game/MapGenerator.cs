@@ -39,7 +39,7 @@ public class MapGenerator : MonoBehaviour
                 int point = settings.MapResourcePoint[x, y];
                 tile.MapInfo = new MapInfo
                 {
-                    Cmap = settings.Archive ? settings.MapOwner[x, y] : -1,
+                    Camp = settings.Archive ? settings.MapOwner[x, y] : -1,
                     Water = settings.MapWaterAndland[x, y] == 1,
                     Terrain = settings.MapMountainsAndWoodlands[x, y],
                     City = settings.MapCity[x, y] != 0 || point == 6,
@@ -50,11 +50,11 @@ public class MapGenerator : MonoBehaviour
                 {
                     Tile banner = Spawn("Game/Banner", "Banner", tile.Position);
                     banner.BannerInfo = banner.GetComponent<BannerInfo>();
-                    banner.BannerInfo.inte(tile.MapInfo.Cmap);
+                    banner.BannerInfo.init(tile.MapInfo.Camp);
                     GridMap.Banner.Add(banner);
-                    if (tile.MapInfo.Cmap >= 0)
+                    if (tile.MapInfo.Camp >= 0)
                     {
-                        PlayerUnit owner = Game.Instance.List[GameManager.Instance.SetCmapGetPlayr(tile.MapInfo.Cmap)];
+                        PlayerUnit owner = Game.Instance.List[GameManager.Instance.SetCampGetPlayer(tile.MapInfo.Camp)];
                         (point == 1 ? owner.GoldMine : point == 2 ? owner.CrystalMine : owner.Farmland).Add(tile);
                     }
                 }
@@ -111,7 +111,7 @@ public class MapGenerator : MonoBehaviour
         {
             for (int y = 0; y < height; y++)
             {
-                settings.MapOwner[x, y] = GridMap.Map[x * width + y].MapInfo.Cmap;
+                settings.MapOwner[x, y] = GridMap.Map[x * width + y].MapInfo.Camp;
             }
         }
     }
@@ -219,7 +219,7 @@ public class MapGenerator : MonoBehaviour
     }
 
     //排入一个等待行动的 AI 玩家
-    public void PlaerMap(int player)
+    public void PlayerMap(int player)
     {
         AI.Add(player);
     }
@@ -232,7 +232,7 @@ public class MapGenerator : MonoBehaviour
         foreach (int camp in AI.ConvertAll(player => completefile.Playeinfo[player].Camp))
         {
             yield return GameAI.Instance.Wait();
-            int player = GameManager.Instance.SetCmapGetPlayr(camp);
+            int player = GameManager.Instance.SetCampGetPlayer(camp);
             if (player < 0)
             {
                 continue;

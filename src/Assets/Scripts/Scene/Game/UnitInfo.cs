@@ -15,14 +15,14 @@ public class UnitInfo : MonoBehaviour
     {
         Tile = GetComponent<Tile>();
         Tile.UnitInfo = this;
-        GetNaem();
+        GetName();
         AddHp(0);
         AddExp(0, false);
         Outline(Unit.Outline);
         Activation(activation);
     }
 
-    public void GetNaem()
+    public void GetName()
     {
         transform.GetChild(0).GetComponent<Text>().text = LocalizationManager.Get("unit_" + (Unit.Camp * 4 + Unit.ID));
     }
@@ -169,7 +169,7 @@ public class UnitInfo : MonoBehaviour
     //行动过的单位不再是初始描边（与回合开始时一样只处理人类玩家的单位）
     void Acted()
     {
-        if (!GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCmapGetPlayr(Unit.Camp)].AI)
+        if (!GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCampGetPlayer(Unit.Camp)].AI)
         {
             Outline(global::Outline.NoMoving);
         }
@@ -184,7 +184,7 @@ public class UnitInfo : MonoBehaviour
         {
             return map.CityZ[i].CityInfo.info.Camp != Unit.Camp;
         }
-        return map.Map[i].MapInfo.ResourcePoint != ResourcePoint.DoesNotExist && map.Map[i].MapInfo.Cmap != Unit.Camp;
+        return map.Map[i].MapInfo.ResourcePoint != ResourcePoint.DoesNotExist && map.Map[i].MapInfo.Camp != Unit.Camp;
     }
 
     //占领脚下的城市或资源点
@@ -203,7 +203,7 @@ public class UnitInfo : MonoBehaviour
             //人类玩家夺取别的阵营的城市时，等 UIIsRiotPage 确认后才完成
             bool confirm = city.info.Camp >= 0 && !(city.info.Havecity == Unit.Camp && city.info.Riot)
                 && !GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.Completefile.Player].AI;
-            Game.Instance.Occupie(Unit.Camp, city);
+            Game.Instance.Occupy(Unit.Camp, city);
             if (!confirm)
             {
                 Game.Instance.GetCampAt(city);
@@ -211,21 +211,21 @@ public class UnitInfo : MonoBehaviour
             return true;
         }
         Tile tile = map.Map[i];
-        Game.Instance.Occupie(Unit.Camp, tile, tile.MapInfo.ResourcePoint);
-        tile.MapInfo.Cmap = Unit.Camp;
+        Game.Instance.Occupy(Unit.Camp, tile, tile.MapInfo.ResourcePoint);
+        tile.MapInfo.Camp = Unit.Camp;
         foreach (Tile banner in map.Banner)
         {
             if (banner.Position == tile.Position)
             {
-                banner.BannerInfo.inte(Unit.Camp);
+                banner.BannerInfo.init(Unit.Camp);
             }
         }
-        //农田提供人口，失去时 Game.Occupie 扣回
+        //农田提供人口，失去时 Game.Occupy 扣回
         if (tile.MapInfo.ResourcePoint == ResourcePoint.Farm)
         {
-            Game.Instance.SetaddPopulation(GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCmapGetPlayr(Unit.Camp)].SkillTree.Skil_1[4] ? 2 : 1, Unit.Camp);
+            Game.Instance.SetaddPopulation(GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCampGetPlayer(Unit.Camp)].SkillTree.Skil_1[4] ? 2 : 1, Unit.Camp);
         }
-        else if (!GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCmapGetPlayr(Unit.Camp)].AI)
+        else if (!GameManager.Instance.Completefile.Playeinfo[GameManager.Instance.SetCampGetPlayer(Unit.Camp)].AI)
         {
             TTUIPage.ShowPage<UIGameMenuInfoPage>();
         }

@@ -1,7 +1,7 @@
 /// <summary>
 /// 一个建筑的价格
 /// </summary>
-public class IniuBuilding
+public class InitBuilding
 {
     public int ID;
     public int Gold;
