@@ -71,7 +71,7 @@ public class Loading : MonoBehaviour
     [HideInInspector] public int Remains;
 
     //野蛮部落随机数
-    [HideInInspector] public int Rribe;
+    [HideInInspector] public int Tribe;
 
     //野蛮部落随机数
     [HideInInspector] public int Castle;
@@ -221,12 +221,12 @@ public class Loading : MonoBehaviour
         {
             CampSprite.Add(GameManager.Instance.Completefile.Playeinfo[i].Camp + 1);
         }
-        Rrrrandom(ref CampSprite);
+        Shuffle(ref CampSprite);
         Order = CampSprite.ToArray();
         GameManager.Instance.Completefile.GameSettings.Order = Order;
     }
 
-    void Rrrrandom(ref List<int> CampSprite)
+    void Shuffle(ref List<int> CampSprite)
     {
         System.Random random = new System.Random(System.DateTime.Now.Millisecond);
 
@@ -1487,12 +1487,12 @@ public class Loading : MonoBehaviour
                     //设置初始地图，随机。
                     int[,] neighbourMap = new int[R * 2 + 1, R * 2 + 1];
 
-                    neighbourMap = RandomColoerMap(neighbourMap, R);
+                    neighbourMap = RandomColorMap(neighbourMap, R);
 
 
                     for (int k = 0; k < smooth; k++)
                     {
-                        neighbourMap = SmoothColoerMap(neighbourMap, R);
+                        neighbourMap = SmoothColorMap(neighbourMap, R);
                     }
                     int ii = 0;
                     int jj = 0;
@@ -1531,7 +1531,7 @@ public class Loading : MonoBehaviour
         }
     }
     //生成想对应的随机的地图
-    int[,] RandomColoerMap(int[,] _MAP, int w)
+    int[,] RandomColorMap(int[,] _MAP, int w)
     {
         //随机数种子
         if (useRandomSeed)
@@ -1550,14 +1550,14 @@ public class Loading : MonoBehaviour
         return _MAP;
     }
     //对应领地平滑地图
-    int[,] SmoothColoerMap(int[,] _MAP, int w)
+    int[,] SmoothColorMap(int[,] _MAP, int w)
     {
         int r = w * 2 + 1;
         for (int x = 0; x < r; x++)
         {
             for (int y = 0; y < r; y++)
             {
-                int neighbourWallTiles = GetSurroundingColoerCount(x, y, _MAP, w);
+                int neighbourWallTiles = GetSurroundingColorCount(x, y, _MAP, w);
                 //手机周围海洋数量大于4时取一，小于时取0。
                 if (neighbourWallTiles > 4)
                 {
@@ -1581,7 +1581,7 @@ public class Loading : MonoBehaviour
         return _MAP;
     }
 
-    int GetSurroundingColoerCount(int gridX, int gridY, int[,] t, int w)
+    int GetSurroundingColorCount(int gridX, int gridY, int[,] t, int w)
     {
         int wallCount = 0;
         int r = w * 2 + 1;
@@ -1641,7 +1641,7 @@ public class Loading : MonoBehaviour
                 //决定遗骸数量
                 Remains = Random.Range(4, 7);
                 //蛮族部落
-                Rribe = Random.Range(4, 6);
+                Tribe = Random.Range(4, 6);
                 Castle = Random.Range(4, 7);
                 break;
             case 1://2人分配地城
@@ -1670,7 +1670,7 @@ public class Loading : MonoBehaviour
                 //决定遗骸数量
                 Remains = Random.Range(7, 10);
                 //蛮族部落
-                Rribe = Random.Range(7, 9);
+                Tribe = Random.Range(7, 9);
                 Castle = Random.Range(6, 10);
                 break;
             case 2://3人分配地城
@@ -1701,7 +1701,7 @@ public class Loading : MonoBehaviour
                 //决定遗骸数量
                 Remains = Random.Range(9, 13);
                 //蛮族部落
-                Rribe = Random.Range(8, 12);
+                Tribe = Random.Range(8, 12);
                 Castle = Random.Range(9, 15);
                 break;
             case 3://4人分配地城（三种布局）
@@ -1730,7 +1730,7 @@ public class Loading : MonoBehaviour
                 //决定遗骸数量
                 Remains = Random.Range(11, 17);
                 //蛮族部落
-                Rribe = Random.Range(11, 16);
+                Tribe = Random.Range(11, 16);
                 Castle = Random.Range(16, 22);
                 break;
             case 4://5人分配地城（两种布局）
@@ -1740,8 +1740,8 @@ public class Loading : MonoBehaviour
                 GoldMine = 8;
                 //决定农场数量
                 Farmer = 16;
-                int io = Random.Range(3 + 1, 3 + 5);
-                for (int i = 0; i < io; i++)
+                int count4 = Random.Range(3 + 1, 3 + 5);
+                for (int i = 0; i < count4; i++)
                 {
                     switch (Random.Range(0, 3))
                     {
@@ -1759,7 +1759,7 @@ public class Loading : MonoBehaviour
                 //决定遗骸数量
                 Remains = Random.Range(17, 24);
                 //蛮族部落
-                Rribe = Random.Range(17, 24);
+                Tribe = Random.Range(17, 24);
                 Castle = Random.Range(18, 26);
                 break;
 
@@ -1864,7 +1864,7 @@ public class Loading : MonoBehaviour
                 }
             }
         }
-        int[] one2 = RandomRrray(Rx, GoldMine);
+        int[] one2 = RandomArray(Rx, GoldMine);
         System.Array.Sort(one2);
         Rx = 0;
         int cor = 0;
@@ -1899,7 +1899,7 @@ public class Loading : MonoBehaviour
                 }
             }
         }
-        one2 = RandomRrray(Rx, CrystalMine);
+        one2 = RandomArray(Rx, CrystalMine);
         System.Array.Sort(one2);
         Rx = 0;
         int cor2 = 0;
@@ -1934,7 +1934,7 @@ public class Loading : MonoBehaviour
                 }
             }
         }
-        one2 = RandomRrray(Rx, Farmer);
+        one2 = RandomArray(Rx, Farmer);
         System.Array.Sort(one2);
         Rx = 0;
         cor2 = 0;
@@ -1969,7 +1969,7 @@ public class Loading : MonoBehaviour
                 }
             }
         }
-        one2 = RandomRrray(Rx, Remains);
+        one2 = RandomArray(Rx, Remains);
         System.Array.Sort(one2);
         Rx = 0;
         cor2 = 0;
@@ -2004,7 +2004,7 @@ public class Loading : MonoBehaviour
                 }
             }
         }
-        one2 = RandomRrray(Rx, Rribe);
+        one2 = RandomArray(Rx, Tribe);
         System.Array.Sort(one2);
         Rx = 0;
         cor2 = 0;
@@ -2147,10 +2147,10 @@ public class Loading : MonoBehaviour
         }
     }
 
-    public int[] RandomRrray(int length, int CrystalMine)
+    public int[] RandomArray(int length, int count)
     {
-        int[] Data = new int[CrystalMine];
-        for (int i = 0; i < CrystalMine; i++)
+        int[] Data = new int[count];
+        for (int i = 0; i < count; i++)
         {
             int random = UnityEngine.Random.Range(0, length);
             bool isDuplicate = false;
